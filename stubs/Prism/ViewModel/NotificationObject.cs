@@ -1,0 +1,34 @@
+// Stand-in for Prism 4 (Microsoft.Practices.Prism, not served): NotificationObject raises
+// PropertyChanged by property name or by a property expression.
+using System;
+using System.ComponentModel;
+using System.Linq.Expressions;
+
+namespace Microsoft.Practices.Prism.ViewModel
+{
+    [Serializable]
+    public abstract class NotificationObject : INotifyPropertyChanged
+    {
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        protected void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            MemberExpression member = propertyExpression.Body as MemberExpression;
+            if (member == null)
+            {
+                throw new ArgumentException("The expression is not a member access expression.", "propertyExpression");
+            }
+            RaisePropertyChanged(member.Member.Name);
+        }
+    }
+}
