@@ -1,0 +1,6 @@
+namespace Lanvarex.Wfa.Interfaces.Data
+{
+    public interface IWfaModuleDataTransformer
+    {
+    }
+}

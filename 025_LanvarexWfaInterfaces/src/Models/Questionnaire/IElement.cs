@@ -1,0 +1,17 @@
+using System;
+using System.Linq.Expressions;
+using System.Xml;
+using Lanvarex.Wfa.DataStructures.Interfaces.Models;
+
+namespace Lanvarex.Wfa.Interfaces.Models.Questionnaire
+{
+    public interface IElement : IModelBase
+    {
+        bool IsEnabled { get; set; }
+        IElement Parent { get; set; }
+        string Value { get; }
+        string GetBreadCrumb();
+        string GetResourceString<TValue>(Expression<Func<TValue>> propertyIdExpression);
+        void WriteXml(XmlWriter writer);
+    }
+}

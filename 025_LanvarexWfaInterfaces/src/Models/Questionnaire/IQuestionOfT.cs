@@ -1,0 +1,6 @@
+namespace Lanvarex.Wfa.Interfaces.Models.Questionnaire
+{
+    public interface IQuestion<T> : IQuestion
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire
+{
+    public interface IQuestionnairePage : IQuestionnaireParentElement
+    {
+        bool IsSelected { get; set; }
+        string NavigationName { get; set; }
+        IQuestionnairePageHeader PageHeader { get; set; }
+    }
+}

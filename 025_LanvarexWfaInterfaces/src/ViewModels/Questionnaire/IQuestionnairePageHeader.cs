@@ -1,0 +1,6 @@
+namespace Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire
+{
+    public interface IQuestionnairePageHeader : IQuestionnaireHeader
+    {
+    }
+}

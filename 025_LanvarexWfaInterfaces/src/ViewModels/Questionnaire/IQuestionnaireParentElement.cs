@@ -1,0 +1,11 @@
+using Lanvarex.Wfa.DataStructures.Interfaces.Models;
+using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
+
+namespace Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire
+{
+    public interface IQuestionnaireParentElement : INumberedParentElement
+    {
+        IQuestionnaireHeader Header { get; set; }
+        IModelBase Model { get; set; }
+    }
+}
