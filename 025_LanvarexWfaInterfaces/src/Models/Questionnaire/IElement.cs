@@ -1,5 +1,3 @@
-using System;
-using System.Linq.Expressions;
 using System.Xml;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 
@@ -11,7 +9,6 @@ namespace Lanvarex.Wfa.Interfaces.Models.Questionnaire
         IElement Parent { get; set; }
         string Value { get; }
         string GetBreadCrumb();
-        string GetResourceString<TValue>(Expression<Func<TValue>> propertyIdExpression);
         void WriteXml(XmlWriter writer);
     }
 }

@@ -3,7 +3,5 @@ namespace Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire
     public interface IQuestionnairePage : IQuestionnaireParentElement
     {
         bool IsSelected { get; set; }
-        string NavigationName { get; set; }
-        IQuestionnairePageHeader PageHeader { get; set; }
     }
 }

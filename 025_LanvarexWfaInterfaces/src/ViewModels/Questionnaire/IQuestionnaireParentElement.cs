@@ -5,7 +5,6 @@ namespace Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire
 {
     public interface IQuestionnaireParentElement : INumberedParentElement
     {
-        IQuestionnaireHeader Header { get; set; }
         IModelBase Model { get; set; }
     }
 }
