@@ -27,7 +27,7 @@ namespace Lanvarex.Wfa.DialogService.Models
         public static readonly DependencyProperty ExportStateProperty =
          DependencyProperty.Register( "ExportState", typeof( WfaModuleExportState ), typeof( WfaModuleInfoModel ),
                                       new FrameworkPropertyMetadata(
-                                          WfaModuleExportState.Unknown,
+                                          WfaModuleExportState.Undefined,
                                           new PropertyChangedCallback( OnExportStateChanged ) ) );
 
 
@@ -67,9 +67,9 @@ namespace Lanvarex.Wfa.DialogService.Models
         public bool ReadyForImport
         {
             // This value is derived and has no setter. Its change notice comes from
-            // OnExportStateChanged; for example, ModuleExported gives true and ModuleNotExported
+            // OnExportStateChanged; for example, Exported gives true and NotExported
             // gives false.
-            get { return this.ExportState == WfaModuleExportState.ModuleExported; }
+            get { return this.ExportState == WfaModuleExportState.Exported; }
         } 
         #endregion //Public properties / dependency properties
 

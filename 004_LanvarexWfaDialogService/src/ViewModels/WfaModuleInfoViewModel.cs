@@ -115,7 +115,7 @@ namespace Lanvarex.Wfa.DialogService.ViewModels
                 {
                     View = view;
 
-                    Model.ExportState = WfaModuleExportState.ModuleNotExported;
+                    Model.ExportState = WfaModuleExportState.NotExported;
 
                     // Invoke refresh for command usability
                     this.CancelExportCommand.RaiseCanExecuteChanged();
@@ -140,7 +140,7 @@ namespace Lanvarex.Wfa.DialogService.ViewModels
                 {
                     View = view;
 
-                    Model.ExportState = WfaModuleExportState.ModuleExported;
+                    Model.ExportState = WfaModuleExportState.Exported;
 
                     // Invoke refresh for command usability
                     this.CancelExportCommand.RaiseCanExecuteChanged();
@@ -163,7 +163,7 @@ namespace Lanvarex.Wfa.DialogService.ViewModels
 
                     // A successful import puts the module back to not exported, which disables
                     // import and cancel export again.
-                    Model.ExportState = WfaModuleExportState.ModuleNotExported;
+                    Model.ExportState = WfaModuleExportState.NotExported;
 
                     // Invoke refresh for command usability
                     this.CancelExportCommand.RaiseCanExecuteChanged();

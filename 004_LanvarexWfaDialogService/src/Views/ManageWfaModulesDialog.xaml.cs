@@ -164,11 +164,11 @@ namespace Lanvarex.Wfa.DialogService.Views
                         {
                             // An ExportId equal to Guid.Empty counts as not exported; any other id
                             // counts as exported.
-                            moduleInfoModel.ExportState = WfaModuleExportState.ModuleNotExported;
+                            moduleInfoModel.ExportState = WfaModuleExportState.NotExported;
                         }
                         else
                         {
-                            moduleInfoModel.ExportState = WfaModuleExportState.ModuleExported;
+                            moduleInfoModel.ExportState = WfaModuleExportState.Exported;
                         }
 
 
