@@ -1,5 +1,3 @@
-using Lanvarex.Wfa.Interfaces.ViewModels.Navigation;
-using Lanvarex.Wfa.WfaModuleBase.ViewModels.Navigation.NavigationItems;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Events
 {

@@ -74,10 +74,10 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models
         }
 
         /// <summary>
-        /// Becomes Modified when a tracked model property changes. Nothing in this class sets it
-        /// back to None.
+        /// Becomes Unsaved when a tracked model property changes. Nothing in this class sets it
+        /// back to its initial value.
         /// </summary>
-        protected SaveState saveState = SaveState.None;
+        protected SaveState saveState = default(SaveState);
         public SaveState SaveState
         {
             get { return saveState; }
@@ -156,7 +156,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models
             if (Data != null && Data is Element)
             {
                 if (!IsLoading && !ignorePropertiesForSaveState.Contains(e.PropertyName))
-                    SaveState = SaveState.Modified;
+                    SaveState = SaveState.Unsaved;
             }
         }
 

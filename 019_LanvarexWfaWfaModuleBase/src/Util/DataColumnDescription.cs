@@ -16,7 +16,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.Util
             Integer,
             Currency,
             TextSelection,
-            Guid
+            Guid,
+            DateTime
         }
         #endregion
 

@@ -121,7 +121,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Util
         /// Unlike FindVisualParent, this never returns outerDepObj itself. It must be a Visual or
         /// Visual3D, since VisualTreeHelper.GetParent throws otherwise.
         /// </summary>
-        public static T FindParentControl<T>(DependencyObject outerDepObj) where T : DependencyObject
+        public static T FindParentControl<T>(this DependencyObject outerDepObj) where T : DependencyObject
         {
             DependencyObject dObjParent = VisualTreeHelper.GetParent(outerDepObj);
             if (dObjParent == null) return null;

@@ -172,7 +172,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
                 else if (i < pages.Count )
                 {
                     // page only exists in model
-                    AddVMForNewPage(pages[i].Parent, pages[i]);
+                    AddVMForNewPage((IParentElement)pages[i].Parent, pages[i]);
                     // AddVMForNewPage appends the navigation item at the end of the children, so
                     // this check holds only when the new page is at that same position; otherwise
                     // it throws. When j reaches navigationItems.Count first, the indexer throws
@@ -202,7 +202,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
         /// <summary>
         /// The parent is either the collection itself or a QuestionnairePage whose Model is one.
         /// </summary>
-        protected override IElement AddChildElement(Interfaces.Converter.IAddElementCommandParameter elementParameter)
+        protected override IElement AddChildElement(Lanvarex.Wfa.Interfaces.Converter.IAddElementCommandParameter elementParameter)
         {
             var extendableParent = (elementParameter.ParentElement as IExtendableCollection ??
                           (((QuestionnairePage)elementParameter.ParentElement).Model) as IExtendableCollection);
@@ -266,7 +266,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
             page2navigationItem.Add(page, navigationItem);
         }
 
-        protected override void RemoveChildElement(Interfaces.Converter.IRemoveElementCommandParameter elementParameter)
+        protected override void RemoveChildElement(Lanvarex.Wfa.Interfaces.Converter.IRemoveElementCommandParameter elementParameter)
         {
             LogService.LogMessageMethodExecutionHasStarted(ClassTypeName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "");
             if (elementParameter == null)
@@ -346,7 +346,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
 
             foreach (var page in questionnairePages.OfType<QuestionnairePage>())
             {
-                bool enabled = page.Model.IsEnabled;
+                bool enabled = ((IElement)page.Model).IsEnabled;
                 if (page.IsEnabled != enabled)
                 {
                     page.IsEnabled = enabled;

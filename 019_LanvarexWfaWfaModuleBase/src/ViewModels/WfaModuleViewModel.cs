@@ -130,8 +130,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
                 typeof(NotificationEvent),
                 EventAggregator.GetEvent<NotificationEvent>().Subscribe(
                     NotificationEventHandler,ThreadOption.UIThread,false,
-                    notification => (notification.Category == NotificationCategory.ApplicationNotification) ||
-                                    (notification.Category == NotificationCategory.ModelNotification &&
+                    notification => (notification.Category == NotificationCategory.GeneralWfaModule) ||
+                                    (notification.Category == NotificationCategory.WfaModuleSpecific &&
                                      notification.ModelGuid == model.Guid))
                 );
 

@@ -2,7 +2,6 @@ using System.Xml;
 using System.Xml.Schema;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Models.Search;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using Microsoft.Practices.ServiceLocation;

@@ -2,18 +2,13 @@ using System;
 using System.Xml.Schema;
 using Microsoft.Practices.ServiceLocation;
 
-using Lanvarex.Wfa.Infrastructure.Common;
 using Lanvarex.Wfa.Infrastructure.Events;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Models.Search;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.WfaModuleBase.Models.Util;
 
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using Microsoft.Practices.Prism.Events;
-using Lanvarex.Wfa.Interfaces.Models.Questionnaire.Properties;
-using Lanvarex.Wfa.WfaModuleBase.Models.Query;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using System.Xml.Serialization;
 
@@ -48,7 +43,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Pages
         {
             // Ignores changes from other base modules and ignores all changes while no base module
             // is linked.
-            if (Model.BaseModule == null || payload.WfaBaseModuleModel.Guid != Model.BaseModule.Guid) return;
+            if (Model.BaseModule == null || ((IWfaModuleModel)payload.WfaBaseModuleModel).Guid != Model.BaseModule.Guid) return;
             foreach (var baseDataAnswer in payload.BaseDataAnswers)
             {
                 switch (baseDataAnswer.Key)

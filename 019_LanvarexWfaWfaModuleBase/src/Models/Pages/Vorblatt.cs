@@ -5,17 +5,13 @@ using System.Xml.Schema;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
-using Lanvarex.Wfa.Infrastructure.Common;
 using Lanvarex.Wfa.Interfaces.Models;
-using Lanvarex.Wfa.WfaModuleBase.Models.Query;
 using System.Linq.Expressions;
-using Lanvarex.Wfa.WfaModuleBase.Convert;
 using System.ComponentModel;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using System.Xml.Serialization;
 using Lanvarex.Wfa.Interfaces.Models.Pages;
-using Lanvarex.Wpf.Controls.Controls;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Pages
 {

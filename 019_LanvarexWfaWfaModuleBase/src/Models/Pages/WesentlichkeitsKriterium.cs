@@ -6,8 +6,6 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Events;
 using System.Collections.ObjectModel;
-using Lanvarex.Wfa.Interfaces.Models.Exceptions;
-using Lanvarex.Wfa.WfaModuleBase.Models.Pages.Questionnaire;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Pages
 {

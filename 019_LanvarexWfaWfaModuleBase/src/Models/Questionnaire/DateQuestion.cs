@@ -7,7 +7,6 @@ using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using System.ComponentModel;
 using Lanvarex.Wfa.Interfaces.Models;
-using Lanvarex.Wfa.WfaModuleBase.Xml.Xmlns;
 
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire

@@ -8,12 +8,10 @@ using System.Xml.Serialization;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces;
 using Lanvarex.Wfa.Interfaces;
-using Lanvarex.Wfa.WfaModuleBase.Serialization;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
-using Lanvarex.Wfa.DataStructures.TableStructures;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
 {

@@ -4,7 +4,6 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
-using Lanvarex.Wfa.WfaModuleBase.Xml.Xmlns;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.Interfaces.Models;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces;
-using Lanvarex.Wfa.WfaModuleBase.Xml.Xmlns;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using System.ComponentModel;
 using Lanvarex.Wfa.Interfaces.Models;

@@ -3,11 +3,9 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces;
-using Lanvarex.Wfa.WfaModuleBase.Xml.Xmlns;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Util;
-using Lanvarex.Wfa.DataStructures.SystemSettingsByForm;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
 {

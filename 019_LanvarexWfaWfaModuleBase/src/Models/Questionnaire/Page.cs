@@ -6,7 +6,6 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using System.Xml.Serialization;
 using System.Xml;
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.WfaModuleBase.Xml.Xmlns;
 using System.Resources;
 using System.Xml.Schema;
 using System.Collections.Specialized;

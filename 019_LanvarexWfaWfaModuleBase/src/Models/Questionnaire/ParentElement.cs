@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Lanvarex.Wfa.DataStructures.ClassicEvents;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
-using Lanvarex.Wfa.DataStructures.Enums;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Infrastructure.Exceptions;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization.Formatters.Soap;
 using System.Xml.Serialization;
-using Lanvarex.Wfa.Infrastructure.Common;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 

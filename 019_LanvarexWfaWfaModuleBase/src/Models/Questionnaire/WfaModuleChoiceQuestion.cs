@@ -50,7 +50,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
         public WfaModuleChoiceQuestion()
         {
             // Marks the question as part of the type category.
-            Category = ModelCategory.Types;
+            Category = ModelCategory.ModuleChoiceBlock;
         }
     }
 }

@@ -1,10 +1,7 @@
 using System;
-using Lanvarex.Wfa.Infrastructure.Common;
-using Lanvarex.Wpf.Prism.Controls.Behaviours;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using System.Runtime.Serialization.Formatters.Soap;
-using Lanvarex.Wpf.Controls.Controls;
 using System.Diagnostics.CodeAnalysis;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using System.Xml.Serialization;

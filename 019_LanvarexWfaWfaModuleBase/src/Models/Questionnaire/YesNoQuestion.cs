@@ -1,12 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization.Formatters.Soap;
-using Lanvarex.Wfa.Infrastructure.Common;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Util;
-using Lanvarex.Wpf.Prism.Controls.Behaviours;
-using Lanvarex.Wpf.Controls.Controls;
 
 namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization.Formatters.Soap;
-using Lanvarex.Wfa.Infrastructure.Common;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
-using Lanvarex.Wpf.Controls.Controls;
-using Lanvarex.Wpf.Prism.Controls.Behaviours;
 using System.Xml;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 using Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Views.Questionnaire;
 using Microsoft.Practices.Prism.Commands;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.ViewModels;

@@ -1,10 +1,7 @@
 using System.Windows.Controls;
-using Lanvarex.Wfa.WfaModuleBase.Controllers;
 using System.Windows.Input;
 using Microsoft.Practices.ServiceLocation;
-using Lanvarex.Wfa.Interfaces.Core.LogService;
 using Lanvarex.Wfa.Interfaces.Services;
-using Lanvarex.Wfa.Infrastructure.Commands;
 using System.Windows;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

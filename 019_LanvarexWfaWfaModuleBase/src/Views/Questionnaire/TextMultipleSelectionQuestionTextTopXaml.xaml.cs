@@ -1,13 +1,8 @@
 using System.Windows;
 using Microsoft.Practices.ServiceLocation;
-using Lanvarex.Wfa.Interfaces.Core.LogService;
-using Lanvarex.Wfa.Interfaces.Json;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Interfaces.Services;
-using Lanvarex.Wfa.Infrastructure.Commands;
-using Lanvarex.Wfa.Interfaces.Core.Adapter.Voyager;
 using System.Windows.Controls;
-using Lanvarex.Wfa.Interfaces.Common;
 
 
 namespace Lanvarex.Wfa.WfaModuleBase.Views.Questionnaire
