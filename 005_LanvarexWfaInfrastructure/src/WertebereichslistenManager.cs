@@ -71,7 +71,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Id = item.DB_Id,
                             UG_Id = item.UG_Id,
                             CompareId = String.Format("{0}_{1}", item.UG_Id, item.DB_Id)
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<BedeckungDB>(new EntryBaseComparer()));
                 }
 
                 return bedeckungenDB;
@@ -92,7 +92,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Bezeichnung = item.UG,
                             Id = item.UG_Id,
                             CompareId = item.UG_Id.ToString()
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<BedeckungUG>(new EntryBaseComparer()));
                 }
 
                 return bedeckungenUG;
@@ -158,7 +158,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Bezeichnung = item.Ressort,
                             Id = item.Res_Id,
                             CompareId = item.Res_Id.ToString()
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<Ressort>(new EntryBaseComparer()));
                 }
 
                 return ressorts;
@@ -180,7 +180,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Id = item.Unt_Id,
                             Res_Id = item.Res_Id,
                             CompareId = string.Format("{0}_{1}", item.Res_Id, item.Unt_Id)
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<Untergliederung>(new EntryBaseComparer()));
                 }
 
                 return untergliederungen;
@@ -203,7 +203,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Untergliederung_Id = item.Unt_Id,
                             Res_id = item.Res_Id,
                             CompareId = string.Format("{0}_{1}_{2}", item.Res_Id, item.Unt_Id, item.Wz_Id)
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<Wirkungsziel>(new EntryBaseComparer()));
                 }
 
                 return wirkungsziele;
@@ -227,7 +227,7 @@ namespace Lanvarex.Wfa.Infrastructure
                             Untergliederung_Id = item.Unt_Id,
                             Res_id = item.Res_Id,
                             CompareId = string.Format("{0}_{1}_{2}_{3}", item.Res_Id, item.Unt_Id, item.Wz_Id, item.Mas_Id)
-                        }).Distinct(new EntryBaseComparer()));
+                        }).Distinct<Massnahme>(new EntryBaseComparer()));
                 }
 
                 return massnahmen;

@@ -1,0 +1,8 @@
+namespace Lanvarex.Wfa.Infrastructure.Exceptions
+{
+    public class IWfaModuleModelNotFoundException : System.Exception
+    {
+        public IWfaModuleModelNotFoundException(string message)
+            : base(message) { }
+    }
+}
