@@ -36,7 +36,9 @@ namespace Lanvarex.Wfa.DataStructures {
         /// <summary>
         /// Set to 10 explicitly, so it stays clear of the values above; stored values depend on it.
         /// </summary>
-        Vorblatt = 10
+        Vorblatt = 10,
+        Full1,
+        Begruendung
     }
 
     /// <summary>

@@ -528,5 +528,14 @@ namespace Lanvarex.Wfa.RenderDocx
             // the document is left to whoever consumes that list.
             body.Add(t);
         }
+
+        /// <summary>
+        /// Kopfzeile mit Seitennummerierung (rId7) in das Dokument aufnehmen
+        /// </summary>
+        public static void AddSeitenNummerierung(Document document)
+        {
+            HeaderPart headerPart = document.MainDocumentPart.AddNewPart<HeaderPart>("rId7");
+            headerPart.Header = RenderService.Pagenumbers();
+        }
     }
 }

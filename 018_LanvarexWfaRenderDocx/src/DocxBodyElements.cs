@@ -11,7 +11,7 @@ namespace Lanvarex.Wfa.RenderDocx
     /// <summary>
     /// Bibliotheksmethoden für das Erstellen von Wordprocessingobjekten
     /// </summary>
-    public static class DocxBodyElements
+    public static partial class DocxBodyElements
     {
         private static DocumentFormat.OpenXml.Wordprocessing.Table TextTable;
         /// <summary>
@@ -622,7 +622,7 @@ namespace Lanvarex.Wfa.RenderDocx
                             // A value starting with '\0' comes from NoBreakHyphonEinheit or
                             // NoBreakHyphonZeit and already holds run XML, so it is appended as it
                             // stands; every other value is escaped and wrapped in its own w:t.
-                            if (dr[i].ToString().Trim().StartsWith('\0'.ToString()))
+                            if (dr[i].ToString().Trim().StartsWith('\0'.ToString(), StringComparison.Ordinal))
                             {
                                 string s = dr[i].ToString().Trim().Substring(1);
                                 sb.Append(s);

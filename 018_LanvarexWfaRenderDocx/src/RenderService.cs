@@ -261,7 +261,7 @@ namespace Lanvarex.Wfa.RenderDocx
         /// This is the right-aligned header "page X von Y" with PAGE and NUMPAGES fields. The shown
         /// 1 and 2 are only cached results, which Word updates when fields are refreshed.
         /// </summary>
-        private Header Pagenumbers()
+        internal static Header Pagenumbers()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             Header wfa_header = new Header();
@@ -380,7 +380,7 @@ namespace Lanvarex.Wfa.RenderDocx
 
                         NotificationEvent notificationEvent = this.EventAggregator.GetEvent<NotificationEvent>();
                         Notification n = new Notification();
-                        n.Category = NotificationCategory.Information;
+                        n.Category = NotificationCategory.Shell;
                         n.Message = string.Format(Resource.Notification_OutputDocumentGenerated);
                         notificationEvent.Publish(n);
 
@@ -602,7 +602,7 @@ namespace Lanvarex.Wfa.RenderDocx
                             Interfaces.Models.IWfaModuleRenderDocx plugin = (Interfaces.Models.IWfaModuleRenderDocx)model[i];
                             if (IsWfaLight)
                             {
-                                parts[i].Parts = plugin.GetDocumentParts(RenderDocxCategory.WFALight);
+                                parts[i].Parts = plugin.GetDocumentParts(RenderDocxCategory.FinalWfaLightDocument);
                             }
                             else
                             {
