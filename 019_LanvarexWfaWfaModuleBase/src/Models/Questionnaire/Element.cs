@@ -14,7 +14,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
     /// subclasses to override.
     /// </summary>
     [Serializable()]
-    public class Element : ModelBase, IElement
+    public class Element : ModelBase, IElement, IXmlSerializable
     {
         /// <summary>
         /// Indicates whether the user can put a response to this element or not. The element can be disabled,

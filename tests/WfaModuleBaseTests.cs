@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Resources;
+using System.Text;
+using System.Xml;
+using CommonServiceLocator;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
+using Lanvarex.Wfa.WfaModuleBase.Controller;
+using Lanvarex.Wfa.WfaModuleBase.Data;
+using Lanvarex.Wfa.WfaModuleBase.Models;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Lanvarex.Wfa.WfaModuleBase.Properties;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class WfaModuleBaseTests
+    {
+        [Fact]
+        public void AnswerValidationRejectsAYearNotOfFourDigitsAndANegativeNumber()
+        {
+            var year = new YearQuestion();
+            var yearError = Assert.Throws<ArgumentException>(() => year.Answer = 123);
+            Assert.Equal(Resources.Not4Digits, yearError.Message);
+            Assert.False(year.IsConsistent);
+            Assert.Equal((short)DateTime.Now.Year, year.Answer);
+
+            var count = new PositiveIntegerQuestion(5);
+            var countError = Assert.Throws<ArgumentException>(() => count.Answer = -5);
+            Assert.Equal(Resources.NumberIsNegative, countError.Message);
+            Assert.Equal(0, count.Answer);
+        }
+
+        [Fact]
+        public void ExtendableCollectionAddsAndRemovesRowsAndNumberedPagesFollowTheirNumber()
+        {
+            var table = new FlexibleThreeColumnTable();
+            IExtendableCollection rows = table;
+            var first = rows.AddElement();
+            var second = rows.AddElement();
+            Assert.Equal(1, rows.DeleteElement(second));
+            Assert.Equal(-1, rows.DeleteElement(second));
+            Assert.Same(first, Assert.Single(table.Answer.Details));
+
+            var page = new NumberedPage(3) { Name = "Maßnahme" };
+            Assert.Equal("Maßnahme 3", page.UserFriendlyName);
+            page.Number = 2;
+            Assert.Equal("Maßnahme 2", page.UserFriendlyName);
+            Assert.Equal("2: Maßnahme", page.ShortName);
+            page.UserFriendlyName = "Ziel 2";
+            page.UpdateUserFriendlyName(1);
+            Assert.Equal("Ziel 1", page.UserFriendlyName);
+        }
+
+        [Fact]
+        public void PageConsistencyCheckReportsAnUnansweredMandatoryQuestion()
+        {
+            var page = new Page { ID = "Seite" };
+            var mandatory = new TextQuestion { ID = "Titel", Query = "Titel", IsMandatory = true };
+            page.Children.Add(mandatory);
+            page.Children.Add(new TextQuestion { ID = "Notiz", Query = "Notiz" });
+
+            Assert.Equal("Seite > Titel > " + Resources.MandatoryField + Environment.NewLine, page.CheckConsistency());
+            Assert.True(mandatory.DisplayConsistencyError);
+
+            mandatory.Answer = "Vorhaben";
+            Assert.Equal("", page.CheckConsistency());
+        }
+
+        [Fact]
+        public void DataTransformerWritesTheAnswersToXmlAndReadsThemBackEqual()
+        {
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            var controller = new RoundTripController();
+            var transformer = new DynamicWfaModuleDataTransformer(controller);
+            var model = (RoundTripModel)controller.CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+            model.ExportId = Guid.NewGuid();
+            model.Seite.Titel.Answer = "Vorhaben <A & B>";
+            model.Seite.Anzahl.Answer = 12;
+            model.Seite.Tabelle.Details[0].Spalte1 = "Unternehmen";
+            model.Seite.Tabelle.Details[0].Spalte2 = 40;
+
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            var loaded = (RoundTripModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            Assert.Equal("Vorhaben <A & B>", loaded.Seite.Titel.Answer);
+            Assert.Equal(12, loaded.Seite.Anzahl.Answer);
+            var row = Assert.Single(loaded.Seite.Tabelle.Answer.Details);
+            Assert.Equal("Unternehmen", row.Spalte1);
+            Assert.Equal(40, row.Spalte2);
+            Assert.False(loaded.IsLoading);
+        }
+
+        public class RoundTripController : WfaModuleController
+        {
+            public override Guid Guid
+            {
+                get { return new Guid("6c1c0f8e-2b0a-4f7e-9d55-0f3f2a1b9c01"); }
+            }
+
+            public override string TypeId
+            {
+                get { return "900"; }
+            }
+        }
+
+        public class RoundTripModel : DynamicWfaModuleModel
+        {
+            public RoundTripPage Seite;
+
+            public override string XmlSchemaName
+            {
+                get { return "RoundTrip"; }
+            }
+
+            public override string Name
+            {
+                get { return "RoundTrip"; }
+            }
+
+            public override string TypeId
+            {
+                get { return "900"; }
+            }
+
+            public override ResourceManager ResourceManager
+            {
+                get { return null; }
+            }
+
+            public override void InitializeModel(object initializationData)
+            {
+                base.InitializeModel(initializationData);
+                ((Page)Data).SubPages.Add(Seite = new RoundTripPage());
+            }
+
+            public override void InitializeBaseData(IParentElement baseData)
+            {
+            }
+        }
+
+        public class RoundTripPage : Page
+        {
+            public readonly TextQuestion Titel = new TextQuestion { ID = "Titel" };
+            public readonly PositiveIntegerQuestion Anzahl = new PositiveIntegerQuestion(4) { ID = "Anzahl" };
+            public readonly FlexibleThreeColumnTable Tabelle = new FlexibleThreeColumnTable { ID = "Tabelle" };
+
+            public RoundTripPage()
+            {
+                ID = "Seite";
+                Children.Add(Titel);
+                Children.Add(Anzahl);
+                Children.Add(Tabelle);
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}
