@@ -139,6 +139,11 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models
             if (ModelComponentsAvailabilityChangedEvent != null)
                 ModelComponentsAvailabilityChangedEvent(this, e);
         }
+
+        public void OnModelComponentsAvailabilityChanged()
+        {
+            OnModelComponentsAvailabilityChanged(null);
+        }
         #endregion events
 
         #region functions

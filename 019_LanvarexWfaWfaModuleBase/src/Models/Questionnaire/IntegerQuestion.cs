@@ -83,6 +83,11 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
         /// <summary>
         /// A precision of zero is rejected because no value would fit.
         /// </summary>
+        public IntegerQuestion()
+            : this(19)
+        {
+        }
+
         public IntegerQuestion(byte precision)
         {
             if (precision == 0)

@@ -70,6 +70,11 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
         /// <summary>
         /// Repeats the base constructor's check and assignment, so the result is the same.
         /// </summary>
+        public PositiveIntegerQuestion()
+            : this(19)
+        {
+        }
+
         public PositiveIntegerQuestion(byte precision)
             : base(precision)
         {
