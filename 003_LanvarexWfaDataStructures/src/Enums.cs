@@ -3,7 +3,8 @@ namespace Lanvarex.Wfa.DataStructures {
         NotDefined,
         BaseData,
         ModuleChoiceBlock,
-        EUVorhaben
+        EUVorhaben,
+        Category2
     }
 
     public enum NotificationCategory {
@@ -38,7 +39,10 @@ namespace Lanvarex.Wfa.DataStructures {
         /// </summary>
         Vorblatt = 10,
         Full1,
-        Begruendung
+        Begruendung,
+        Kurzfassung,
+        WFA,
+        Landesvorhaben
     }
 
     /// <summary>

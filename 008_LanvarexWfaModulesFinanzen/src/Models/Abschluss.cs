@@ -4,7 +4,6 @@ using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using System.Collections.ObjectModel;
-using Lanvarex.Wfa.WfaModuleBase.Types;
 
 using System.Linq;
 using System.Xml;

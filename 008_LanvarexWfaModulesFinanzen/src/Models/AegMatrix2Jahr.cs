@@ -9,6 +9,11 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using BetrieblicherSachaufwand = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.BetrieblicherSachaufwand;
+using EoVT = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.EoVT;
+using PersonalaufwandNeu = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu;
+using Transferaufwand = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Transferaufwand;
+using Werkleistungen = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Werkleistungen;
 
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models

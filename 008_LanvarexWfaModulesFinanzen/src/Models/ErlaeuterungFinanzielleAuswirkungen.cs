@@ -1,4 +1,3 @@
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Berechnung;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

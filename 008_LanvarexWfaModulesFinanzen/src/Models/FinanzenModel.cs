@@ -491,7 +491,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
 
                 // For BHG types the existence question is only shown for projects above 100,000
                 // euro.
-                ProjektLaufendeAuswirkungenExist.IsEnabled = ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro;
+                ProjektLaufendeAuswirkungenExist.IsEnabled = ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro;
 
                 Projekt.IsEnabled = ProjektLaufendeAuswirkungenExist.ProjektExists;
                 Projekt.SetAegsAvailability();
@@ -533,7 +533,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 BedeckungErlaeuterungen.IsEnabled = true;
             }
             // Unter 100.000 Euro
-            else if (ProfilDesVorhabens.Groesse == Groessenordnung.Unter100000Euro)
+            else if (ProfilDesVorhabens.Groesse == Util.Groessenordnung.Unter100000Euro)
             {
                 // Projects below 100,000 euro show no project or recurring sections and no
                 // coverage.
@@ -552,7 +552,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 BedeckungErlaeuterungen.IsEnabled = false;
             }
             // Über 100.000
-            else if (ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro)
+            else if (ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro)
             {
                 AegsKumuliert.IsEnabled = false;
                 AegsKumuliert.SetJahrAvailability();
@@ -606,7 +606,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 // BHG and EU types force size above 100,000 euro and a false size answer, since
                 // size is not asked for them.
                 ProfilDesVorhabens.groessenordnungFrage.Answer = false;
-                ProfilDesVorhabens.Groesse = Groessenordnung.Ueber100000Euro;
+                ProfilDesVorhabens.Groesse = Util.Groessenordnung.Ueber100000Euro;
 
                 SetAegsAvailability();
                 SetEUBudgetAvailability();
@@ -622,7 +622,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             {
                 ProfilDesVorhabens.groessenordnungFrage.Answer = false;
                 ProfilDesVorhabens.IsEUVorhaben = true;
-                ProfilDesVorhabens.Groesse = Groessenordnung.Ueber100000Euro;
+                ProfilDesVorhabens.Groesse = Util.Groessenordnung.Ueber100000Euro;
 
                 SetAegsAvailability();
                 SetEUBudgetAvailability();
@@ -794,9 +794,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             else
             {
                 if ((LangfristigeFinanzielleAuswirkungen.FuenftesJahrIstRepraesentativ == false
-                     && ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro &&
+                     && ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro &&
                      LaufendeAuswirkungen.LangfristigeAuswirkungen == YesNoUndefined.Yes) ||
-                    ProfilDesVorhabens.Groesse == Groessenordnung.Unter100000Euro && LaufendeAuswirkungen.LangfristigeAuswirkungen == YesNoUndefined.Yes)
+                    ProfilDesVorhabens.Groesse == Util.Groessenordnung.Unter100000Euro && LaufendeAuswirkungen.LangfristigeAuswirkungen == YesNoUndefined.Yes)
                 {
                     LangfristigeFinanzielleAuswirkungen.SetExterneFaktorenAvailability();
                 }
@@ -873,7 +873,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                     {
                         // With long-term effects answered Yes, the section is shown only above
                         // 100,000 euro.
-                        LangfristigeFinanzielleAuswirkungen.IsEnabled = ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro;
+                        LangfristigeFinanzielleAuswirkungen.IsEnabled = ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro;
                     }
                     else
                     {

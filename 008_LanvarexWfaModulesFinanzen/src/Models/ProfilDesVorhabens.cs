@@ -18,7 +18,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
         #region Fields
 
         internal DateQuestion datumEKVorschlagFrage;
-        private Groessenordnung groesse;
+        private Util.Groessenordnung groesse;
         internal GroessenordnungFrage groessenordnungFrage;
         private bool isEUVorhaben;
         internal DateQuestion kalkulationsdatumFrage;
@@ -36,7 +36,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             get { return Properties.Resources.ProfilDesVorhabens; }
         }
 
-        public Groessenordnung Groesse
+        public Util.Groessenordnung Groesse
         {
             get { return groesse; }
 
@@ -281,9 +281,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             // range undefined.
             if (e.PropertyName == "YesIsChecked" || e.PropertyName == "NoIsChecked")
             {
-                if (groessenordnungFrage.Answer == true) Groesse = Groessenordnung.Unter100000Euro;
-                else if (groessenordnungFrage.Answer == false) Groesse = Groessenordnung.Ueber100000Euro;
-                else Groesse = Groessenordnung.NotDefined;
+                if (groessenordnungFrage.Answer == true) Groesse = Util.Groessenordnung.Unter100000Euro;
+                else if (groessenordnungFrage.Answer == false) Groesse = Util.Groessenordnung.Ueber100000Euro;
+                else Groesse = Util.Groessenordnung.NotDefined;
                 // The event is raised on every button change, even when Groesse keeps its value
                 // and no PropertyChanged is raised for it.
                 OnGroessenordnungChanged(new GroessenordnungChangedEventArgs(Groesse));

@@ -41,7 +41,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             // undefined, so categories keep their previous enabled state.
             if (Dauer > 0)
             {
-                if (RepraesentativesJahr != YesNoUndefined.Undefined)
+                if (RepraesentativesJahr != YesNoUndefined.NotDefined)
                 {
                     if (RepraesentativesJahr == YesNoUndefined.Yes)
                     {

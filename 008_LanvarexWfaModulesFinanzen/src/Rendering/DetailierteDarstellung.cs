@@ -11,10 +11,8 @@ using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand;
 using System.Data;
-using Lanvarex.Wfa.Modules.Finanzen.Services;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.BetrieblicherSachaufwand;
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Factory;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
@@ -206,10 +204,10 @@ private static string NoBreakHyphon(string text)
                         var s2 = "";
                         // GetQuestion writes into s1 by ref. The same variable is reused for each
                         // question, so each value is consumed before the next call overwrites it.
-                        DocxBodyElements.GetQuestion(be, "Bedeckungsart", ref s1);
+                        DocxBodyElements.GetQuestion(be, "Bedeckungsart", out s1);
                         dr[0] = s1;
-                        DocxBodyElements.GetQuestion(be, "ZielUG", ref s1);
-                        DocxBodyElements.GetQuestion(be, "ZielDB", ref s2);
+                        DocxBodyElements.GetQuestion(be, "ZielUG", out s1);
+                        DocxBodyElements.GetQuestion(be, "ZielDB", out s2);
                         dr[1] = BedeckungNummern(s1, s2);
                         // A reference whose text starts with "Mehr" is replaced by a fixed label,
                         // regardless of what BedeckungNummern produced for it.
@@ -217,8 +215,8 @@ private static string NoBreakHyphon(string text)
                         {
                             dr[1] = "Mehr als 4 DBs";
                         }
-                        DocxBodyElements.GetQuestion(be, "QuelleUG", ref s1);
-                        DocxBodyElements.GetQuestion(be, "QuelleDB", ref s2);
+                        DocxBodyElements.GetQuestion(be, "QuelleUG", out s1);
+                        DocxBodyElements.GetQuestion(be, "QuelleDB", out s2);
                         dr[2] = BedeckungNummern(s1, s2);
                         if (dr[2].ToString().Trim().StartsWith("Mehr"))
                         {
@@ -229,7 +227,7 @@ private static string NoBreakHyphon(string text)
                         {
                             // Amount questions are numbered from 1 ("Betrag1", "Betrag2", ...),
                             // while year columns are counted from 0.
-                            DocxBodyElements.GetQuestion(be, "Betrag" + (i + 1).ToString(), ref s1);
+                            DocxBodyElements.GetQuestion(be, "Betrag" + (i + 1).ToString(), out s1);
                             dr[i + 3] = s1;
                         }
                         dtBedeckungBundsein.Rows.Add(dr);

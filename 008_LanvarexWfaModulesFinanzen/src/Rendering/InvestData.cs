@@ -3,7 +3,6 @@ using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
-using Ra = Lanvarex.Wfa.Modules.Finanzen.Resources.Assets;
 using Microsoft.Practices.ServiceLocation;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Rendering

@@ -1713,7 +1713,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             sb.Clear();
             b.Add(table);
             string erlaeuterung = "";
-            if (DocxBodyElements.GetQuestion(finanzModel.EUBudget.EUHaushalt, "EU_Haushalt_Erlaeuterung", ref erlaeuterung))
+            if (DocxBodyElements.GetQuestion(finanzModel.EUBudget.EUHaushalt, "EU_Haushalt_Erlaeuterung", out erlaeuterung))
             {
                 b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 b.Add(DocxBodyElements.ErlText(erlaeuterung.Trim()));

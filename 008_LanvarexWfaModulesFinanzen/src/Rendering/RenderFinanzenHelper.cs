@@ -18,8 +18,6 @@ using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Models = Lanvarex.Wfa.Modules.Finanzen.Models;
 using System.Windows;
-using Lanvarex.Wfa.Interfaces.Managers;
-using Task = DocumentFormat.OpenXml.Wordprocessing.Task;
 using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;
 using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
@@ -505,27 +503,27 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                     // then replaced by the total; fewer entries throw here.
                     for (int i = 0; i < anzJahre; i++)
                     {
-                        ertraege[i] = fh.Jahre[i].Ertraege;
-                        aufwendungen[i] = fh.Jahre[i].AufwendungenGesamt;
-                        nettoertraege[i] = fh.Jahre[i].Nettoergebnis;
-                        personalaufwand[i] = fh.Jahre[i].Personalaufwand;
-                        betrieblicherSachaufwand[i] = fh.Jahre[i].BetrieblicherSachaufwand;
-                        werkleistungen[i] = fh.Jahre[i].Werkleistungen;
-                        transferaufwand[i] = fh.Jahre[i].Transferaufwand;
-                        sonstigeAufwendungen[i] = fh.Jahre[i].SonstigeAufwendungen;
+                        ertraege[i] = (double)fh.Jahre[i].Ertraege;
+                        aufwendungen[i] = (double)fh.Jahre[i].AufwendungenGesamt;
+                        nettoertraege[i] = (double)fh.Jahre[i].Nettoergebnis;
+                        personalaufwand[i] = (double)fh.Jahre[i].Personalaufwand;
+                        betrieblicherSachaufwand[i] = (double)fh.Jahre[i].BetrieblicherSachaufwand;
+                        werkleistungen[i] = (double)fh.Jahre[i].Werkleistungen;
+                        transferaufwand[i] = (double)fh.Jahre[i].Transferaufwand;
+                        sonstigeAufwendungen[i] = (double)fh.Jahre[i].SonstigeAufwendungen;
                     }
                     if (!vbaeLimitiert)
                     {
                         // -1 in the year header marks the total column.
                         jahre[anzJahre - 1] = -1;
-                        ertraege[anzJahre - 1] = fh.ErtraegeGesamt;
-                        aufwendungen[anzJahre - 1] = fh.AufwendungenGesamt;
-                        nettoertraege[anzJahre - 1] = fh.NettoergebnisGesamt;
-                        personalaufwand[anzJahre - 1] = fh.PersonalaufwandGesamt;
-                        betrieblicherSachaufwand[anzJahre - 1] = fh.BetrieblicherSachaufwandGesamt;
-                        werkleistungen[anzJahre - 1] = fh.WerkleistungenGesamt;
-                        transferaufwand[anzJahre - 1] = fh.TransferaufwandGesamt;
-                        sonstigeAufwendungen[anzJahre - 1] = fh.SonstigeAufwendungenGesamt;
+                        ertraege[anzJahre - 1] = (double)fh.ErtraegeGesamt;
+                        aufwendungen[anzJahre - 1] = (double)fh.AufwendungenGesamt;
+                        nettoertraege[anzJahre - 1] = (double)fh.NettoergebnisGesamt;
+                        personalaufwand[anzJahre - 1] = (double)fh.PersonalaufwandGesamt;
+                        betrieblicherSachaufwand[anzJahre - 1] = (double)fh.BetrieblicherSachaufwandGesamt;
+                        werkleistungen[anzJahre - 1] = (double)fh.WerkleistungenGesamt;
+                        transferaufwand[anzJahre - 1] = (double)fh.TransferaufwandGesamt;
+                        sonstigeAufwendungen[anzJahre - 1] = (double)fh.SonstigeAufwendungenGesamt;
                     }
 
                     // The DocxBodyElements table methods build one table across calls: the header
@@ -699,24 +697,24 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                     for (int z = 0; z < jahre.Count(); z++)
                     {
                         jahre[z] = finanzModel.LaufendesFinanzjahr + z;
-                        einzahlungen[z] = tmj.Jahre[z].Einzahlungen;
+                        einzahlungen[z] = (double)tmj.Jahre[z].Einzahlungen;
                         if (einzahlungen[z] != 0)
                         {
                             countZahlen = 1;
                         }
-                        auszahlungen[z] = tmj.Jahre[z].Auszahlungen;
+                        auszahlungen[z] = (double)tmj.Jahre[z].Auszahlungen;
                         if (auszahlungen[z] != 0)
                         {
                             countZahlen2 = 1;
                         }
-                        nettofinanzierungsbedarfGesamt[z] = tmj.Jahre[z].Nettofinanzierungsbedarf;
+                        nettofinanzierungsbedarfGesamt[z] = (double)tmj.Jahre[z].Nettofinanzierungsbedarf;
                     }
                     if (!vbaeLimitiert)
                     {
                         jahre[anzJahre - 1] = -1;
-                        einzahlungen[anzJahre - 1] = tmj.EinzahlungenGesamt;
-                        auszahlungen[anzJahre - 1] = tmj.AuszahlungenGesamt;
-                        nettofinanzierungsbedarfGesamt[anzJahre - 1] = tmj.NettofinanzierungsbedarfGesamt;
+                        einzahlungen[anzJahre - 1] = (double)tmj.EinzahlungenGesamt;
+                        auszahlungen[anzJahre - 1] = (double)tmj.AuszahlungenGesamt;
+                        nettofinanzierungsbedarfGesamt[anzJahre - 1] = (double)tmj.NettofinanzierungsbedarfGesamt;
                     }
 
                     {
@@ -902,7 +900,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                     b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                     // Both branches write the same heading, so the size class has no effect on the
                     // output.
-                    if (finanzModel.ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro)
+                    if (finanzModel.ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro)
                     {
                         b.Add(DocxBodyElements.WFAParagraph("82ErlUeberschrL", "- Langfristige finanzielle Auswirkungen"));
                     }
@@ -943,7 +941,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                 if (hasRows)
                 {
                     b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
-                    if (finanzModel.ProfilDesVorhabens.Groesse == Groessenordnung.Ueber100000Euro)
+                    if (finanzModel.ProfilDesVorhabens.Groesse == Util.Groessenordnung.Ueber100000Euro)
                     {
                         b.Add(DocxBodyElements.WFAParagraph("82ErlUeberschrL", "- Langfristige finanzielle Auswirkungen"));
                     }
@@ -1404,7 +1402,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             {
                 if (isAbweichendeKoerperschaft)
                 {
-                    if (DocxBodyElements.GetQuestion(finanzModel.BedeckungErlaeuterungen, "FinanzierungshaushaltGesamtErlaeuterung", ref query))
+                    if (DocxBodyElements.GetQuestion(finanzModel.BedeckungErlaeuterungen, "FinanzierungshaushaltGesamtErlaeuterung", out query))
                     {
                         if (finanzModel.ProjektLaufendeAuswirkungenExist.ProjektExists || finanzModel.ProjektLaufendeAuswirkungenExist.LaufendeAuswirkungenExists)
                         {

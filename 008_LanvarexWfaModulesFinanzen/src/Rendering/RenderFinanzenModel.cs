@@ -716,7 +716,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                 if (finanzModel.Abschluss != null)
                 {
                     string str = "";
-                    if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", ref str))
+                    if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", out str))
                     {
                         b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                         b.Add(DocxBodyElements.ErlText(str));
@@ -817,7 +817,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                     string str = "";
                     if (finanzModel.Abschluss != null)
                     {
-                        if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", ref str))
+                        if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", out str))
                         {
                             b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                             b.Add(DocxBodyElements.ErlText(str));
@@ -1074,7 +1074,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                 string pego = "";
                 if (finanzModel.Abschluss != null)
                 {
-                    if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", ref pego))
+                    if (DocxBodyElements.GetQuestion(finanzModel.Abschluss, "ZusammenfassungVorblatt", out pego))
                     {
                         b.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                         b.Add(DocxBodyElements.ErlText(pego));

@@ -1,5 +1,4 @@
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
-using Lanvarex.Wfa.WfaModuleBase.Util.Constants;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Util
 {

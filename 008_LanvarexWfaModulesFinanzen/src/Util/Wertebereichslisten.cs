@@ -491,7 +491,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Util
         /// </summary>
         public static decimal GetValorisierungsfaktor(int jahrDerTaetigkeit)
         {
-            return (decimal)System.Math.Pow(ConstantValues.Valorisierungsfaktor, jahrDerTaetigkeit - ConstantValues.Valorisierungsbasisjahr);
+            return (decimal)System.Math.Pow(WfaModuleBase.Util.ConstantValues.Valorisierungsfaktor, jahrDerTaetigkeit - WfaModuleBase.Util.ConstantValues.Valorisierungsbasisjahr);
         }
 
         public static Dictionary<int, decimal> GetValorierungsfaktoren()

@@ -1,10 +1,6 @@
-using Lanvarex.Wfa.Infrastructure.DynamicDialog;
 using Lanvarex.Wfa.Interfaces;
-using Lanvarex.Wfa.Interfaces.ExceptionHandling;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Services.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Events;
-using Lanvarex.Wfa.WfaModuleBase.DraftAnalysis;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Views.Behaviours.DragAndDrop;
@@ -179,6 +175,16 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs
             // New items count for "Bund" by default.
             Koerperschaft = "Bund";
             ModelPropertyChangedEvent += AegItemBase_ModelPropertyChangedEvent;
+        }
+
+        public AegItemBase(int number, int laufendesFinanzjahr, int dauer, bool isInProject, bool isRepraesentativesJahr)
+            : this(number, laufendesFinanzjahr, dauer, isInProject, isRepraesentativesJahr, laufendesFinanzjahr)
+        {
+        }
+
+        public AegItemBase(int number, int laufendesFinanzjahr, int dauer, bool isInProject)
+            : this(number, laufendesFinanzjahr, dauer, isInProject, false, laufendesFinanzjahr)
+        {
         }
 
         private void AegItemBase_ModelPropertyChangedEvent(object sender, DataStructures.ClassicEvents.ModelPropertyChangedEventArgs e)

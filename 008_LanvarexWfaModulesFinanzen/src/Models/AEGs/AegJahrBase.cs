@@ -377,7 +377,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs
     /// Creates the item by reflection through a public declared constructor; a missing matching
     /// constructor throws.
     /// </summary>
-    protected virtual AegItemBase CreateNewAegItem(Type elementType, object[] args)
+    protected virtual AegItemBase CreateNewAegItem(Type elementType, params object[] args)
     {
       return (AegItemBase)elementType.InvokeMember(null, BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance | BindingFlags.CreateInstance, null, null, args);
     }

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq.Expressions;
 using System.Reflection;
-using Lanvarex.Wfa.LogService.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

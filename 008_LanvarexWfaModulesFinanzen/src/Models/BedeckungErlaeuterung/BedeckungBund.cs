@@ -14,6 +14,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 using System.Data;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung

@@ -11,6 +11,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Sonstige;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using System.Data;
 using Lanvarex.Wfa.Modules.Finanzen.Util;

@@ -6,7 +6,6 @@ using System.Reflection;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.LogService;
-using Lanvarex.Wfa.Modules.Finanzen.Comparers;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

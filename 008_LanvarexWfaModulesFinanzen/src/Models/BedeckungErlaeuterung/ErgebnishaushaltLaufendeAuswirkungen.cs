@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.LogService.Util;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 

@@ -12,7 +12,6 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Sonstige;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Transferaufwand;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Werkleistungen;
-using Lanvarex.Wfa.WfaModuleBase.Models.AdditionalControls.WriteToExport;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 
 #endregion

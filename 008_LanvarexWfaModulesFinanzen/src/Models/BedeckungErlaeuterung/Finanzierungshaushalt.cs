@@ -8,6 +8,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
 {

@@ -7,6 +7,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 using System;
 using System.Collections.Generic;
 using System.Data;

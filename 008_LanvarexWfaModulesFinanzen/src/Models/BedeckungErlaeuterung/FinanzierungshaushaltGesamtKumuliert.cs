@@ -6,6 +6,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung

@@ -4,13 +4,12 @@ using System.Linq;
 using System.Reflection;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
-using Lanvarex.Wfa.Modules.Finanzen.Models.FolgekostenKalkulation;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Util;
+using ConstantValues = Lanvarex.Wfa.WfaModuleBase.Util.ConstantValues;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
-using Lanvarex.Wfa.Interfaces.Events;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu;
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

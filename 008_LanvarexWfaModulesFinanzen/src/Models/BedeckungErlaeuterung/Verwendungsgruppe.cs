@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using System.Linq.Expressions;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.WfaModuleBase.Validation;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu;
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
 {

@@ -1,6 +1,4 @@
 using System.Linq;
-using Lanvarex.Wfa.Document.Attributes;
-using Lanvarex.Wfa.DocumentXml.Attributes;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Rendering;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

@@ -4,6 +4,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire
 {
     public class GroessenordnungFrage : YesNoUnknownQuestion
     {
+        private const bool YES = true;
+        private const bool NO = false;
+
         public override bool? Answer
         {
             get { return answer; }

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Markup;
-using Lanvarex.Wfa.DataStructures.Interfaces.Logging;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;

@@ -5,7 +5,6 @@ using System.Reflection;
 
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.DataStructures;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 
 

@@ -6,8 +6,7 @@ using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using System.Reflection;
 
-using Lanvarex.Wfa.DataStructures.AuswahllistenAEG;
-using Lanvarex.Wfa.Infrastructure.Logging;
+using static Lanvarex.Wfa.DataStructures.AuswahllistenAEG;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.Modules.Finanzen.Events;

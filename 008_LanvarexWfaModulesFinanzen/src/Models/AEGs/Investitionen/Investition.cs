@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.DataStructures.Implementations.Common;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.Modules.Finanzen.ViewModels.Pages;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using System.Windows;

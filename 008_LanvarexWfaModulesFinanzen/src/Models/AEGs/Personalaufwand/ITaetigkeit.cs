@@ -1,5 +1,3 @@
-using Lanvarex.Wfa.Util;
-using Ra = Lanvarex.Wfa.Modules.Finanzen.Resources.Assets;
 
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand

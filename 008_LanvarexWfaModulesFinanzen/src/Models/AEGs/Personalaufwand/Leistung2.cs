@@ -10,7 +10,6 @@ using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.DataStructures;
 using System.Windows.Controls.Primitives;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Microsoft.Practices.Prism.ViewModel;

@@ -4,7 +4,6 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Reflection;
 using Lanvarex.Wfa.Modules.Finanzen.Events;
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Pbbsa;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;

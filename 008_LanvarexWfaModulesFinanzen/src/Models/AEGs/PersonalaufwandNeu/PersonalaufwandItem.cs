@@ -1,5 +1,4 @@
 using System;
-using Lanvarex.Wfa.Resources;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu
 {

@@ -1,8 +1,7 @@
-using Lanvarex.Wfa.DataStructures.AuswahllistenAEG;
+using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Events;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.ErsterJahresbericht;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels.AEGs;

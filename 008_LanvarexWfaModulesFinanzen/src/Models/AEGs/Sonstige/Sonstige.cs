@@ -14,8 +14,6 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Sonstige
   using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
   using Lanvarex.Wfa.Modules.Finanzen.Properties;
   using System.Diagnostics;
-  using Lanvarex.Wfa.Modules.Finanzen.Repository;
-  using Lanvarex.Wfa.Interfaces.Models.Finanzen;
 
   /// <summary>
   /// Other expenses or income: adds up the individual entries year by year into the

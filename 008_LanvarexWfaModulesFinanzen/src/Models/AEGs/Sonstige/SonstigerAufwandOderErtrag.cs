@@ -1,13 +1,11 @@
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using System.ComponentModel;
 using System.Data;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Interfaces.Haushalte;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Sonstige
 {

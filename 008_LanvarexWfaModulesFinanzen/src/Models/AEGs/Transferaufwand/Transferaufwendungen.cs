@@ -3,8 +3,6 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Transferaufwand
   using System.Linq;
   using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
   using Lanvarex.Wfa.DataStructures.CustomAttributes;
-  using Lanvarex.Wfa.DataStructures.CustomAttributes.Data;
-  using Lanvarex.Wfa.Interfaces.Reports;
   using Lanvarex.Wfa.Modules.Finanzen.Util;
   using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
   using Lanvarex.Wfa.Modules.Finanzen.Properties;

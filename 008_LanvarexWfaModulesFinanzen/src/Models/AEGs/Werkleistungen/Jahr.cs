@@ -6,7 +6,6 @@ using System.Windows;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.DataStructures.MvvmServiceLocator;
 using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
@@ -15,7 +14,6 @@ using Lanvarex.Wfa.DataStructures.CustomAttributes;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Werkleistungen
 {
-    using Lanvarex.Wfa.Modules.Finanzen.Extensions;
 
     [Serializable]
     [DefaultAddableElement(typeof(Werkleistung), DisplayName = "Werkleistung")]

@@ -1,6 +1,5 @@
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.UnvollstaendigeOrdnung;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels.AEGs;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

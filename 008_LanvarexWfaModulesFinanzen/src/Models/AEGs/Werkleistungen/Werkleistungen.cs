@@ -1,5 +1,4 @@
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels.AEGs;
-using Lanvarex.Wfa.Modules.Finanzen.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using System.Linq;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

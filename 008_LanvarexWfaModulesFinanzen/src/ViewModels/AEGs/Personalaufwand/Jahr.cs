@@ -2,14 +2,11 @@ using System.Collections.Specialized;
 using System.ComponentModel.Composition;
 using System.Security.Permissions;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
-using Lanvarex.Wfa.DataStructures.Interfaces.Enumerations;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.ViewModel;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels.AEGs.Personalaufwand
