@@ -440,7 +440,7 @@ namespace Lanvarex.Wfa.DataService
 
 								if (model != null)
 								{
-									model.SaveState = SaveState.UnSaved;
+									model.SaveState = SaveState.Unsaved;
 								}
 							}
 						}
@@ -780,7 +780,7 @@ namespace Lanvarex.Wfa.DataService
 
 								if (model != null)
 								{
-									model.SaveState = SaveState.UnSaved;
+									model.SaveState = SaveState.Unsaved;
 									// The first module is the main module and stays editable.
 									// Later modules with a non-empty exportid are imported parts:
 									// they keep their export id and are opened read-only.
@@ -1215,7 +1215,7 @@ namespace Lanvarex.Wfa.DataService
 
 		private void NotifyFileClosed(string loadLocationToken)
 		{
-			EventAggregator.GetEvent<NotificationEvent>().Publish(new Notification { Category = NotificationCategory.FileOperation, Type = NotificationType.Info, Message = string.Format(Resources.Notification_FileClosed, loadLocationToken) });
+			EventAggregator.GetEvent<NotificationEvent>().Publish(new Notification { Category = NotificationCategory.FileOperation, Type = NotificationType.Information, Message = string.Format(Resources.Notification_FileClosed, loadLocationToken) });
 		}
 
 		private void NotifyFileContentIsNotXml(string loadLocationToken, string optionalMessage = "")

@@ -11,7 +11,8 @@ namespace Lanvarex.Wfa.DataStructures {
         General,
         Shell,
         GeneralWfaModule,
-        WfaModuleSpecific
+        WfaModuleSpecific,
+        FileOperation
     }
 
     public enum NotificationPriority {
