@@ -57,7 +57,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models
 			base.InitializeModel(initializationData);
 
 			//Fragebogen aufbauen
-			Page rootPage = Data;
+			Page rootPage = (Page)Data;
 
 			// direkt an root
 

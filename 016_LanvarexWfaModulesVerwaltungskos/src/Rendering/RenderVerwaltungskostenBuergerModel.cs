@@ -114,12 +114,12 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Rendering
 
             // A plain impact, or no answer at all, yields one empty part, so nothing is printed
             // for this section.
-            if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.Auswirkung] || checkko == "")
+            if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.NichtBetroffen] || checkko == "")
             {
                 doc = new List<OpenXmlElement>[1];
                 doc[0] = new List<OpenXmlElement>();
             }
-            else if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkung])
+            else if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.KeineWesentlichenAuswirkungen])
             {
                 doc = new List<OpenXmlElement>[1];
                 doc[0] = new List<OpenXmlElement>();
@@ -137,7 +137,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Rendering
                 }
 
             }
-            else if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.AuswirkungTested])
+            else if (checkko == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen])
             {
                 // Two parts are created here: the summary goes into doc[0] and the per-obligation
                 // details go into doc[1].

@@ -3,7 +3,6 @@ using Lanvarex.Wfa.WfaModuleBase.Data;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.Interfaces.Controller;
-using Lanvarex.Wfa.Interfaces.Converter.Xml;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Models;
 using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Models.Questionnaire;

@@ -1,7 +1,6 @@
 using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Views.QuickScan;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.WfaModuleBase.Validation;
 using System.ComponentModel;
 using System;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

@@ -13,7 +13,6 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Models
     using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
     using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Properties;
     using DataStructures;
-    using Interfaces.Converter.Xml;
     using Rendering;
 
     /// <summary>

@@ -133,12 +133,12 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Rendering
             string wesKrit = GetQuestion(UnternehmerModel.Auswirkungen, "Auswirkungen_Wes");
             // An unanswered materiality question is treated the same as "Ohne" and produces one
             // empty part.
-            if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.Ohne] || wesKrit == "") // keine Angabe
+            if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.NichtBetroffen] || wesKrit == "") // keine Angabe
             {
                 TheParts = new List<OpenXmlElement>[1];
                 TheParts[0] = new List<OpenXmlElement>();
             }
-            else if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.NeinErl])
+            else if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.KeineWesentlichenAuswirkungen])
             {
                 TheParts = new List<OpenXmlElement>[1];
                 TheParts[0] = new List<OpenXmlElement>();
@@ -158,7 +158,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Rendering
                     TheParts[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 }
             }
-            else if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.Ja])
+            else if (wesKrit == WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen])
             {
                 // Part 1 starts as null and is created only in the detail section below. Callers
                 // must handle a null second part.

@@ -1,7 +1,6 @@
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.ViewModels;
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.DataStructures.Tree;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels;
 
 namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.ViewModels

@@ -40,9 +40,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Views.Questionnaire
         {
             IDialogService dialogService = ServiceLocator.Current.GetInstance<IDialogService>();
 
-            // The captions are passed the other way round, "_Nein" to the yes slot and "_Ja" to
-            // the no slot, so the row is deleted when this call returns true.
-            if(dialogService.ShowYesNoDialog(Properties.Resources.ConfirmDeleteRow, "Aktion bestätigen", button_yes: "_Nein", button_no: "_Ja"))
+            if(dialogService.ShowYesNoDialog(Properties.Resources.ConfirmDeleteRow, "Aktion bestätigen", noButtonText: "_Nein", yesButtonText: "_Ja"))
             {
                 UIElement keyboardFocus = Keyboard.FocusedElement as UIElement;
                 // Focus is moved off the row before it is removed so it does not stay on a control

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using Lanvarex.Wfa.Interfaces.Converter.Xml;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.DataStructures.Wertebereichslisten;
 using Microsoft.Practices.Prism.ViewModel;

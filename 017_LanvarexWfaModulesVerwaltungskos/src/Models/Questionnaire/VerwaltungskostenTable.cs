@@ -10,7 +10,6 @@ using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Converter;
 using Lanvarex.Wfa.DataStructures.Wertebereichslisten;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Converter.Xml;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using Microsoft.Practices.Prism.ViewModel;
 using System;
