@@ -6,14 +6,10 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Rendering;
-using Lanvarex.Wfa.Exceptions;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Models.Pages;
-using Lanvarex.Wfa.Interfaces.Rendering;
-using Lanvarex.Wfa.Interfaces.Presenter;
-using Lanvarex.Wfa.Extensions;
 
 namespace Lanvarex.Wfa.Modules.Umwelt.Models
 {

@@ -1,6 +1,4 @@
 using System.ComponentModel.Composition;
-using Lanvarex.Wfa.Interfaces.Models.Questionnaire.Grundschutz;
-using Lanvarex.Wfa.WfaModuleBase.Models.TMS;
 
 namespace Lanvarex.Wfa.Modules.Umwelt.Models
 {

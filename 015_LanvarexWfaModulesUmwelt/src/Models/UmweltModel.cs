@@ -9,12 +9,9 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Models.Pages;
 using Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Rendering;
-using Lanvarex.Wfa.Exceptions;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Rendering;
-using Lanvarex.Wfa.Interfaces.Presenter;
 using DocumentFormat.OpenXml;
 using System.Windows.Markup;
 
@@ -75,7 +72,7 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models
             EnergieAbfallWes.SubPages.Add(new EnergieAbfall());
 
             questionnaire.SubPages.Add(new SonstigeUmweltauswirkungen());
-            questionnaire.SubPages.Add(new Vorblatt(this));
+            questionnaire.SubPages.Add(new Pages.Vorblatt(this));
         }
 
         /// <summary>

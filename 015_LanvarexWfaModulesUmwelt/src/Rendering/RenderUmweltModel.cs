@@ -16,7 +16,6 @@ using Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Interfaces;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.DataStructures;
-using Microsoft.Practices.Prism.Logging;
 using System.Data;
 
 
