@@ -122,6 +122,17 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Data
 
         #region Allgemeine Daten
 
+        private void AllgemeineDatenXmlModelToModel(GleichstellungModel model, GleichstellungXmlModel xmlModel)
+        {
+            model.AllgemeineDaten.Vorhabensbezeichnung = xmlModel.Vorhabensbezeichnung;
+            model.AllgemeineDaten.Vorhabensart = xmlModel.Vorhabensart;
+            model.AllgemeineDaten.LaufendesFinanzjahr = short.Parse(xmlModel.Laufendes_Finanzjahr);
+
+            model.BaseModuleQuestionFinanz = GetNullableBoolFromString(xmlModel.Abschaetzung_Finanzen);
+            model.BaseModuleQuestionLeistungVerteilung = GetNullableBoolFromString(xmlModel.Abschaetzung_Gleichstellung);
+            model.BaseModuleQuestionArbeitnehmer = GetNullableBoolFromString(xmlModel.Abschaetzung_Arbeit);
+        }
+
         private void AllgemeineDatenModelToXmlModel(GleichstellungModel model, GleichstellungXmlModel xmlModel)
         {
             xmlModel.Vorhabensbezeichnung = model.AllgemeineDaten.Children[0].Value;

@@ -4,9 +4,7 @@ using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Gleichstellung.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Microsoft.Practices.Prism.ViewModel;
-using Lanvarex.Wfa.Utilities;
 using Microsoft.Practices.ServiceLocation;
-using Lanvarex.Wfa.Modules.Makrooekonomie.Service.Renderer;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models
 {

@@ -3,8 +3,6 @@ using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Gleichstellung.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Microsoft.Practices.Prism.ViewModel;
-using Lanvarex.Wfa.Utilities;
-using Lanvarex.Wfa.Modules.Makrooekonomie.Service.Renderer;
 using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.Interfaces.Models;
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models

@@ -57,6 +57,13 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models
             get { return "4000"; }
         }
 
+        public override void InitializeBaseData(IParentElement baseData)
+        {
+            AllgemeineDaten.Vorhabensbezeichnung = baseData.GetQuestion("Vorhabensbezeichnung").Value;
+            AllgemeineDaten.Vorhabensart = baseData.GetQuestion("Vorhabensart").Value;
+            AllgemeineDaten.LaufendesFinanzjahr = short.Parse(baseData.GetQuestion("Laufendes_Finanzjahr").Value);
+        }
+
         #region IWfaModuleRenderDocx
 
         public List<OpenXmlElement>[] GetDocumentParts(DataStructures.RenderDocxCategory Category)
@@ -264,7 +271,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models
         /// </summary>
         private void wesentlicheitsKriterium_AuswirkungenExistsChangedEvent(object sender, Lanvarex.Wfa.WfaModuleBase.Events.EssentialCriterionChangedEventArgs e)
         {
-            if (e.OptionType == WesentlichkeitsKriterium.EnumOptionType.EssentialCriterion)
+            if (e.OptionType == WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen)
             {
                 if (e.ID == "WES_DirekteLeistungen")
                 {

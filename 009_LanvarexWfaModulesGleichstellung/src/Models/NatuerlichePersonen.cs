@@ -5,7 +5,6 @@ using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Gleichstellung.Properties;
 using Lanvarex.Wfa.Modules.Gleichstellung.Util;
-using Lanvarex.Wfa.WfaModuleBase.Util.Questionnaire;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models {
     public class NatuerlichePersonen : ParentElement {

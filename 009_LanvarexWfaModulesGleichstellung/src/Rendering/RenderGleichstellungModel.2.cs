@@ -14,7 +14,6 @@ using Lanvarex.Wfa.WfaModuleBase;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 
 using DocumentFormat.OpenXml;
-using Lanvarex.Wfa.RenderDocx.DocHelper;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models.Questionnaire;
 
@@ -339,7 +338,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering
                     AddParagraphEmpty(elements);
                     // The column captions come from the model, so each table keeps the headings
                     // the user entered for it.
-                    elements.Add(RenderSonstiges(resultTable, model.Sonstiges.Sonstige_Auswirkungen_Tab.Spalte1,
+                    elements.Add(DocxBodyElements.RenderTableFlexibleThreeColumn(resultTable, model.Sonstiges.Sonstige_Auswirkungen_Tab.Spalte1,
                         model.Sonstiges.Sonstige_Auswirkungen_Tab.Spalte2,
                         model.Sonstiges.Sonstige_Auswirkungen_Tab.Spalte3));
                 }

@@ -5,8 +5,6 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Gleichstellung.Properties;
-using Lanvarex.Wfa.Modules.Gleichstellung.Rendering.DataCollectors;
-using Lanvarex.Wfa.Modules.Gleichstellung.Rendering.Tables;
 using Lanvarex.Wfa.RenderDocx;
 using GVL = Lanvarex.Wfa.Modules.Gleichstellung.Util.Wertebereichslisten;
 using WFA = Lanvarex.Wfa.RenderDocx.DocxBodyElements;
@@ -49,7 +47,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering
             // instead of rendering an empty table.
             if (tbl.Rows.Count == 0) return null;
 
-            return RenderSonstiges(tbl, gesundheitBereiche.Answer.Bereich, gesundheitBereiche.Answer.Betroffene,
+            return WFA.RenderTableFlexibleThreeColumn(tbl, gesundheitBereiche.Answer.Bereich, gesundheitBereiche.Answer.Betroffene,
                 gesundheitBereiche.Answer.Quelle);
         }
 

@@ -6,13 +6,11 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.Interfaces;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.RenderDocx;
-using Lanvarex.Wfa.Modules.Base.Rendering.Exs;
 using TableProperties = DocumentFormat.OpenXml.Wordprocessing.TableProperties;
 using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;
 using TableCell = DocumentFormat.OpenXml.Wordprocessing.TableCell;
 using BreakValues = DocumentFormat.OpenXml.Wordprocessing.BreakValues;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
-using Lanvarex.Wfa.Modules.Gleichstellung.Extensions;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering
 {

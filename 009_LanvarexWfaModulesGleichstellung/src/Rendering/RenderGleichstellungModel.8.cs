@@ -4,17 +4,11 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using DocumentFormat.OpenXml.Packaging;
-using Lanvarex.Wfa.DataStructures.Serialization;
-using Lanvarex.Wfa.DataStructures.Types.SA;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing.Wordprocessing;
-using Lanvarex.Wfa.Interfaces.Infrastructure;
 using Lanvarex.Wfa.Infrastructure;
 using System.Diagnostics.Contracts;
 using Microsoft.Practices.Prism.ViewModel;
-using Lanvarex.Wfa.Presentation.ModuleBase;
-using Lanvarex.Wfa.Presentation.DependencyInjection;
-using Lanvarex.Wfa.Modules.Makrooekonomie.Helpers;
 using Lanvarex.Wfa.Modules.Gleichstellung.Properties;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering

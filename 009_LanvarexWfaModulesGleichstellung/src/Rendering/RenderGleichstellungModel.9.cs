@@ -1,5 +1,4 @@
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.Enumerations;
 using Lanvarex.Wfa.Interfaces;
 using Lanvarex.Wfa.Modules.Makrooekonomie;
 using Lanvarex.Wfa.RenderDocx;

@@ -384,5 +384,15 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering
             }
         }
         #endregion
+
+        /// <summary>
+        /// Tabelle Schultypen: Neuanfänge (neuanfaenge = true) bzw. Abschlüsse
+        /// </summary>
+        private static Table RenderTabelleSchule(System.Data.DataTable tab, bool neuanfaenge)
+        {
+            return DocxBodyElements.SimpleTable(new[] { 2578, 2600, 1134, 1134, 1134 },
+                new[] { "Schultyp", "Abschluss", neuanfaenge ? "Neuanfänge" : "Abschlüsse", "Frauen %", "Männer %" }, tab,
+                new[] { "", "", "61aTabTextRechtsb", "61aTabTextRechtsb", "61aTabTextRechtsb" });
+        }
     }
 }

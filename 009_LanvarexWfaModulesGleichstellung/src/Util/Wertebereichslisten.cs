@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Lanvarex.Wfa.DataStructures.Wertebereichslisten;
-using Lanvarex.Wfa.Infrastructure.ExtensionMethods;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Util
 {

@@ -58,7 +58,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.ViewModels
 
 				var title = new Title { ID = element.ID + "_Header_Title", Text = element.Name };
 				// The header title and navigation header follow later renames of the page model.
-				page.Model.PropertyChanged += (s, e) =>
+				((System.ComponentModel.INotifyPropertyChanged)page.Model).PropertyChanged += (s, e) =>
 				{
 					if (e.PropertyName == "Name")
 						title.Text = ((Page)s).Name;
@@ -86,7 +86,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.ViewModels
 				var navigationItem = new NavigationItem();
 				navigationItem.Header = page.ShortName;
 				navigationItem.Page = page;
-				page.Model.PropertyChanged += (s, e) =>
+				((System.ComponentModel.INotifyPropertyChanged)page.Model).PropertyChanged += (s, e) =>
 				{
 					if (e.PropertyName == "ShortName")
 						navigationItem.Header = ((Page)s).ShortName;
@@ -125,9 +125,9 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.ViewModels
 			{
 				if (e.EventSource.GetType() == typeof(WesentlichkeitsKriterium))
 				{
-					// Only option type A switches the sub-pages; the ID must already be
-					// registered, otherwise the dictionary lookup throws.
-					if (((EssentialCriterionChangedEventArgs)e.EventData).OptionType == WesentlichkeitsKriterium.EnumOptionType.A)
+					// Only option type WesentlicheAuswirkungen switches the sub-pages; the ID must
+					// already be registered, otherwise the dictionary lookup throws.
+					if (((EssentialCriterionChangedEventArgs)e.EventData).OptionType == WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen)
 					{
 						// subelemente ein- und ausblenden
 						this.SetAllSubEntriesAvailability(WesentlichkeitsKriterien[((EssentialCriterionChangedEventArgs)e.EventData).ID], ((EssentialCriterionChangedEventArgs)e.EventData).Exists);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Lanvarex.Wfa.Interfaces.Infrastructure.Enum;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Modules.Gleichstellung.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;

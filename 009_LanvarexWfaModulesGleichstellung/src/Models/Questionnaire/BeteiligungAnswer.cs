@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using Microsoft.Practices.Prism.ViewModel;
 using System.Windows;
-using Lanvarex.Wfa.Controls.Helpers;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
 {

@@ -6,7 +6,6 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Interfaces.Models;
 using Microsoft.Practices.Prism.ViewModel;
 using Lanvarex.Wfa.Modules.Gleichstellung.Properties;
-using Lanvarex.Wfa.Controls.Interfaces;
 using System.Windows;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire

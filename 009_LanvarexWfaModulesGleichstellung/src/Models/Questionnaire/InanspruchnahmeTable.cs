@@ -7,7 +7,6 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Microsoft.Practices.Prism.ViewModel;
 
 using Lanvarex.Wfa.Modules.Gleichstellung.Properties;
-using Lanvarex.Wfa.WfaModuleBase.Utils;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
 {

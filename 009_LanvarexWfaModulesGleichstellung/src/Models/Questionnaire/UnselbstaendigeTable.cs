@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using Lanvarex.Wfa.Modules.Gleichstellung.ViewModels;
 using Lanvarex.Wfa.Modules.Gleichstellung.Util;
-using Lanvarex.Wfa.Modules.Gleichstellung.Converters;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 
 namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire

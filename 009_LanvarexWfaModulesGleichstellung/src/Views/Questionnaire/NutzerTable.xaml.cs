@@ -38,7 +38,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Views.Questionnaire
         /// </summary>
         public void DeleteRow(object selectedItem)
         {
-            var confirmed = ServiceLocator.Current.GetInstance<IDialogService>().ShowYesNoDialog(Resources.TabelleLoeschabfrage, "Aktion bestätigen", "_Nein", "_Ja");
+            var confirmed = ServiceLocator.Current.GetInstance<IDialogService>().ShowYesNoDialog(Properties.Resources.TabelleLoeschabfrage, "Aktion bestätigen", "_Nein", "_Ja");
             if (confirmed)
             {
                 // Focus is moved back before the row is removed, so it does not stay on an element
