@@ -5,6 +5,7 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using System.Resources;
 using Lanvarex.Wfa.Modules.Mikrooekonomie.Properties;
 using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
