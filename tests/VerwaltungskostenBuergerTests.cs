@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using CommonServiceLocator;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Controller;
+using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Data;
+using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models;
+using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models.Questionnaire;
+using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Lanvarex.Wpf.Controls;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class VerwaltungskostenBuergerTests : IDisposable
+    {
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly Steuerung controller;
+        private readonly VerwaltungskostenBuergerModel model;
+
+        public VerwaltungskostenBuergerTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            controller = new Steuerung();
+            model = (VerwaltungskostenBuergerModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        private Informationsverpflichtung ErfasseAntrag()
+        {
+            var ivp = (Informationsverpflichtung)model.ivps.AddElement();
+            ivp.Bezeichnung = "Antrag auf Wohnbeihilfe";
+            ((TextQuestion)ivp.GetQuestion("Fundstelle")).Answer = "§ 5 WBG";
+            var gruppierung = (Gruppierung)ivp.AddElement();
+            gruppierung.Bezeichnung = "Mieter/innen";
+            gruppierung.Fallzahl = 200;
+            var tabelle = gruppierung.verwaltungskostenTable;
+            var zeile = (VerwaltungskostenAnswer)tabelle.AddElement();
+            zeile.Taetigkeit = tabelle.PossibleTaetigkeiten.First();
+            zeile.Zeitaufwand = new BigTimeSpan(1, 30);
+            zeile.DirekteKosten = 12.5M;
+            var zweite = (Gruppierung)ivp.AddElement();
+            zweite.Bezeichnung = "Eigentümer/innen";
+            zweite.Fallzahl = 10;
+            zeile = (VerwaltungskostenAnswer)zweite.verwaltungskostenTable.AddElement();
+            zeile.Zeitaufwand = new BigTimeSpan(0, 45);
+            zeile.DirekteKosten = 4M;
+            return ivp;
+        }
+
+        private string[] RenderDocx()
+        {
+            var mem = new MemoryStream();
+            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
+            {
+                var main = doc.AddMainDocumentPart();
+                var parts = model.GetDocumentParts(RenderDocxCategory.FinalDocument);
+                main.Document = new Document(new Body(parts.Where(p => p != null).SelectMany(p => p)));
+                main.Document.Save();
+            }
+            mem.Position = 0;
+            using (var doc = WordprocessingDocument.Open(mem, false))
+                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+        }
+
+        [Fact]
+        public void QuickScanAndObligationsSumTimeAndCostsPerCaseTimesCases()
+        {
+            var schaetzung = model.Auswirkungen.Schaetzung.Answer;
+            schaetzung.Fallzahl = 3;
+            schaetzung.ZeitAufwand = TimeSpan.FromMinutes(90);
+            schaetzung.DirekteKosten = 2.35M;
+            Assert.Equal(4, schaetzung.GesamtZeitAufwand);
+            Assert.Equal(7M, schaetzung.GesamtDirekteKosten);
+            Assert.False(schaetzung.IsResultWesentlich);
+            schaetzung.Fallzahl = 667;
+            Assert.Equal(1000, schaetzung.GesamtZeitAufwand);
+            Assert.False(schaetzung.IsResultWesentlich);
+            schaetzung.Fallzahl = 668;
+            Assert.True(schaetzung.IsResultWesentlich);
+
+            var ivp = ErfasseAntrag();
+            var gruppierung = (Gruppierung)ivp.SubPages[0];
+            Assert.Equal("Einarbeitung in die Informationsverpflichtung", gruppierung.verwaltungskostenTable.Answer[0].Taetigkeit);
+            Assert.Equal("01:30", gruppierung.verwaltungskostenTable.SummeZeit);
+            Assert.Equal(300.0, gruppierung.ZeitaufwandGruppierung);
+            Assert.Equal(2500M, gruppierung.DirekteKostenGruppierung);
+            Assert.Equal(307.5, ivp.ZeitaufwandIVP);
+            Assert.Equal(2540M, ivp.DirekteKostenIVP);
+            Assert.Equal(1, model.ivps.AnzahlIVPs);
+            Assert.Equal(307.5, model.ivps.ZeitaufwandGesamt);
+            Assert.Equal(2540M, model.ivps.DirekteKostenGesamt);
+        }
+
+        [Fact]
+        public void AnObligationGoesThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            model.ActivateModelPropertyChangedEventHandler();
+            model.ExportId = Guid.NewGuid();
+            // As the answer "wesentliche Auswirkungen" to Auswirkungen_Wes does: its option list is
+            // a WPF CollectionView, which does not load under Mono.
+            model.ivps.IsEnabled = true;
+            ErfasseAntrag();
+            model.Auswirkungen.Schaetzung.Answer.Fallzahl = 700;
+            model.Auswirkungen.Schaetzung.Answer.ZeitaufwandStunden = 27;
+            model.Auswirkungen.Schaetzung.Answer.ZeitaufwandMinuten = 15;
+
+            var transformer = new VerwaltungskostenBuergerDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            var loaded = (VerwaltungskostenBuergerModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            Assert.Equal(700, loaded.Auswirkungen.Schaetzung.Answer.Fallzahl);
+            Assert.Equal(new TimeSpan(1, 3, 15, 0), loaded.Auswirkungen.Schaetzung.Answer.ZeitAufwand);
+            var ivp = (Informationsverpflichtung)Assert.Single(loaded.ivps.SubPages);
+            Assert.Equal("Antrag auf Wohnbeihilfe", ivp.Bezeichnung);
+            Assert.Equal("§ 5 WBG", ivp.GetQuestion("Fundstelle").Value);
+            Assert.Equal(new[] { "Mieter/innen", "Eigentümer/innen" }, ivp.SubPages.Cast<Gruppierung>().Select(g => g.Bezeichnung));
+            var zeile = Assert.Single(((Gruppierung)ivp.SubPages[0]).verwaltungskostenTable.Answer);
+            Assert.Equal("Einarbeitung in die Informationsverpflichtung", zeile.Taetigkeit);
+            Assert.Equal(90, zeile.Zeitaufwand.TotalMinutes);
+            Assert.Equal(12.5M, zeile.DirekteKosten);
+            Assert.Equal(307.5, loaded.ivps.ZeitaufwandGesamt);
+            Assert.Equal(2540M, loaded.ivps.DirekteKostenGesamt);
+        }
+
+        [Fact]
+        public void RenderingGivesADocxShowingTheCosts()
+        {
+            ((EssentialCriterionSelectionQuestion)model.Auswirkungen.GetQuestion("Auswirkungen_Wes")).Answer = WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen];
+            ErfasseAntrag();
+
+            var absaetze = RenderDocx();
+
+            Assert.Equal("Auswirkungen auf die Verwaltungskosten für Bürger/innen", absaetze[0]);
+            Assert.Contains(absaetze, a => a.Contains("Antrag auf Wohnbeihilfe") && a.Contains("308") && a.EndsWith("3"));
+            Assert.Contains("Detaillierte Darstellung der Berechnung der Verwaltungskosten für Bürger/innen", absaetze);
+            Assert.Contains(absaetze, a => a.StartsWith("Informationsverpflichtung 1") && a.Contains("§ 5 WBG") && a.EndsWith("3082.540"));
+            Assert.Contains(absaetze, a => a.StartsWith("Personengruppe 1: Mieter/innen") && a.Contains("Verwaltungstätigkeit 1: Einarbeitung in die Informationsverpflichtung") && a.EndsWith("12,503002.500"));
+        }
+
+        [Fact]
+        public void DeletingAnObligationRenumbersTheRestAndAnUnknownOneIsNotFound()
+        {
+            var erste = (Informationsverpflichtung)model.ivps.AddElement();
+            var zweite = model.ivps.AddElement();
+            var dritte = (Informationsverpflichtung)model.ivps.AddElement();
+
+            Assert.Equal(1, model.ivps.DeleteElement(zweite));
+            Assert.Equal(2, dritte.Number);
+            Assert.Equal("Informationsverpflichtung 2", dritte.UserFriendlyName);
+            Assert.Equal(-1, model.ivps.DeleteElement(zweite));
+            Assert.Equal(new[] { erste, dritte }, model.ivps.SubPages);
+        }
+
+        // The controller finds its model type among the assembly's exported types, which include
+        // the WPF views that don't load under Mono; here the model is created directly.
+        private class Steuerung : VerwaltungskostenBuergerController, IWfaModuleController
+        {
+            IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
+            {
+                return new VerwaltungskostenBuergerModel();
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}
