@@ -57,7 +57,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models
                 var isTrue = question.AnswerIndex == 2;
                 foreach (var page in this.SubPages)
                     page.IsEnabled = isTrue;
-                this.Model.OnModelComponentsAvailabilityChanged(null);
+                this.Model.OnModelComponentsAvailabilityChanged();
             }
         }
 
