@@ -4,7 +4,15 @@ namespace Lanvarex.Wfa.DataStructures {
         BaseData,
         ModuleChoiceBlock,
         EUVorhaben,
-        Category2
+        Category2,
+        Question,
+        UserInput,
+        Inputs,
+        Datensatz,
+        Document,
+        Important,
+        Challenging,
+        Basic
     }
 
     public enum NotificationCategory {
