@@ -143,6 +143,13 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Data
 
         #region Allgemeine Daten
 
+        private void AllgemeineDatenXmlModelToModel(MakrooekonomieModel model, MakrooekonomieXmlModel xmlModel)
+        {
+            model.AllgemeineDaten.Vorhabensbezeichnung = xmlModel.Vorhabensbezeichnung;
+            model.AllgemeineDaten.Vorhabensart = xmlModel.Vorhabensart;
+            model.AllgemeineDaten.LaufendesFinanzjahr = short.Parse(xmlModel.Laufendes_Finanzjahr);
+        }
+
         private void AllgemeineDatenModelToXmlModel(MakrooekonomieModel model, MakrooekonomieXmlModel xmlModel)
         {
             // The general data is read by position, so children 0, 1 and 2 must stay the project

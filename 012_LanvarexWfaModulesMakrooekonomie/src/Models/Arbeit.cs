@@ -62,7 +62,7 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Models
             ModelHelper.SetChildrenEnabled(node, Children, 1);
             // An unanswered question gives a null Answer, which is reported as false, so listeners
             // never receive null.
-            OnVertiefendeAbschaetzungChangedEvent(new VertiefendeAbschaetzungChangedEventArgs(node.Answer ?? false));
+            OnVertiefendeAbschaetzungChangedEvent(new VertiefendeAbschaetzungChangedEventArgs(node.Answer ?? false, null));
         }
 
         public event VertiefendeAbschaetzungChangedEventHandler VertiefendeAbschaetzungChangedEvent;

@@ -1,6 +1,4 @@
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.Interfaces.DataStructures;
-using Lanvarex.Wfa.Interfaces.Helpers;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Util;

@@ -12,7 +12,6 @@ using Lanvarex.Wfa.Modules.Makrooekonomie.Util;
 using Lanvarex.Wfa.DataStructures.ClassicEvents;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml;
-using Lanvarex.Wfa.RenderDocx.Common;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Rendering;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models.Xml;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Views;

@@ -16,7 +16,6 @@ using Lanvarex.Wfa.Modules.Makrooekonomie.Util;
 using Lanvarex.Wfa.DataStructures.ClassicEvents;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml;
-using Lanvarex.Wfa.RenderDocx.Common;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Rendering;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models.Xml;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Views;
@@ -167,6 +166,13 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Models
 
         #region Public Methods
         
+        public override void InitializeBaseData(IParentElement baseData)
+        {
+            AllgemeineDaten.Vorhabensbezeichnung = baseData.GetQuestion("Vorhabensbezeichnung").Value;
+            AllgemeineDaten.Vorhabensart = baseData.GetQuestion("Vorhabensart").Value;
+            AllgemeineDaten.LaufendesFinanzjahr = short.Parse(baseData.GetQuestion("Laufendes_Finanzjahr").Value);
+        }
+
         public override void InitializeModel(object initializationData)
         {
             base.InitializeModel(initializationData);
@@ -235,7 +241,7 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Models
         {
             // Only the "effects present" option switches sections; changes to other option types
             // are ignored.
-            if (e.OptionType == WesentlichkeitsKriterium.EnumOptionType.AuswirkungenVorhanden)
+            if (e.OptionType == WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen)
             {
                 // Auf Nachfrage gesetzt
                 if (e.ID == "Nachfrage")

@@ -22,6 +22,26 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Rendering
     {
 
         #region 31 & 32 Arbeitsmarkt 
+        public static void RenderArbeitsmarktAlleKapitel(List<OpenXmlElement> elements, MakrooekonomieModel model)
+        {
+            if (!model.Arbeitsmarkt.IsEmptyNachfrage)
+            {
+                RenderBeschaeftigungsEffekteMannFrau(elements, model);
+                AddParagraphEmpty(elements);
+            }
+
+            string txt = model.Arbeitsmarkt.GetQuestion("AM_AnzahlAuslaenderText").Value;
+            if (StringCheck(txt))
+            {
+                elements.Add(Lanvarex.Wfa.RenderDocx.DocxBodyElements.WFAParagraph("82ErlUeberschrL", Properties.Resources.ArbeitsmarktAnzahlAuslaenderText));
+                elements.Add(Lanvarex.Wfa.RenderDocx.DocxBodyElements.ErlText(txt));
+                AddParagraphEmpty(elements);
+            }
+            RenderFlexibleThreeColumn(elements, ((Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire.FlexibleThreeColumnTable)model.Arbeitsmarkt.GetQuestion("AM_AuswirkungAuslaenderTabelle")).Answer);
+
+            RenderArbeitsmarktKapitel31und32(elements, model);
+        }
+
         /// <summary>
         /// Renders chapters 3.1 and 3.2. Each part appears only when its decision question holds
         /// "true" in any letter case and its text question is enabled.
@@ -97,6 +117,49 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Rendering
 
             elements.Add(Lanvarex.Wfa.RenderDocx.DocxBodyElements.ErlText("Quantitative Auswirkung auf die unselbständig Beschäftigten (in Jahresbeschäftigungsverhältnissen)"));
             elements.Add(RenderTableBeschaeftigungsEffekteMannFrau(model));
+        }
+        private static Table RenderTableBeschaeftigungsEffekteMannFrau(MakrooekonomieModel model)
+        {
+            int jahr0 = model.AllgemeineDaten.LaufendesFinanzjahr;
+            DataTable tab = new DataTable();
+            for (int i = 0; i < 6; i++)
+            {
+                tab.Columns.Add(i.ToString(), typeof(string));
+            }
+            AddJahresZeile(tab, "Frauen", i => ObjToInteger(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.UnselbstaendigeBeschaeftigungFrauen, jahr0, i)));
+            AddJahresZeile(tab, "Männer", i => ObjToInteger(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.UnselbstaendigeBeschaeftigungMaenner, jahr0, i)));
+            AddJahresZeile(tab, "Gesamt", i => ObjToInteger(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.UnselbstaendigeBeschaeftigung, jahr0, i)));
+            return RenderJahresTabelle(tab, string.Empty, jahr0);
+        }
+        private static Table RenderTableGesamtwirtschaftlicheEffekte(MakrooekonomieModel model)
+        {
+            GesamtwirtschaftlicheEffekteAnswer effekte = model.GesamtwirtschaftlicheEffekte.Ausmass.Answer;
+            DataTable tab = new DataTable();
+            for (int i = 0; i < 6; i++)
+            {
+                tab.Columns.Add(i.ToString(), typeof(string));
+            }
+            AddJahresZeile(tab, effekte.WertschoepfungHeader, i => ConvertToValueWithOneKomma(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.Wertschoepfung, effekte.Jahr0, i)));
+            IList<decimal> prozentBip = Util.Auswirkungen.WertschoepfungInProzentDesBIP(model, effekte.Jahr0);
+            AddJahresZeile(tab, effekte.WertschoepfungProzBIPHeader, i => ConvertToValueWithTwoKommas(prozentBip[i]));
+            AddJahresZeile(tab, effekte.ImporteHeader + " *)", i => ConvertToValueWithOneKomma(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.Import, effekte.Jahr0, i)));
+            AddJahresZeile(tab, effekte.BeschaeftigungHeader, i => ObjToInteger(Util.Auswirkungen.MultiplikatorEffekte(model, Util.EnumMultiplikatoren.Beschaeftigung, effekte.Jahr0, i)));
+            return RenderJahresTabelle(tab, effekte.Header, effekte.Jahr0);
+        }
+        private static void AddJahresZeile(DataTable tab, string bezeichnung, Func<int, string> wert)
+        {
+            DataRow row = tab.NewRow();
+            row[0] = bezeichnung;
+            for (int i = 0; i < 5; i++)
+            {
+                row[i + 1] = wert(i);
+            }
+            tab.Rows.Add(row);
+        }
+        private static Table RenderJahresTabelle(DataTable tab, string header, int jahr0)
+        {
+            string[] captions = new string[] { header, "°" + jahr0, "°" + (jahr0 + 1), "°" + (jahr0 + 2), "°" + (jahr0 + 3), "°" + (jahr0 + 4) };
+            return Lanvarex.Wfa.RenderDocx.DocxBodyElements.SimpleTable(new int[] { 2640, 1200, 1200, 1200, 1200, 1200 }, captions, tab);
         }
         private static void AddParagraphEmpty(List<OpenXmlElement> elements)
         {

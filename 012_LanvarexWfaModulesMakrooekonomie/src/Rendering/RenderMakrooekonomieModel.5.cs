@@ -1,9 +1,5 @@
-using Lanvarex.Wfa.Interfaces.DataStructures;
-using Lanvarex.Wfa.Interfaces.Helpers;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.RenderDocx;
-using Lanvarex.Wfa.Util;
-using Lanvarex.Wfa.WfaModuleBase.DataStructures;
 using System;
 
 namespace Lanvarex.Wfa.Modules.Makrooekonomie.Rendering

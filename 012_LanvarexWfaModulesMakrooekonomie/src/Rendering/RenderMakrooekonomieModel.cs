@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.Interfaces.Models.BerechnungsModell;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models;
 using Lanvarex.Wfa.RenderDocx;

@@ -79,11 +79,11 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.ViewModels
                         elementType.IsSubclassOf(typeof(NumberedParentElement)))
             {
                 elementNumber++;
-                result = CreateNewElement(elementType, parentElement.ID, elementNumber);
+                result = CreateNewElement(elementType, new object[] { parentElement.ID, elementNumber });
             }
             else
             {
-                result = CreateNewElement(elementType);
+                result = CreateNewElement(elementType, new object[0]);
             }
 
             // Only ParentElement types are switched to raise model property changes once they are
@@ -196,7 +196,7 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.ViewModels
         }
 
         /// <summary>
-        /// Only criterion changes of option type WirkungImMakrobereich toggle sub-entries. The
+        /// Only criterion changes of option type WesentlicheAuswirkungen toggle sub-entries. The
         /// lookup needs the criterion's ID to have been registered when the pages were created, or
         /// the dictionary throws.
         /// </summary>
@@ -206,7 +206,7 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.ViewModels
             {
                 if (e.EventSource.GetType() == typeof (WesentlichkeitsKriterium))
                 {
-                    if (((EssentialCriterionChangedEventArgs)e.EventData).OptionType == WesentlichkeitsKriterium.EnumOptionType.WirkungImMakrobereich)
+                    if (((EssentialCriterionChangedEventArgs)e.EventData).OptionType == WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen)
                     {
                         // Eintraege entsprechend aendern
                         SetAllSubEntriesAvailability(this.WesentlichkeitsKriterien[((EssentialCriterionChangedEventArgs) e.EventData).ID], ((EssentialCriterionChangedEventArgs) e.EventData).Exists);

@@ -1,5 +1,4 @@
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.DataStructures.DataExchange;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

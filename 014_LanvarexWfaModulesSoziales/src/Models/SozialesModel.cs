@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Lanvarex.Wfa.Infrastructure.Prism.Configuration;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Soziales.Rendering;
@@ -11,12 +10,12 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.LogService.Logging;
 using System.Resources;
 using Lanvarex.Wfa.Modules.Soziales.Properties;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using System.ComponentModel;
+using Vorblatt = Lanvarex.Wfa.WfaModuleBase.Models.Pages.Vorblatt;
 
 namespace Lanvarex.Wfa.Modules.Soziales.Models
 {

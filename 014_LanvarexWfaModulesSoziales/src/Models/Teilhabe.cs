@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.DataStructures.DataExchange;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

@@ -5,16 +5,11 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.Modules.Makrooekonomie.Models.Year;
 using DocumentFormat.OpenXml.Drawing;
-using Lanvarex.Wfa.Controls.Ampel;
 using DocumentFormat.OpenXml.Vml;
-using Orientation = DocumentFormat.OpenXml.Wordprocessing.Orientation;
 using PageMargin = DocumentFormat.OpenXml.Wordprocessing.PageMargin;
 using Run = DocumentFormat.OpenXml.Wordprocessing.Run;
 using RunProperties = DocumentFormat.OpenXml.Wordprocessing.RunProperties;
-using SdtRunPr = Lanvarex.Wfa.Modules.Soziales.Models.SdtRunPr;
-using SdtRunProperties = Lanvarex.Wfa.Modules.Soziales.Models.SdtRunProperties;
 
 namespace Lanvarex.Wfa.Modules.Soziales.Rendering
 {
@@ -24,6 +19,17 @@ namespace Lanvarex.Wfa.Modules.Soziales.Rendering
         /// Shared by all static members of this partial class.
         /// </summary>
         private static ParentElement msimulation;
+
+        public static System.Collections.Generic.List<OpenXmlElement> RenderTabelleNeu(ParentElement simulation)
+        {
+            var elements = new System.Collections.Generic.List<OpenXmlElement>();
+            elements.Add(DocxBodyElements.ParaHochformat());
+            Util.ErgebnisDokumentAbschnittIstMomentanAufQuervormatGestellt = true;
+            elements.Add(DocxBodyElements.WFAParagraph("82ErlUeberschrL", "Auswirkungen auf die Pro-Kopf-Nettoeinkommen der Europa-2020-Sozialzielgruppe"));
+            elements.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
+            elements.Add(RenderTable(simulation));
+            return elements;
+        }
 
         // Wert zu einem jeweiligen Element holen
         private static string Value(string ID)

@@ -114,7 +114,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.ViewModels {
                     NotificationEvent evt = EventAggregator.GetEvent<NotificationEvent>();
                     evt.Publish(new Notification
                     {
-                        Category = NotificationCategory.Application,
+                        Category = NotificationCategory.GeneralWfaModule,
                         Type = NotificationType.Warning,
                         Message = string.Format(Resources.Notification_UnknownXmlFile)
                     });
@@ -140,7 +140,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.ViewModels {
                     // The completion notice is published even when no question matched any node.
                     NotificationEvent evt = EventAggregator.GetEvent<NotificationEvent>();
                     evt.Publish(new Notification {
-                        Category = NotificationCategory.Application,
+                        Category = NotificationCategory.GeneralWfaModule,
                         Type = NotificationType.Warning,
                         Message = string.Format(Resources.Notification_XmlFileImported)
                     });

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lanvarex.Wfa.WfaModuleBase.Models;
-using Lanvarex.Wfa.WfaModuleBase.Models.ListProviders;
-using Lanvarex.Wfa.WfaModuleBase.Models.Validators;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wfa.WfaModuleBase.helper;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Properties;
 
 namespace Lanvarex.Wfa.Modules.Makrooekonomie.Models.Questionnaire

@@ -1,6 +1,4 @@
 using Lanvarex.Wfa.WfaModuleBase.Models;
-using Lanvarex.Wfa.WfaModuleBase.Models.Validators;
-using Lanvarex.Wfa.WfaModuleBase.APIService;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 

@@ -39,5 +39,10 @@ namespace Lanvarex.Wfa.Modules.Soziales.Models.Questionnaire
             
 
         }
+
+        public override string Value
+        {
+            get { return Answer.ToString(); }
+        }
     }
 }

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Modules.Soziales.Data;
+using Lanvarex.Wfa.Modules.Soziales.Models;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Xunit;
+using Projekt = Lanvarex.Wfa.Tests.MakrooekonomieTests.Projekt;
+using Attrappe = Lanvarex.Wfa.Tests.MakrooekonomieTests.Attrappe;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class SozialesTests : IDisposable
+    {
+        private readonly Projekt projekt = new Projekt();
+        // Under Mono the controller can't list its assembly's types (they include the WPF views), so
+        // it hands out the module's model directly.
+        private readonly IWfaModuleController controller = Attrappe.Von<IWfaModuleController>((methode, args) => new SozialesModel());
+
+        public void Dispose()
+        {
+            projekt.Dispose();
+        }
+
+        private static Page Mikrosimulation(SozialesModel model)
+        {
+            return ((Page)model.Data).SubPages.OfType<Europa2020>().Single().SubPages[0];
+        }
+
+        /// <summary>
+        /// The Europe 2020 target group is assessed with the microsimulation: 1200 people (700
+        /// women, 500 men) see their income change, 42 men of the whole population less income.
+        /// </summary>
+        private SozialesModel BeantworteterSoziales()
+        {
+            var model = (SozialesModel)controller.CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+            model.BaseModule = projekt.Basis;
+            model.ExportId = Guid.NewGuid();
+            ((WfaModuleChoiceQuestion)model.AllgemeineDaten.GetQuestion("Abschaetzung_EU2020Sozialzielgruppe")).Answer = true;
+            model.InitializeBaseData(null);
+            model.ActivateModelPropertyChangedEventHandler();
+            var wesentlich = (EssentialCriterionSelectionQuestion)((Page)model.Data).SubPages.OfType<Europa2020>().Single().GetQuestion("Europa2020_Wes");
+            wesentlich.Answer = wesentlich.PossibleAnswers[2];
+            var simulation = Mikrosimulation(model);
+            ((YesNoUnknownQuestion)simulation.GetQuestion("Mikrosimulation_YesNo")).Answer = true;
+            ((IntegerQuestion)simulation.GetQuestion("ArmutsgefaehrdetAenderungGesamt")).Answer = 1200;
+            ((IntegerQuestion)simulation.GetQuestion("ArmutsgefaehrdetAenderungFrauen")).Answer = 700;
+            ((IntegerQuestion)simulation.GetQuestion("ArmutsgefaehrdetAenderungMaenner")).Answer = 500;
+            ((IntegerQuestion)simulation.GetQuestion("GesamtbevoelkerungVerringerungMaenner")).Answer = 42;
+            ((TextQuestion)simulation.GetQuestion("ArmutsgefaehrdeteText")).Answer = "Weniger Haushalte unter der Schwelle";
+            return model;
+        }
+
+        [Fact]
+        public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            var model = BeantworteterSoziales();
+            var transformer = new SozialesDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+
+            var loaded = (SozialesModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            var simulation = Mikrosimulation(loaded);
+            Assert.True(simulation.IsEnabled);
+            Assert.Equal("True", simulation.GetQuestion("Mikrosimulation_YesNo").Value);
+            Assert.Equal(new[] { "1200", "700", "500", "42" }, new[] { "ArmutsgefaehrdetAenderungGesamt", "ArmutsgefaehrdetAenderungFrauen", "ArmutsgefaehrdetAenderungMaenner", "GesamtbevoelkerungVerringerungMaenner" }.Select(id => simulation.GetQuestion(id).Value));
+            Assert.Equal("Weniger Haushalte unter der Schwelle", simulation.GetQuestion("ArmutsgefaehrdeteText").Value);
+        }
+
+        [Fact]
+        public void RenderingTakesTheLabourMarketFromTheMakrooekonomieModuleOfTheSameProject()
+        {
+            var model = BeantworteterSoziales();
+            var makro = projekt.BeantworteterMakro();
+            projekt.Geladen.Add(model);
+            projekt.Geladen.Add(makro);
+
+            var text = MakrooekonomieTests.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
+
+            Assert.Contains("Weniger Haushalte unter der Schwelle", text);
+            Assert.Contains("Auswirkungen auf den Arbeitsmarkt", text);
+            Assert.Contains("Frauen|34|101|67|0|0", text);
+            // With Soziales loaded for the same project, Makrooekonomie leaves its labour market
+            // chapter to it.
+            var makroText = MakrooekonomieTests.Docx(makro.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
+            Assert.DoesNotContain("Auswirkungen auf den Arbeitsmarkt via Objekt Modell", makroText);
+            Assert.DoesNotContain("Frauen|34|101|67|0|0", makroText);
+        }
+
+        [Fact]
+        public void TheEuropa2020TableShowsEachFigureInItsGroupAndAZeroForEachMissingOne()
+        {
+            var model = BeantworteterSoziales();
+            projekt.Geladen.Add(model);
+            projekt.Geladen.Add(projekt.BeantworteterMakro());
+
+            var tabelle = MakrooekonomieTests.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).Single(t => t[0].EndsWith("Zahl der Personen mit einer"));
+
+            Assert.Equal(9, tabelle.Length);
+            Assert.Equal(new[] { "1.200", "700", "500", "0", "0", "0", "0", "0", "0" }, tabelle[3].Split('|').Skip(1));
+            Assert.Equal(new[] { "0", "0", "0", "0", "0", "0", "0", "0", "42" }, tabelle[8].Split('|').Skip(1));
+        }
+
+        [Fact]
+        public void LabourMarketDataCountsOnlyWhileTheMakrooekonomieModuleOfTheProjectIsLoaded()
+        {
+            var model = (SozialesModel)controller.CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+            model.BaseModule = projekt.Basis;
+            projekt.Geladen.Add(model);
+            var frage = ((Page)model.Data).SubPages.OfType<Arbeitsbedingungen>().Single().GetQuestion("MakroArbeitsmarktExists");
+
+            Assert.Equal("False", frage.Value);
+            Assert.Empty(Assert.Single(model.GetDocumentParts(RenderDocxCategory.FinalDocument)));
+
+            projekt.Geladen.Add(projekt.BeantworteterMakro());
+            Assert.Equal("True", frage.Value);
+        }
+    }
+}
