@@ -64,14 +64,14 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
             get { return WertebereichsListenQuestions[0].IsEmpty && WertebereichsListenQuestions[1].IsEmpty && WertebereichsListenQuestions[2].IsEmpty && WertebereichsListenQuestions[3].IsEmpty; }
         }
 
-        public ObservableCollection<Massnahme> PossibleMassnahmen
+        public ObservableCollection<Lanvarex.Wfa.DataStructures.Wertebereichslisten.Massnahme> PossibleMassnahmen
         {
             get
             {
                 // An entry passes a level if its id matches the current answer or is 0 or 1, so
                 // entries carrying 0 or 1 stay visible for every selection. Single throws if the
                 // question ID is missing or duplicated.
-                return new ObservableCollection<Massnahme>(WertebereichslistenManager.Massnahmen.Where(item => ((item.Wirkungsziel_Id == WertebereichsListenQuestions.Single(q => q.ID == "Wirkungsziel").Answer.Id) || (item.Wirkungsziel_Id == 0) || (item.Wirkungsziel_Id == 1))
+                return new ObservableCollection<Lanvarex.Wfa.DataStructures.Wertebereichslisten.Massnahme>(WertebereichslistenManager.Massnahmen.Where(item => ((item.Wirkungsziel_Id == WertebereichsListenQuestions.Single(q => q.ID == "Wirkungsziel").Answer.Id) || (item.Wirkungsziel_Id == 0) || (item.Wirkungsziel_Id == 1))
                     && ((item.Untergliederung_Id == WertebereichsListenQuestions.Single(q => q.ID == "Untergliederung").Answer.Id) || (item.Untergliederung_Id == 0) || (item.Untergliederung_Id == 1))
                     && ((item.Res_id == WertebereichsListenQuestions.Single(q => q.ID == "Ressort").Answer.Id) || (item.Res_id == 0) || (item.Res_id == 1))));
             }

@@ -9,7 +9,6 @@ using Lanvarex.Wfa.Modules.Basis.Models;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.WfaModuleBase.Services;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using System.Reflection;
 using Microsoft.Practices.ServiceLocation;
@@ -17,13 +16,11 @@ using Lanvarex.Wfa.Modules.Basis.Events;
 using Lanvarex.Wfa.Modules.Basis.Util;
 using Lanvarex.Wfa.Modules.Basis.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
-using Common.Commanding;
 using Lanvarex.Wfa.RenderDocx;
 using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.Modules.Basis.Rendering;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.DialogService;
-using Lanvarex.Wfa.Controls.UserControls.Attachments;
 
 namespace Lanvarex.Wfa.Modules.Basis.Models
 {
@@ -107,7 +104,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
             // Only answer changes matter; other property changes need no propagation.
             if (e.PropertyName != "Answer") return;
 
-            if ((e.Model as ModelBase).Category == ModelCategory.WfaModuleChoiceQuestion)
+            if ((e.Model as ModelBase).Category == ModelCategory.ModuleChoiceBlock)
             {
                 // Set while DeleteModules reverts a declined answer, so the revert does not create
                 // modules again or reopen the dialog.
@@ -312,7 +309,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
         public void HandleBaseDataAreAboutToBeProcessed()
         {
             // unlocking every module choice question before collecting Basedata
-            foreach (var question in Abschaetzung.Questions.Where(item => item.Category == ModelCategory.WfaModuleChoiceQuestion))
+            foreach (var question in Abschaetzung.Questions.Where(item => item.Category == ModelCategory.ModuleChoiceBlock))
             {
                 question.IsEnabled = true;
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Xml.Linq;
-using Lanvarex.Wfa.Controls.UserFeedback;
 using Lanvarex.Wfa.DataStructures.Wertebereichslisten;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;

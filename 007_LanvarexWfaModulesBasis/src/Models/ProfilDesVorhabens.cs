@@ -9,11 +9,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
     using System.Windows.Data;
     using Lanvarex.Wfa.DataStructures;
     using Lanvarex.Wfa.DataStructures.ClassicEvents;
-    using Lanvarex.Wfa.EventAggregation;
     using Lanvarex.Wfa.Infrastructure;
-    using Lanvarex.Wfa.Infrastructure.DependencyInjection;
-    using Lanvarex.Wfa.Infrastructure.ExtensionMethods;
-    using Lanvarex.Wfa.Interfaces.LogService;
     using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
     using Lanvarex.Wfa.Modules.Basis.Events;
     using Lanvarex.Wfa.Modules.Basis.Models.Questionnaire;

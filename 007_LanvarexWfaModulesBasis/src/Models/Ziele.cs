@@ -8,7 +8,6 @@ using Lanvarex.Wfa.Modules.Basis.ClassicEvents;
 using Lanvarex.Wfa.Modules.Basis.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models;
-using Lanvarex.Wfa.DataStructures.Interfaces.Services;
 
 
 using Lanvarex.Wfa.DataStructures.CustomAttributes;

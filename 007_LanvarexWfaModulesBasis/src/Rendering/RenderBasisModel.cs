@@ -10,6 +10,7 @@ using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Modules.Basis.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.RenderDocx;
+using Vorblatt = Lanvarex.Wfa.RenderDocx.Vorblatt;
 using System.Data;
 
 using Lanvarex.Wfa.Modules.Basis;
@@ -32,7 +33,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
 
             // The short-form assessment has its own layout and does not run any of the steps
             // below.
-            if (Category == RenderDocxCategory.WFALight)
+            if (Category == RenderDocxCategory.FinalWfaLightDocument)
             {
                 return GetDocumentPartsWFALight(model);
             
@@ -53,7 +54,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
 
             // eurecht becomes true when the project type is listed among the EU project types. It
             // only changes the first label of the header table.
-            string[] EUVor = VorhabensartQuestion.GetEUVorhabensarten();
+            string[] EUVor = VorhabensartQuestion.GetEUVorhabensarten().ToArray();
 
             // The comparison is exact and case-sensitive; the loop stops at the first match.
             foreach (string str in EUVor)
@@ -467,11 +468,11 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
                         string strWirkungsziel = "";
                         string strMassnahme = "";
 
-                        // Each field stays "" when its question is missing, because the ref
-                        // arguments start as "".
-                        DocxBodyElements.GetQuestion(ang, "Untergliederung", ref strUntergliederung);
-                        DocxBodyElements.GetQuestion(ang, "Wirkungsziel", ref strWirkungsziel);
-                        DocxBodyElements.GetQuestion(ang, "Massnahme", ref strMassnahme);
+                        // Each field is "" when its question is missing, because GetQuestion
+                        // sets the out arguments to "".
+                        DocxBodyElements.GetQuestion(ang, "Untergliederung", out strUntergliederung);
+                        DocxBodyElements.GetQuestion(ang, "Wirkungsziel", out strWirkungsziel);
+                        DocxBodyElements.GetQuestion(ang, "Massnahme", out strMassnahme);
 
                         // br records that at least one entry was answered. ba records that at
                         // least one entry names a real contribution. For example, two entries that
@@ -657,7 +658,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
                                 // strAnzeige is reused here. The heading has already been added,
                                 // so it is overwritten only when the Beschreibung question is
                                 // found.
-                                if (DocxBodyElements.GetQuestion(z, "Beschreibung", ref strAnzeige))
+                                if (DocxBodyElements.GetQuestion(z, "Beschreibung", out strAnzeige))
                                 {
                                     result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                                     result[0].Add(DocxBodyElements.ErlText("Beschreibung des Ziels:"));
@@ -1214,7 +1215,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
 
             #region Problemanalyse
 
-            if (DocxBodyElements.GetQuestion(model.WfaLight, "Problemanalyse", ref strT))
+            if (DocxBodyElements.GetQuestion(model.WfaLight, "Problemanalyse", out strT))
             {
                 result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 result[0].Add(DocxBodyElements.WFAParagraph("81ErlUeberschrZ", "Problemanalyse"));
@@ -1224,7 +1225,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
 
             #region Ziele
 
-            if (DocxBodyElements.GetQuestion(model.WfaLight, "Ziele", ref strT))
+            if (DocxBodyElements.GetQuestion(model.WfaLight, "Ziele", out strT))
             {
                 result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 result[0].Add(DocxBodyElements.WFAParagraph("81ErlUeberschrZ", "Ziel(e)"));
@@ -1233,7 +1234,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
             #endregion
             #region Maßnahmen
 
-            if (DocxBodyElements.GetQuestion(model.WfaLight, "Massnahmen", ref strT))
+            if (DocxBodyElements.GetQuestion(model.WfaLight, "Massnahmen", out strT))
             {
                 result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 result[0].Add(DocxBodyElements.WFAParagraph("81ErlUeberschrZ", "Inhalt"));
@@ -1260,9 +1261,9 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
                         string strWirkungsziel = "";
                         string strMassnahme = "";
 
-                        DocxBodyElements.GetQuestion(ang, "Untergliederung", ref strUntergliederung);
-                        DocxBodyElements.GetQuestion(ang, "Wirkungsziel", ref strWirkungsziel);
-                        DocxBodyElements.GetQuestion(ang, "Massnahme", ref strMassnahme);
+                        DocxBodyElements.GetQuestion(ang, "Untergliederung", out strUntergliederung);
+                        DocxBodyElements.GetQuestion(ang, "Wirkungsziel", out strWirkungsziel);
+                        DocxBodyElements.GetQuestion(ang, "Massnahme", out strMassnahme);
 
                         if (strUntergliederung != "" || strWirkungsziel != "")
                         {
@@ -1330,7 +1331,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
             #endregion Vorblatt
             #region ANMERKUNGEN-AUSWIRKUNGEN
 
-            if (DocxBodyElements.GetQuestion(model.WfaLight, "AnmerkungenAuswirkungen", ref strT))
+            if (DocxBodyElements.GetQuestion(model.WfaLight, "AnmerkungenAuswirkungen", out strT))
             {
                 result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                 result[0].Add(DocxBodyElements.WFAParagraph("82ErlUeberschrL", "Anmerkungen zu sonstigen, nicht wesentlichen Auswirkungen:"));
@@ -1346,7 +1347,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
 
                 #region RECHTSVORSCHRIFTEN-EU
 
-                if (DocxBodyElements.GetQuestion(model.WfaLight, "RechtsvorschriftenEU", ref strT))
+                if (DocxBodyElements.GetQuestion(model.WfaLight, "RechtsvorschriftenEU", out strT))
                 {
                     result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                     result[0].Add(DocxBodyElements.WFAParagraph("81ErlUeberschrZ", "Verhältnis zu den Rechtsvorschriften der Europäischen Union"));
@@ -1355,7 +1356,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
                 #endregion RECHTSVORSCHRIFTEN-EU
                 #region NORMERZEUGUNGSVERFAHREN
 
-                if (DocxBodyElements.GetQuestion(model.WfaLight, "Normerzeugungsverfahren", ref strT))
+                if (DocxBodyElements.GetQuestion(model.WfaLight, "Normerzeugungsverfahren", out strT))
                 {
 
                     result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
@@ -1365,7 +1366,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Rendering
                 #endregion NORMERZEUGUNGSVERFAHREN
                 #region DATENSCHUTZ-FOLGENABSCHAETZUNG
 
-                if (DocxBodyElements.GetQuestion(model.WfaLight, "DatenschutzFolgenabschaetzung", ref strT))
+                if (DocxBodyElements.GetQuestion(model.WfaLight, "DatenschutzFolgenabschaetzung", out strT))
                 {
                     result[0].Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                     result[0].Add(DocxBodyElements.WFAParagraph("81ErlUeberschrZ", "Datenschutz-Folgenabschätzung gem. Art 35 EU-Datenschutz-Grundverordnung"));

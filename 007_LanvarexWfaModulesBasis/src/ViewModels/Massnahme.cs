@@ -11,9 +11,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Microsoft.Practices.Prism.Events;
-using Lanvarex.Wfa.Controls.Statements.TracingControls;
 using Lanvarex.Wfa.Infrastructure;
-using Lanvarex.Wfa.DataStructures.Utilities;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 
 
@@ -46,7 +44,7 @@ namespace Lanvarex.Wfa.Modules.Basis.ViewModels
             }
         }
 
-        public DelegateCommand<Ziel> CheckboxCommand
+        public DelegateCommand<Models.Ziel> CheckboxCommand
         {
             get;
             protected set;
@@ -60,7 +58,7 @@ namespace Lanvarex.Wfa.Modules.Basis.ViewModels
             {
                 ExecuteAddMassnahme();
             }
-            CheckboxCommand = new DelegateCommand<Ziel>(ExecuteCheckboxCommand);
+            CheckboxCommand = new DelegateCommand<Models.Ziel>(ExecuteCheckboxCommand);
         }
 
 
@@ -68,7 +66,7 @@ namespace Lanvarex.Wfa.Modules.Basis.ViewModels
         /// Toggles the goal's membership; selecting a goal clears the consistency error, while
         /// deselecting leaves it as it is.
         /// </summary>
-        private void ExecuteCheckboxCommand(Ziel ziel)
+        private void ExecuteCheckboxCommand(Models.Ziel ziel)
         {
             var massnahme = (Models.Massnahme)Model;
             if (massnahme.ListeDerZiele.Contains(ziel))

@@ -9,7 +9,6 @@ using Lanvarex.Wfa.Infrastructure.Events;
 using Microsoft.Practices.Prism.Commands;
 using System.Linq;
 using Microsoft.Practices.Prism.Events;
-using Lanvarex.Wfa.Controls.Statements.TracingControls;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.Modules.Basis.ClassicEvents;
 using Lanvarex.Wfa.Modules.Basis.Events;

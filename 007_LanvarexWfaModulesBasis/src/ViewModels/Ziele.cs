@@ -59,7 +59,7 @@ namespace Lanvarex.Wfa.Modules.Basis.ViewModels
 
         protected virtual void ExecuteShowHelpAddZiel()
         {
-            Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire.Hilfe hilfe = new Hilfe();
+            Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire.Hilfe hilfe = new Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire.Hilfe();
             hilfe.ShowHelpText(Lanvarex.Wfa.Modules.Basis.Properties.Resources.AddZiel_HelpText);
         }
 

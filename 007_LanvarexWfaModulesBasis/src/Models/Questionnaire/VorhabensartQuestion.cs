@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Data;
 using Lanvarex.Wfa.Modules.Basis.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Lanvarex.Wpf.Prism.Controls.Extensions;
  
 namespace Lanvarex.Wfa.Modules.Basis.Models.Questionnaire
 {
