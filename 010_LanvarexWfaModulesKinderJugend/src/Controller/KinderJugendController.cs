@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.WfaModuleBase.Controller;
 using Microsoft.Practices.Prism.MefExtensions.Modularity;
-using Lanvarex.Wfa.DataStructures.GeneratedIdGroups;
 
 namespace Lanvarex.Wfa.Modules.KinderJugend.Controller
 {

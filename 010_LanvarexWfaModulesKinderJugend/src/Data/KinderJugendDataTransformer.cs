@@ -1,8 +1,6 @@
 using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces;
-using Lanvarex.Wfa.Interfaces.Model;
-using Lanvarex.Wfa.Interfaces.Model.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Data;
 using Lanvarex.Wfa.Interfaces.Controller;
 

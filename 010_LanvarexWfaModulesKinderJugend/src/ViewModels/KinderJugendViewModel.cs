@@ -1,6 +1,5 @@
 namespace Lanvarex.Wfa.Modules.KinderJugend.ViewModels
 {
-    using Lanvarex.Wfa.WfaModuleBase.ModuleSpecific;
     using Lanvarex.Wfa.WfaModuleBase.ViewModels;
     using Lanvarex.Wfa.WfaModuleBase.Views;
     using Lanvarex.Wfa.Interfaces.Models;

@@ -4,15 +4,10 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.MefExtensions.Modularity;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.ViewModel;
-using Lanvarex.Wfa.Interfaces.Constants;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
-using Lanvarex.Wfa.Interfaces.Models.DocxRendering;
 using Lanvarex.Wfa.DataStructures;
-using Lanvarex.Wfa.DataStructures.Manifest;
 using Lanvarex.Wfa.WfaModuleBase.Controller;
-using Lanvarex.Wfa.WfaModuleBase.DataSource;
-using Lanvarex.Wfa.WfaModuleBase.Modularity.Loader;
 
 namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Controller
 {

@@ -9,6 +9,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.RenderDocx;
 using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+using Position = Lanvarex.Wfa.Modules.Konsumentenschutz.Models.Position;
 using WfaParagraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
 using WfaRun = DocumentFormat.OpenXml.Wordprocessing.Run;
 using WfaRunProperties = DocumentFormat.OpenXml.Wordprocessing.RunProperties;
@@ -60,7 +61,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
             // Answers are lowercased before comparison, so a stored choice matches whatever its
             // capitalisation. An answer that matches neither phrase renders nothing for that
             // section.
-            string verhaeltnisWes = getAnswerById(verhaeltnis.Children, @"Verhaeltnis_Wes").ToLower();
+            string verhaeltnisWes = getWesentlichkeitById(verhaeltnis.Children, @"Verhaeltnis_Wes").ToLower();
             // For the relationship-to-business section, "keine wesentlichen auswirkungen" only
             // counts when an explanation text was given, since RenderVerhaeltnis then prints
             // nothing without one.
@@ -70,7 +71,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
             else if (verhaeltnisWes == "wesentliche auswirkungen")
                 wesentlich = true;
             
-            string finWes = getAnswerById(finAuswirkungen.Children, @"Finanzielle_Auswirkungen_Wes").ToLower();
+            string finWes = getWesentlichkeitById(finAuswirkungen.Children, @"Finanzielle_Auswirkungen_Wes").ToLower();
             // Both choices set the flag here even without an explanation. A "keine" answer with no
             // text can still start the chapter and leave only heading and spacing, which the
             // two-element check then removes.
@@ -79,7 +80,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
             else if (finWes == "wesentliche auswirkungen")
                 wesentlich = true;
 
-            string gesWes = getAnswerById(gesundSicherheit.Children, @"Gesundheit_Sicherheit_Wes").ToLower();
+            string gesWes = getWesentlichkeitById(gesundSicherheit.Children, @"Gesundheit_Sicherheit_Wes").ToLower();
             if (gesWes == "keine wesentlichen auswirkungen")
                 wesentlich = true;
             else if (gesWes == "wesentliche auswirkungen")
@@ -169,7 +170,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
         /// </summary>
         private static void RenderGesundheitSicherheit(List<OpenXmlElement> elements, KonsumentenschutzModel model)
         {
-            string gesWes = getAnswerById(gesundSicherheit.Children, @"Gesundheit_Sicherheit_Wes").ToLower();
+            string gesWes = getWesentlichkeitById(gesundSicherheit.Children, @"Gesundheit_Sicherheit_Wes").ToLower();
             if (gesWes == "keine wesentlichen auswirkungen")
             {
                 AddUnwesentlicheAuswirkungen(elements, gesundSicherheit.Children, @"Das Vorhaben hat keine wesentlichen Auswirkungen auf Gesundheit und Sicherheit der Verbraucherinnen/Verbraucher.", @"Gesundheit_Sicherheit_Txt", @"Auswirkungen auf Gesundheit und Sicherheit der Verbraucherinnen/Verbraucher");
@@ -254,7 +255,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
         /// </summary>
         private static void RenderFinanzielleAuswirkungen(List<OpenXmlElement> elements, KonsumentenschutzModel model)
         {
-            string finWes = getAnswerById(finAuswirkungen.Children, @"Finanzielle_Auswirkungen_Wes").ToLower();
+            string finWes = getWesentlichkeitById(finAuswirkungen.Children, @"Finanzielle_Auswirkungen_Wes").ToLower();
             if (finWes == "keine wesentlichen auswirkungen")
             {
                 AddUnwesentlicheAuswirkungen(elements, finAuswirkungen.Children, @"Das Vorhaben hat keine wesentlichen Auswirkungen auf die finanzielle Position der Verbraucherinnen/Verbraucher.", @"Finanzielle_Auswirkungen_Txt", @"Auswirkungen auf die finanzielle Position der Verbraucherinnen/Verbraucher");
@@ -332,7 +333,7 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
         /// </summary>
         private static void RenderVerhaeltnis(List<OpenXmlElement> elements, KonsumentenschutzModel model)
         {
-            string verhaeltnisWes = getAnswerById(verhaeltnis.Children, @"Verhaeltnis_Wes").ToLower();
+            string verhaeltnisWes = getWesentlichkeitById(verhaeltnis.Children, @"Verhaeltnis_Wes").ToLower();
             if (verhaeltnisWes == "keine wesentlichen auswirkungen")
             {
                 AddUnwesentlicheAuswirkungen(elements, verhaeltnis.Children, @"Das Vorhaben hat keine wesentlichen Auswirkungen auf Konsumentinnen/Konsumenten in ihrem Verhältnis zu Unternehmen.", @"Verhaeltnis_Txt", @"Auswirkungen auf Konsumentinnen/Konsumenten in ihrem Verhältnis zu Unternehmen");
@@ -844,6 +845,21 @@ namespace Lanvarex.Wfa.Modules.Konsumentenschutz.Rendering
 
 		
 		#region Helpers
+		/// <summary>
+		/// Returns the phrase the render methods compare against when the answer of the element
+		/// whose ID matches is its option 1 text ("keine wesentlichen auswirkungen") or option 2 text
+		/// ("wesentliche auswirkungen"); any other answer is returned as it stands.
+		/// </summary>
+		private static string getWesentlichkeitById(IEnumerable<IElement> questions, string ID)
+		{
+			string answer = getAnswerById(questions, ID);
+			if (answer == Properties.Resources.ResourceManager.GetString(ID + "_Option_1_Text"))
+				return "keine wesentlichen auswirkungen";
+			if (answer == Properties.Resources.ResourceManager.GetString(ID + "_Option_2_Text"))
+				return "wesentliche auswirkungen";
+			return answer;
+		}
+
 		/// <summary>
 		/// Returns the Value of the first element whose ID matches, or an empty string when none
 		/// does. The callers lowercase the result, so a null Value on a matching element would

@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using Lanvarex.Wfa.DataStructures;
 using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.Interfaces.Models;
-using Lanvarex.Wfa.Interfaces.Model.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 
 namespace Lanvarex.Wfa.Modules.KinderJugend.Models.Questionnaire

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using CommonServiceLocator;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Modules.KinderJugend.Controller;
+using Lanvarex.Wfa.Modules.KinderJugend.Data;
+using Lanvarex.Wfa.Modules.KinderJugend.Models;
+using Lanvarex.Wfa.Modules.KinderJugend.Properties;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class KinderJugendTests : IDisposable
+    {
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly Steuerung controller;
+        private readonly KinderJugendModel model;
+
+        public KinderJugendTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            controller = new Steuerung();
+            model = (KinderJugendModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        private static Page Seite(KinderJugendModel m, int index)
+        {
+            return ((Page)m.Data).SubPages[index];
+        }
+
+        private void Setze(int seite, string id, string option)
+        {
+            ((EssentialCriterionSelectionQuestion)Seite(model, seite).GetQuestion(id)).Answer = option;
+        }
+
+        private void BeantworteKosten()
+        {
+            var kosten = Seite(model, 2).SubPages[0];
+            ((TextMultipleSelectionQuestionTextTop)kosten.GetQuestion("Unterhalt_Kinderkosten_Mfa")).PossibleAnswers[1].IsSelected = true;
+            ((TextQuestionTextTopWithXamlRemark)kosten.GetQuestion("Kinderkosten_Txt")).Answer = "Höhere Familienbeihilfe";
+            var zeile = ((FlexibleThreeColumnTable)kosten.GetQuestion("Unterhalt_Kinderkosten_Tab")).Details[0];
+            zeile.Spalte1 = "Familien mit Kindern";
+            zeile.Spalte2 = 1500;
+            zeile.Spalte3 = "Statistik Austria";
+        }
+
+        private KinderJugendModel SpeichernUndLaden()
+        {
+            var transformer = new KinderJugendDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            return (KinderJugendModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+        }
+
+        private string[] RenderDocx()
+        {
+            var mem = new MemoryStream();
+            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
+            {
+                var main = doc.AddMainDocumentPart();
+                var parts = ((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument);
+                main.Document = new Document(new Body(parts[0].Cast<OpenXmlElement>()));
+                main.Document.Save();
+            }
+            mem.Position = 0;
+            using (var doc = WordprocessingDocument.Open(mem, false))
+                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+        }
+
+        [Fact]
+        public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            model.ExportId = Guid.NewGuid();
+            model.AllgemeineDaten.Vorhabensbezeichnung = "Ausbau der Kinderbetreuung";
+            model.ActivateModelPropertyChangedEventHandler();
+            Setze(2, "Versorgung_Wes", Resources.Versorgung_Wes_Option_2_Text);
+            BeantworteKosten();
+            ((TextQuestionTextTopWithRemark)Seite(model, 4).GetQuestion("Sonstige_Auswirkungen_Txt")).Answer = "Mehr Spielplätze";
+
+            var loaded = SpeichernUndLaden();
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            Assert.Equal("Ausbau der Kinderbetreuung", loaded.AllgemeineDaten.Vorhabensbezeichnung);
+            Assert.Equal(2, ((EssentialCriterionSelectionQuestion)Seite(loaded, 2).GetQuestion("Versorgung_Wes")).AnswerIndex);
+            var kosten = Seite(loaded, 2).SubPages[0];
+            Assert.True(kosten.IsEnabled);
+            var auswahl = ((TextMultipleSelectionQuestionTextTop)kosten.GetQuestion("Unterhalt_Kinderkosten_Mfa")).PossibleAnswers;
+            Assert.False(auswahl[0].IsSelected);
+            Assert.True(auswahl[1].IsSelected);
+            Assert.True(kosten.GetQuestion("Kinderkosten_Txt").IsEnabled);
+            Assert.False(kosten.GetQuestion("Unterhalt_Txt").IsEnabled);
+            Assert.Equal("Höhere Familienbeihilfe", kosten.GetQuestion("Kinderkosten_Txt").Value);
+            var zeile = Assert.Single(((FlexibleThreeColumnTable)kosten.GetQuestion("Unterhalt_Kinderkosten_Tab")).Details);
+            Assert.Equal(new[] { "Familien mit Kindern", "1500", "Statistik Austria" }, new[] { zeile.Spalte1, zeile.Spalte2.ToString(), zeile.Spalte3 });
+            Assert.Equal("Mehr Spielplätze", Seite(loaded, 4).GetQuestion("Sonstige_Auswirkungen_Txt").Value);
+        }
+
+        [Fact]
+        public void RenderingGivesADocxHoldingTheAnswers()
+        {
+            Setze(2, "Versorgung_Wes", Resources.Versorgung_Wes_Option_2_Text);
+            BeantworteKosten();
+            Setze(3, "Zukunftssicherung_Wes", Resources.Zukunftssicherung_Wes_Option_1_Text);
+            ((TextQuestionTextTop)Seite(model, 3).GetQuestion("ZukunftssicherungWes_Txt")).Answer = "Keine Folgen für künftige Generationen";
+
+            var absaetze = RenderDocx();
+
+            Assert.Equal("Auswirkungen auf Kinder und Jugend", absaetze[0]);
+            Assert.Contains("Auswirkungen auf die Kinderkosten sowie auf den Ausgleich von Kinderkosten", absaetze);
+            Assert.Contains("Höhere Familienbeihilfe", absaetze);
+            Assert.Contains(absaetze, a => a.Contains("Familien mit Kindern") && a.Contains("1.500") && a.Contains("Statistik Austria"));
+            Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf die Zukunftssicherung junger Menschen und künftiger Generationen.", absaetze);
+            Assert.Contains("Keine Folgen für künftige Generationen", absaetze);
+            Assert.DoesNotContain("Auswirkungen auf die Deckung des Unterhaltbedarfs", absaetze);
+        }
+
+        [Fact]
+        public void NoSignificantEffectsWithoutAnExplanationRendersNothing()
+        {
+            Assert.Empty(RenderDocx());
+
+            Setze(1, "Schutz_Foerderung_Betreu_Wes", Resources.Schutz_Foerderung_Betreu_Wes_Option_1_Text);
+            Assert.Empty(RenderDocx());
+
+            ((TextQuestionTextTop)Seite(model, 1).GetQuestion("Schutz_Foerderung_Betreu_Txt")).Answer = "Kein Bezug zu Kindern";
+            Assert.Equal(new[] { "Auswirkungen auf Kinder und Jugend", "", "Auswirkungen auf den Schutz und Förderung der Entwicklung und Gesundheit von Kindern",
+                "Das Vorhaben hat keine wesentlichen Auswirkungen auf den Schutz und Förderung der Entwicklung und Gesundheit von Kindern.", "", "Erläuterung", "Kein Bezug zu Kindern", "" }, RenderDocx());
+        }
+
+        // The controller finds its model type by scanning the module's exported types, which loads
+        // its WPF views; under Mono only the model is created directly.
+        private class Steuerung : KinderJugendController, IWfaModuleController
+        {
+            IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
+            {
+                return new KinderJugendModel();
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using CommonServiceLocator;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Modules.Konsumentenschutz.Controller;
+using Lanvarex.Wfa.Modules.Konsumentenschutz.Data;
+using Lanvarex.Wfa.Modules.Konsumentenschutz.Models;
+using Lanvarex.Wfa.Modules.Konsumentenschutz.Properties;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class KonsumentenschutzTests : IDisposable
+    {
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly Steuerung controller;
+        private readonly KonsumentenschutzModel model;
+
+        public KonsumentenschutzTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            controller = new Steuerung();
+            model = (KonsumentenschutzModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        private static Page Seite(KonsumentenschutzModel m, int index)
+        {
+            return ((Page)m.Data).SubPages[index];
+        }
+
+        private void Setze(int seite, string id, string option)
+        {
+            ((EssentialCriterionSelectionQuestion)Seite(model, seite).GetQuestion(id)).Answer = option;
+        }
+
+        private void BeantwortePositionUndFinanzen()
+        {
+            var position = Seite(model, 1).SubPages[0];
+            ((TextMultipleSelectionQuestionTextTop)position.GetQuestion("Position_Ent")).PossibleAnswers[0].IsSelected = true;
+            ((TextQuestionTextTopWithRemark)position.GetQuestion("Angebot_Txt")).Answer = "Weniger Anbieter am Markt";
+            var finanzen = Seite(model, 2).SubPages[0];
+            ((TextQuestionTextTopWithRemark)finanzen.GetQuestion("Finanzielle_Situation_Txt")).Answer = "Höhere Gebühren";
+            var zeile = ((FlexibleFiveColumnTable)finanzen.GetQuestion("Finanzielle_Situation_Tab")).Details[0];
+            zeile.Spalte1 = "Haushalte";
+            zeile.Spalte2 = 1000;
+            zeile.Spalte3 = 25;
+            zeile.Spalte4 = 25000;
+            zeile.Spalte5 = "Schätzung";
+        }
+
+        private KonsumentenschutzModel SpeichernUndLaden()
+        {
+            var transformer = new KonsumentenschutzDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            return (KonsumentenschutzModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+        }
+
+        private string[] RenderDocx()
+        {
+            var mem = new MemoryStream();
+            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
+            {
+                var main = doc.AddMainDocumentPart();
+                var parts = ((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument);
+                main.Document = new Document(new Body(parts[0].Cast<OpenXmlElement>()));
+                main.Document.Save();
+            }
+            mem.Position = 0;
+            using (var doc = WordprocessingDocument.Open(mem, false))
+                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+        }
+
+        [Fact]
+        public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            model.ExportId = Guid.NewGuid();
+            model.AllgemeineDaten.Vorhabensbezeichnung = "Novelle des Konsumentenschutzgesetzes";
+            model.ActivateModelPropertyChangedEventHandler();
+            Setze(1, "Verhaeltnis_Wes", Resources.Verhaeltnis_Wes_Option_2_Text);
+            Setze(2, "Finanzielle_Auswirkungen_Wes", Resources.Finanzielle_Auswirkungen_Wes_Option_2_Text);
+            BeantwortePositionUndFinanzen();
+
+            var loaded = SpeichernUndLaden();
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            Assert.Equal("Novelle des Konsumentenschutzgesetzes", loaded.AllgemeineDaten.Vorhabensbezeichnung);
+            Assert.Equal(2, ((EssentialCriterionSelectionQuestion)Seite(loaded, 1).GetQuestion("Verhaeltnis_Wes")).AnswerIndex);
+            var position = Seite(loaded, 1).SubPages[0];
+            Assert.True(position.IsEnabled);
+            Assert.True(((TextMultipleSelectionQuestionTextTop)position.GetQuestion("Position_Ent")).PossibleAnswers[0].IsSelected);
+            Assert.True(position.GetQuestion("Angebot_Txt").IsEnabled);
+            Assert.True(position.GetQuestion("Position_Tab").IsEnabled);
+            Assert.False(position.GetQuestion("Rechtsposition_Txt").IsEnabled);
+            Assert.Equal("Weniger Anbieter am Markt", position.GetQuestion("Angebot_Txt").Value);
+            var finanzen = Seite(loaded, 2).SubPages[0];
+            Assert.Equal("Höhere Gebühren", finanzen.GetQuestion("Finanzielle_Situation_Txt").Value);
+            var zeile = Assert.Single(((FlexibleFiveColumnTable)finanzen.GetQuestion("Finanzielle_Situation_Tab")).Details);
+            Assert.Equal(new object[] { "Haushalte", 1000L, 25L, 25000L, "Schätzung" }, new object[] { zeile.Spalte1, zeile.Spalte2, zeile.Spalte3, zeile.Spalte4, zeile.Spalte5 });
+        }
+
+        [Fact]
+        public void RenderingGivesADocxHoldingTheAnswers()
+        {
+            Setze(1, "Verhaeltnis_Wes", Resources.Verhaeltnis_Wes_Option_2_Text);
+            Setze(2, "Finanzielle_Auswirkungen_Wes", Resources.Finanzielle_Auswirkungen_Wes_Option_2_Text);
+            BeantwortePositionUndFinanzen();
+            Setze(3, "Gesundheit_Sicherheit_Wes", Resources.Gesundheit_Sicherheit_Wes_Option_1_Text);
+            ((TextQuestionTextTop)Seite(model, 3).GetQuestion("Gesundheit_Sicherheit_Txt")).Answer = "Keine Gesundheitsrisiken";
+
+            var absaetze = RenderDocx();
+
+            Assert.Equal("Konsumentenschutzpolitische Auswirkungen", absaetze[0]);
+            Assert.Contains("Auswirkungen auf das Angebot von Waren und Dienstleistungen", absaetze);
+            Assert.Contains("Weniger Anbieter am Markt", absaetze);
+            Assert.Contains("Höhere Gebühren", absaetze);
+            Assert.Contains(absaetze, a => a.Contains("Haushalte") && a.Contains("25.000") && a.Contains("Schätzung"));
+            Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf Gesundheit und Sicherheit der Verbraucherinnen/Verbraucher.", absaetze);
+            Assert.Contains("Keine Gesundheitsrisiken", absaetze);
+        }
+
+        [Fact]
+        public void AChapterWithNothingButItsHeadingIsLeftOut()
+        {
+            Setze(2, "Finanzielle_Auswirkungen_Wes", Resources.Finanzielle_Auswirkungen_Wes_Option_1_Text);
+            Assert.Empty(RenderDocx());
+
+            ((TextQuestionTextTop)Seite(model, 2).GetQuestion("Finanzielle_Auswirkungen_Txt")).Answer = "Kaum Mehrkosten";
+            Assert.Equal(new[] { "Konsumentenschutzpolitische Auswirkungen", "", "Auswirkungen auf die finanzielle Position der Verbraucherinnen/Verbraucher",
+                "Das Vorhaben hat keine wesentlichen Auswirkungen auf die finanzielle Position der Verbraucherinnen/Verbraucher.", "", "Erläuterung", "Kaum Mehrkosten", "" }, RenderDocx());
+        }
+
+        // The controller finds its model type by scanning the module's exported types, which loads
+        // its WPF views; under Mono only the model is created directly.
+        private class Steuerung : KonsumentenschutzController, IWfaModuleController
+        {
+            IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
+            {
+                return new KonsumentenschutzModel();
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}
