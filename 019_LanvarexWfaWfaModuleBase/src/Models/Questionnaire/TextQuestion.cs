@@ -9,7 +9,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
     /// Free text with a length limit and an expandable row count.
     /// </summary>
     [Serializable]
-    public class TextQuestion : Question<string>
+    public class TextQuestion : Question<string>, ITextQuestion
     {
         protected double maxLength;
         private int rows = 1;
