@@ -83,8 +83,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             get
             {
                 // Undefined when no module is active or its view has been detached. A module with
-                // an ExportId shows as ReferenceToExportedWfaModule if it is closeable, or as
-                // ExportedWfaModule if its tab is the non-closeable stub.
+                // an ExportId shows as IntegratedExported if it is closeable, or as
+                // Exported if its tab is the non-closeable stub.
                 if (ActiveView == null || !ActiveView.HasViewModelAndModel)
                 {
                     return WfaModuleExportState.Undefined;
@@ -96,16 +96,16 @@ namespace Lanvarex.Wfa.WfaModuleService
                 {
                     if (viewModel.IsCloseable)
                     {
-                        return WfaModuleExportState.ReferenceToExportedWfaModule;
+                        return WfaModuleExportState.IntegratedExported;
                     }
                     else
                     {
-                        return WfaModuleExportState.ExportedWfaModule;
+                        return WfaModuleExportState.Exported;
                     }
                 }
                 else
                 {
-                    return WfaModuleExportState.LocalWfaModule;
+                    return WfaModuleExportState.NotExported;
                 }
             }
         }
@@ -456,7 +456,7 @@ namespace Lanvarex.Wfa.WfaModuleService
 
             // New modules always open after the existing tabs, in the same sibling group as the
             // base module given in the payload.
-            payload.ModulePosition = WfaModulePosition.AfterTab;
+            payload.ModulePosition = WfaModulePosition.SecondOrLater;
 
             if (this.CheckViewModelsHaveModels(this.LoadedIWfaModuleViewModels))
             {
@@ -721,7 +721,7 @@ namespace Lanvarex.Wfa.WfaModuleService
 
                     // The new base module gets a newly reserved sibling id and the first tab
                     // position. That makes it the closeable tab that represents the project.
-                    IWfaModuleView view = this.CreateViewModelAndView(moduleController, siblingId, WfaModulePosition.InFirstTab);
+                    IWfaModuleView view = this.CreateViewModelAndView(moduleController, siblingId, WfaModulePosition.First);
 
                     if (view != null)
                     {
@@ -797,11 +797,11 @@ namespace Lanvarex.Wfa.WfaModuleService
 
             // The validation message has its parentheses arranged so that the siblingId and
             // modulePosition parts are appended only when moduleController is not null.
-            if (moduleController == null || siblingId == WfaSiblingId.Undefined || modulePosition == WfaModulePosition.Undefined)
+            if (moduleController == null || siblingId == WfaSiblingId.SiblingId0 || modulePosition == WfaModulePosition.Undefined)
             {
                 this.LogService.LogErrorMessage(this.ClassTypeName, MethodInfo.GetCurrentMethod().Name, "moduleController, siblingID oder modulePosition hat einen ungültigen Wert: " + Environment.NewLine +
                                 "moduleController = " + ((moduleController == null) ? "null" : "nicht null" + Environment.NewLine +
-                                "siblingId = " + ((siblingId == WfaSiblingId.Undefined) ? "0" : "nicht 0") + Environment.NewLine +
+                                "siblingId = " + ((siblingId == WfaSiblingId.SiblingId0) ? "0" : "nicht 0") + Environment.NewLine +
                                 "modulePosition = " + ((modulePosition == WfaModulePosition.Undefined) ? "nicht definiert" : "definiert")));
                 return null;
             }
@@ -841,9 +841,9 @@ namespace Lanvarex.Wfa.WfaModuleService
                     // Only the tab in the first position, the base module, can be closed by the
                     // user, and only that tab shows the save location before its name. Example:
                     // with location "C:\a.wfa" and name "Basis", the tab reads "C:\a.wfa - Basis".
-                    localViewModel.IsCloseable = (modulePosition == WfaModulePosition.InFirstTab);
+                    localViewModel.IsCloseable = (modulePosition == WfaModulePosition.First);
                     // LoadedWfaModules is indexed without a check when IsCloseable is true, so a
-                    // model passed in at position InFirstTab must already be registered there by
+                    // model passed in at position First must already be registered there by
                     // its Guid. This holds for models coming from DataService.Load.
                     localViewModel.DisplayedModuleName = (localViewModel.IsCloseable ? this.DataService.LoadedWfaModules[localModel.Guid] + " - " : "") + localModel.Name;
 
@@ -1051,7 +1051,7 @@ namespace Lanvarex.Wfa.WfaModuleService
         {
             List<IWfaModuleView> siblingViews = new List<IWfaModuleView>();
 
-            if (siblingId == WfaSiblingId.Undefined)
+            if (siblingId == WfaSiblingId.SiblingId0)
             {
                 return siblingViews;
             }
@@ -1340,7 +1340,7 @@ namespace Lanvarex.Wfa.WfaModuleService
 
         public void Load(string filename)
         {
-            WfaSiblingId siblingId = WfaSiblingId.Undefined;
+            WfaSiblingId siblingId = WfaSiblingId.SiblingId0;
 
             this.LogService.LogMessageMethodExecutionHasStarted(this.ClassTypeName, MethodInfo.GetCurrentMethod().Name);
 
@@ -1378,7 +1378,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             }
 
             //Projekt-Module laden.
-            var modulePosition = WfaModulePosition.InFirstTab;
+            var modulePosition = WfaModulePosition.First;
 
             IWfaBaseModuleModel basisModel = null;
 
@@ -1416,13 +1416,13 @@ namespace Lanvarex.Wfa.WfaModuleService
                 }
 
                 // Folgeladevorgänge sollen das Model.BaseModule zudweisen.
-                modulePosition = WfaModulePosition.AfterTab;
+                modulePosition = WfaModulePosition.SecondOrLater;
 
                 // Nach dem Laden wird der Save-Zustand explizit gesetzt.
                 // SE #59336
                 if (DataService.LastVorhabenWasUpdated)
                 {
-                    model.SaveState = SaveState.NotSaved;
+                    model.SaveState = SaveState.Unsaved;
                 }
                 else
                 {
@@ -1431,7 +1431,7 @@ namespace Lanvarex.Wfa.WfaModuleService
                 this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                     new Notification()
                     {
-                        Category = NotificationCategory.Modul,
+                        Category = NotificationCategory.WfaModuleSpecific,
                         Message = string.Format(Resources.Notification_WfaModuleLoaded, model.Name),
                         ModelGuid = model.Guid
                     }
@@ -1706,7 +1706,7 @@ namespace Lanvarex.Wfa.WfaModuleService
 
             //SE #64898
             newModel.ExportId = Guid.Empty;
-            newModel.SaveState = SaveState.NotSaved;
+            newModel.SaveState = SaveState.Unsaved;
 
             // Den Controller holen.
             IWfaModuleController moduleController = this.InitializedIWfaModuleControllers.FirstOrDefault(item => item.TypeId == newModel.TypeId);
@@ -1748,7 +1748,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             // The replacement view is created before the stub is closed. Close releases the
             // sibling id when the closed view is the last one of its group, and creating the new
             // view first keeps the group from ever becoming empty.
-            returnView = this.CreateViewModelAndView(moduleController, activeViewModel.SiblingId, WfaModulePosition.AfterTab, newModel);
+            returnView = this.CreateViewModelAndView(moduleController, activeViewModel.SiblingId, WfaModulePosition.SecondOrLater, newModel);
 
             if (returnView == null)
             {
@@ -1797,7 +1797,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             var oldSaveState = exportableModel.SaveState;
 
             // #72572
-            exportableModel.SaveState = SaveState.NotSaved;
+            exportableModel.SaveState = SaveState.Unsaved;
 
             if (!this.DataService.ExportWfaModule(view, showSeparately))
             {
@@ -1941,7 +1941,7 @@ namespace Lanvarex.Wfa.WfaModuleService
 
             //SE #64898
             newModel.ExportId = Guid.Empty;
-            newModel.SaveState = SaveState.NotSaved;
+            newModel.SaveState = SaveState.Unsaved;
 
             // Den Controller holen.
             IWfaModuleController moduleController = this.InitializedIWfaModuleControllers.FirstOrDefault(item => item.TypeId == newModel.TypeId);
@@ -1993,7 +1993,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             // nor the base module ("1000") is passed as a sibling to be unlocked.
             baseViewModelModel.UnlockWfaModuleChoiceBlock(newModel, siblingModels.Where(item => item.TypeId != newModel.TypeId && item.TypeId != "1000").ToList());
 
-            returnView = this.CreateViewModelAndView(moduleController, activeViewModel.SiblingId, WfaModulePosition.AfterTab, newModel);
+            returnView = this.CreateViewModelAndView(moduleController, activeViewModel.SiblingId, WfaModulePosition.SecondOrLater, newModel);
 
             if (returnView == null)
             {
@@ -2125,12 +2125,12 @@ namespace Lanvarex.Wfa.WfaModuleService
             {
                 this.LogService.LogMessage("Das Ergebnisdokument wird generiert...");
                 RenderService renderService = new RenderService();
-                RenderDocxCategory type = RenderDocxCategory.Generate;
+                RenderDocxCategory type = RenderDocxCategory.FinalDocument;
                 // The draft type goes with the branch that skipped the consistency check. All
                 // other paths produce a normal document.
                 if (IsWfaLight && !checkConsistency)
                 {
-                    type = RenderDocxCategory.GenerateDraft;
+                    type = RenderDocxCategory.DraftWholeDocumentWithLimits;
                 }
                 renderService.PresentDocxDocument(wfaModelsToRender, type, IsWfaLight);
             }
@@ -2237,7 +2237,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             {
                 this.LogService.LogMessage("Das Ergebnisdokument wird generiert...");
                 RenderService renderService = new RenderService();
-                renderService.PresentDocxDocument(wfaModelsToRender, RenderDocxCategory.GenerateDraft, false);
+                renderService.PresentDocxDocument(wfaModelsToRender, RenderDocxCategory.DraftWholeDocumentWithLimits, false);
             }
             catch (System.IO.IOException exc)
             {
@@ -2261,8 +2261,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
             new Notification()
             {
-                Category = NotificationCategory.Main,
-                Type = NotificationType.Info,
+                Category = NotificationCategory.Shell,
+                Type = NotificationType.Information,
                 Message = "Generierung des Ergebnisdokuments gestartet..."
             });
 
@@ -2288,7 +2288,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             {
                 this.LogService.LogMessage("Das Ergebnisdokument wird generiert...");
                 RenderService renderService = new RenderService();
-                renderService.PresentDocxDocument(wfaModelsToRender, RenderDocxCategory.GenerateTotalDraft, false);
+                renderService.PresentDocxDocument(wfaModelsToRender, RenderDocxCategory.DraftWholeDocumentNoLimits, false);
             }
             catch (System.IO.IOException exc)
             {
@@ -2311,8 +2311,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = "Generierung des Ergebnisdokuments gestartet..."
                 });
 
@@ -2336,7 +2336,7 @@ namespace Lanvarex.Wfa.WfaModuleService
                 List<IWfaModuleModel> models = new List<IWfaModuleModel>();
                 models.Add(model);
 
-                renderService.PresentDocxDocument(models, RenderDocxCategory.Preview, false);
+                renderService.PresentDocxDocument(models, RenderDocxCategory.DraftModuleOnly, false);
             }
             catch (System.IO.IOException exc)
             {
@@ -2363,8 +2363,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = "Konsistenzprüfung gestartet..."
                 });
 
@@ -2460,8 +2460,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = "Konsistenzprüfung beendet."
                 });
             // A null return tells RenderFile to stop. Models have already been prepared for
@@ -2478,8 +2478,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = "Konsistenzprüfung gestartet..."
                 });
 
@@ -2538,8 +2538,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = "Konsistenzprüfung beendet."
                 });
         }
@@ -2634,8 +2634,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
-                    Type = NotificationType.Info,
+                    Category = NotificationCategory.Shell,
+                    Type = NotificationType.Information,
                     Message = string.Format(Resources.Notification_NewWfaBaseModuleCreated)
                 });
         }
@@ -2650,7 +2650,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             this.EventAggregator.GetEvent<NotificationEvent>().Publish(
                 new Notification()
                 {
-                    Category = NotificationCategory.Main,
+                    Category = NotificationCategory.Shell,
                     Type = NotificationType.Warning,
                     Message = String.Format(Resources.Notification_OutputDocumentNotGenerated, optionalMessage)
                 });

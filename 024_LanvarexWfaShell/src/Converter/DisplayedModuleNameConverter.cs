@@ -8,7 +8,7 @@ namespace Lanvarex.Wfa.Shell.Converter
 {
     /// <summary>
     /// Builds the title shown for a module: if the part before " - " is a path with a directory,
-    /// the directory is cut off, and " *" is added unless the second value is SaveState.IsSaved.
+    /// the directory is cut off, and " *" is added unless the second value is SaveState.Saved.
     /// </summary>
     public class DisplayedModuleNameConverter : IMultiValueConverter
     {
@@ -73,7 +73,7 @@ namespace Lanvarex.Wfa.Shell.Converter
                 if (values.Length > 1 && values[1].GetType() == typeof (SaveState))
                 {
                     var saveState = (SaveState) values[1];
-                    if (saveState == SaveState.IsSaved)
+                    if (saveState == SaveState.Saved)
                         return displayedModuleName;
                     return displayedModuleName + " *";
                 }
@@ -91,8 +91,8 @@ namespace Lanvarex.Wfa.Shell.Converter
             }
             if (value.ToString().EndsWith(" *"))
             {
-                // A trailing " *" is taken off and the state is reported as ToBeSaved.
-                return new object[] {value.ToString().Substring(0, value.ToString().Length - 2), SaveState.ToBeSaved};
+                // A trailing " *" is taken off and the state is reported as Unsaved.
+                return new object[] {value.ToString().Substring(0, value.ToString().Length - 2), SaveState.Unsaved};
             }
             return new object[] {value.ToString(), ""};
         }

@@ -18,55 +18,55 @@ namespace Lanvarex.Wfa.Shell.Converter
                 // Each of the 25 sibling ids gets a fixed solid colour so instances can be told
                 // apart; the same id-to-colour table is kept in WfaSiblingIdToColorConverter, and
                 // a colour changed here should change there too.
-                if(siblingId == WfaSiblingId.Siblingid1)
+                if(siblingId == WfaSiblingId.SiblingId1)
                     return new SolidColorBrush(Colors.LightBlue);
-                if(siblingId == WfaSiblingId.Siblingid2)
+                if(siblingId == WfaSiblingId.SiblingId2)
                     return new SolidColorBrush(Colors.LightGreen);
-                if(siblingId == WfaSiblingId.Siblingid3)
+                if(siblingId == WfaSiblingId.SiblingId3)
                     return new SolidColorBrush(Colors.LightPink);
-                if(siblingId == WfaSiblingId.Siblingid4)
+                if(siblingId == WfaSiblingId.SiblingId4)
                     return new SolidColorBrush(Colors.LightCyan);
-                if(siblingId == WfaSiblingId.Siblingid5)
+                if(siblingId == WfaSiblingId.SiblingId5)
                     return new SolidColorBrush(Colors.LightSteelBlue);
-                if(siblingId == WfaSiblingId.Siblingid6)
+                if(siblingId == WfaSiblingId.SiblingId6)
                     return new SolidColorBrush(Colors.LightYellow);
-                if(siblingId == WfaSiblingId.Siblingid7)
+                if(siblingId == WfaSiblingId.SiblingId7)
                     return new SolidColorBrush(Colors.LightCoral);
-                if(siblingId == WfaSiblingId.Siblingid8)
+                if(siblingId == WfaSiblingId.SiblingId8)
                     return new SolidColorBrush(Colors.LightGoldenrodYellow);
-                if(siblingId == WfaSiblingId.Siblingid9)
+                if(siblingId == WfaSiblingId.SiblingId9)
                     return new SolidColorBrush(Colors.LightGray);
-                if(siblingId == WfaSiblingId.Siblingid10)
+                if(siblingId == WfaSiblingId.SiblingId10)
                     return new SolidColorBrush(Colors.LightSalmon);
-                if(siblingId == WfaSiblingId.Siblingid11)
+                if(siblingId == WfaSiblingId.SiblingId11)
                     return new SolidColorBrush(Colors.LightSeaGreen);
-                if(siblingId == WfaSiblingId.Siblingid12)
+                if(siblingId == WfaSiblingId.SiblingId12)
                     return new SolidColorBrush(Colors.LightSkyBlue);
-                if(siblingId == WfaSiblingId.Siblingid13)
+                if(siblingId == WfaSiblingId.SiblingId13)
                     return new SolidColorBrush(Colors.Lime);
-                if(siblingId == WfaSiblingId.Siblingid14)
+                if(siblingId == WfaSiblingId.SiblingId14)
                     return new SolidColorBrush(Colors.LightSlateGray);
-                if(siblingId == WfaSiblingId.Siblingid15)
+                if(siblingId == WfaSiblingId.SiblingId15)
                     return new SolidColorBrush(Colors.MediumAquamarine);
-                if(siblingId == WfaSiblingId.Siblingid16)
+                if(siblingId == WfaSiblingId.SiblingId16)
                     return new SolidColorBrush(Colors.MediumPurple);
-                if(siblingId == WfaSiblingId.Siblingid17)
+                if(siblingId == WfaSiblingId.SiblingId17)
                     return new SolidColorBrush(Colors.MediumTurquoise);
-                if(siblingId == WfaSiblingId.Siblingid18)
+                if(siblingId == WfaSiblingId.SiblingId18)
                     return new SolidColorBrush(Colors.MediumVioletRed);
-                if(siblingId == WfaSiblingId.Siblingid19)
+                if(siblingId == WfaSiblingId.SiblingId19)
                     return new SolidColorBrush(Colors.MintCream);
-                if(siblingId == WfaSiblingId.Siblingid20)
+                if(siblingId == WfaSiblingId.SiblingId20)
                     return new SolidColorBrush(Colors.MistyRose);
-                if(siblingId == WfaSiblingId.Siblingid21)
+                if(siblingId == WfaSiblingId.SiblingId21)
                     return new SolidColorBrush(Colors.Olive);
-                if(siblingId == WfaSiblingId.Siblingid22)
+                if(siblingId == WfaSiblingId.SiblingId22)
                     return new SolidColorBrush(Colors.Orange);
-                if(siblingId == WfaSiblingId.Siblingid23)
+                if(siblingId == WfaSiblingId.SiblingId23)
                     return new SolidColorBrush(Colors.PaleGreen);
-                if(siblingId == WfaSiblingId.Siblingid24)
+                if(siblingId == WfaSiblingId.SiblingId24)
                     return new SolidColorBrush(Colors.PaleVioletRed);
-                if(siblingId == WfaSiblingId.Siblingid25)
+                if(siblingId == WfaSiblingId.SiblingId25)
                     return new SolidColorBrush(Colors.Silver);
 
 

@@ -29,55 +29,55 @@ namespace Lanvarex.Wfa.Shell.Converter
                 var siblingId = (WfaSiblingId)value;
                 switch (siblingId)
                 {
-                    case WfaSiblingId.Siblingid1:
+                    case WfaSiblingId.SiblingId1:
                         return new LinearGradientBrush(Colors.LightBlue, backGroundColor,start,end);
-                    case WfaSiblingId.Siblingid2:
+                    case WfaSiblingId.SiblingId2:
                         return new LinearGradientBrush(Colors.LightGreen, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid3:
+                    case WfaSiblingId.SiblingId3:
                         return new LinearGradientBrush(Colors.LightPink, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid4:
+                    case WfaSiblingId.SiblingId4:
                         return new LinearGradientBrush(Colors.LightCyan, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid5:
+                    case WfaSiblingId.SiblingId5:
                         return new LinearGradientBrush(Colors.LightSteelBlue, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid6:
+                    case WfaSiblingId.SiblingId6:
                         return new LinearGradientBrush(Colors.LightYellow, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid7:
+                    case WfaSiblingId.SiblingId7:
                         return new LinearGradientBrush(Colors.LightCoral, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid8:
+                    case WfaSiblingId.SiblingId8:
                         return new LinearGradientBrush(Colors.LightGoldenrodYellow, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid9:
+                    case WfaSiblingId.SiblingId9:
                         return new LinearGradientBrush(Colors.LightGray, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid10:
+                    case WfaSiblingId.SiblingId10:
                         return new LinearGradientBrush(Colors.LightSalmon, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid11:
+                    case WfaSiblingId.SiblingId11:
                         return new LinearGradientBrush(Colors.LightSeaGreen, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid12:
+                    case WfaSiblingId.SiblingId12:
                         return new LinearGradientBrush(Colors.LightSkyBlue, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid13:
+                    case WfaSiblingId.SiblingId13:
                         return new LinearGradientBrush(Colors.Lime, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid14:
+                    case WfaSiblingId.SiblingId14:
                         return new LinearGradientBrush(Colors.LightSlateGray, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid15:
+                    case WfaSiblingId.SiblingId15:
                         return new LinearGradientBrush(Colors.MediumAquamarine, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid16:
+                    case WfaSiblingId.SiblingId16:
                         return new LinearGradientBrush(Colors.MediumPurple, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid17:
+                    case WfaSiblingId.SiblingId17:
                         return new LinearGradientBrush(Colors.MediumTurquoise, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid18:
+                    case WfaSiblingId.SiblingId18:
                         return new LinearGradientBrush(Colors.MediumVioletRed, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid19:
+                    case WfaSiblingId.SiblingId19:
                         return new LinearGradientBrush(Colors.MintCream, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid20:
+                    case WfaSiblingId.SiblingId20:
                         return new LinearGradientBrush(Colors.MistyRose, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid21:
+                    case WfaSiblingId.SiblingId21:
                         return new LinearGradientBrush(Colors.Olive, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid22:
+                    case WfaSiblingId.SiblingId22:
                         return new LinearGradientBrush(Colors.Orange, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid23:
+                    case WfaSiblingId.SiblingId23:
                         return new LinearGradientBrush(Colors.PaleGreen, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid24:
+                    case WfaSiblingId.SiblingId24:
                         return new LinearGradientBrush(Colors.PaleVioletRed, backGroundColor, start, end);
-                    case WfaSiblingId.Siblingid25:
+                    case WfaSiblingId.SiblingId25:
                         return new LinearGradientBrush(Colors.Silver, backGroundColor, start, end);
                     // Ids without a colour get plain solid white, not a gradient.
                     default:

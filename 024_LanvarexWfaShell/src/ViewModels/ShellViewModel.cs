@@ -36,7 +36,7 @@ namespace Lanvarex.Wfa.Shell.ViewModels
         private string classTypeName;
         protected IEventAggregator EventAggregator;
         private Notification lastNotification;
-        private LogService _LogService;
+        private LogService.LogService _LogService;
         protected IWfaModuleService WfaModuleService;
         /// <summary>
         /// This caches the runtime type name, so derived classes log under their own name rather
@@ -78,13 +78,13 @@ namespace Lanvarex.Wfa.Shell.ViewModels
         /// The log service is resolved lazily through the service locator on first use and then
         /// reused.
         /// </summary>
-        protected LogService LogService
+        protected LogService.LogService LogService
         {
             get
             {
                 if (this._LogService == null)
                 {
-                    this._LogService = ServiceLocator.Current.GetInstance<LogService>();
+                    this._LogService = ServiceLocator.Current.GetInstance<LogService.LogService>();
                 }
                 return this._LogService;
             }
@@ -136,12 +136,12 @@ namespace Lanvarex.Wfa.Shell.ViewModels
                 this.ActiveIWfaModuleViewModelChangedEventHandler);
             // Notifications are delivered on the UI thread because LastNotification feeds a
             // binding. Passing false holds the handler by a weak reference. Only events whose
-            // Category is NotificationCategory.Notification reach the handler.
+            // Category is NotificationCategory.Shell reach the handler.
             this.EventAggregator.GetEvent<NotificationEvent>().Subscribe(
                 this.NotificationEventHandler,
                 ThreadOption.UIThread,
                 false,
-                notification => notification.Category == NotificationCategory.Notification);
+                notification => notification.Category == NotificationCategory.Shell);
             this.EventAggregator.GetEvent<SaveLocationChangedEvent>().Subscribe(
             this.SaveLocationChangedEventHandler);
             this.EventAggregator.GetEvent<WfaModuleLoadedEvent>().Subscribe(
@@ -335,18 +335,18 @@ namespace Lanvarex.Wfa.Shell.ViewModels
             if (!this.WfaModuleService.IsWFA())
                 return false;
 
-            // A final document is allowed only after a passed consistency check or when no
-            // significant impacts are recorded. Undefined and failed checks block it.
+            // A final document is allowed for a module that is not exported or is integrated
+            // from an export. Undefined and exported modules block it.
             switch (this.WfaModuleService.ExportStateOfCurrentWfaModule)
             {
                 case WfaModuleExportState.Undefined:
                     return false;
-                case WfaModuleExportState.KonsistenzpruefungNotOK:
+                case WfaModuleExportState.Exported:
                     return false;
                 // Values not listed fall to default and disable the command.
-                case WfaModuleExportState.KeineWesentlichenAuswirkungen:
+                case WfaModuleExportState.IntegratedExported:
                     return true;
-                case WfaModuleExportState.KonsistenzpruefungOK:
+                case WfaModuleExportState.NotExported:
                     return true;
                 default:
                     return false;
@@ -369,11 +369,11 @@ namespace Lanvarex.Wfa.Shell.ViewModels
             {
                 case WfaModuleExportState.Undefined:
                     return false;
-                case WfaModuleExportState.KonsistenzpruefungNotOK:
+                case WfaModuleExportState.Exported:
                     return false;
-                case WfaModuleExportState.KeineWesentlichenAuswirkungen:
+                case WfaModuleExportState.IntegratedExported:
                     return true;
-                case WfaModuleExportState.KonsistenzpruefungOK:
+                case WfaModuleExportState.NotExported:
                     return true;
                 default:
                     return false;
@@ -392,11 +392,11 @@ namespace Lanvarex.Wfa.Shell.ViewModels
             {
                 case WfaModuleExportState.Undefined:
                     return false;
-                case WfaModuleExportState.KonsistenzpruefungNotOK:
+                case WfaModuleExportState.Exported:
                     return false;
-                case WfaModuleExportState.KeineWesentlichenAuswirkungen:
+                case WfaModuleExportState.IntegratedExported:
                     return true;
-                case WfaModuleExportState.KonsistenzpruefungOK:
+                case WfaModuleExportState.NotExported:
                     return true;
                 default:
                     return false;
@@ -424,18 +424,17 @@ namespace Lanvarex.Wfa.Shell.ViewModels
             if (!this.WfaModuleService.AreAnyWfaModulesLoaded)
                 return false;
 
-            // The opposite of the final-document rule applies to KonsistenzpruefungNotOK and
-            // KeineWesentlichenAuswirkungen. A module draft is allowed after a failed check but
-            // not when no significant impacts are recorded.
+            // The opposite of the final-document rule applies to Exported and IntegratedExported.
+            // A module draft is allowed for an exported module but not for an integrated one.
             switch (this.WfaModuleService.ExportStateOfCurrentWfaModule)
             {
                 case WfaModuleExportState.Undefined:
                     return false;
-                case WfaModuleExportState.KonsistenzpruefungNotOK:
+                case WfaModuleExportState.Exported:
                     return true;
-                case WfaModuleExportState.KeineWesentlichenAuswirkungen:
+                case WfaModuleExportState.IntegratedExported:
                     return false;
-                case WfaModuleExportState.KonsistenzpruefungOK:
+                case WfaModuleExportState.NotExported:
                     return true;
                 default:
                     return false;
