@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
+using CommonServiceLocator;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.DataStructures.Models;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Modules.Gleichstellung.Controller;
+using Lanvarex.Wfa.Modules.Gleichstellung.Data;
+using Lanvarex.Wfa.Modules.Gleichstellung.Models;
+using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class GleichstellungTests : IDisposable
+    {
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly Steuerung controller;
+
+        public GleichstellungTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            controller = new Steuerung();
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        /// <summary>
+        /// A new module as the module service sets it up, with the base module's answers to the
+        /// screening questions handed on as base data.
+        /// </summary>
+        private GleichstellungModel NeuesModul(string natuerlichePersonen = "True")
+        {
+            var model = (GleichstellungModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
+            model.InitializeModel(null);
+            model.ActivateModelPropertyChangedEventHandler();
+            model.ExportId = Guid.NewGuid();
+            var payload = new BaseDataChangedEventPayload();
+            payload.BaseDataAnswers.Add("Abschaetzung_ModulFinanz", new BaseDataAnswer { Text = "True" });
+            payload.BaseDataAnswers.Add("Abschaetzung_NatuerlichePersonen", new BaseDataAnswer { Text = natuerlichePersonen });
+            payload.BaseDataAnswers.Add("Abschaetzung_Arbeitnehmer", new BaseDataAnswer { Text = "True" });
+            payload.BaseDataAnswers.Add("Abschaetzung_ModulGleichstellung2", new BaseDataAnswer { Text = "True" });
+            model.HandleBaseDataChanged(payload);
+            return model;
+        }
+
+        private static void Wesentlich(GleichstellungModel model, string id)
+        {
+            ((EssentialCriterionSelectionQuestion)model.WesentlichkeitsKriterien[id].Children[0]).Answer = "wesentliche Auswirkungen";
+        }
+
+        /// <summary>
+        /// Incomes of a sector, a school type and the unpaid work of carers, each with its text.
+        /// </summary>
+        private GleichstellungModel BeantwortetesModul()
+        {
+            var model = NeuesModul();
+            model.AllgemeineDaten.Vorhabensbezeichnung = "Pflegereform";
+            model.AllgemeineDaten.LaufendesFinanzjahr = 2024;
+
+            Wesentlich(model, "WES_BildungErwerbEinkommen");
+            ((YesNoUnknownQuestion)model.Einkommen.GetQuestion("EIN_Entscheidung")).Answer = true;
+            var einkommen = model.Einkommen.EinkommenVerteilung.Answer[0];
+            einkommen.DisplayName = "Pflegedienste";
+            einkommen.EinkommenFrauenDerzeit = 2400;
+            einkommen.EinkommenMaennerDerzeit = 3000;
+            einkommen.EinkommenFrauenErwartet = "2600";
+            einkommen.EinkommenMaennerErwartet = "3000";
+            einkommen.EinkommenDifferenzErwartet = "87";
+            ((TextQuestion)model.Einkommen.GetQuestion("EIN_Text")).Answer = "Die Löhne in der Pflege steigen";
+            ((YesNoUnknownQuestion)model.Bildung.GetQuestion("BI_Entscheidung")).Answer = true;
+            ((TextQuestion)model.Bildung.GetQuestion("BI_Schultyp")).Answer = "Mehr Plätze an Pflegeschulen";
+            var schule = model.Bildung.Schultypen.Details[0];
+            schule.Bezeichnung = "Gesundheits- und Krankenpflegeschule";
+            schule.Abschluss = "Diplom";
+            schule.NeuanfaengeAnzahl = 120;
+            schule.AbschluesseAnzahl = 90;
+
+            Wesentlich(model, "WES_UnbezahlteArbeit");
+            model.Arbeit.ArbeitVerteilungErlaeuterung.Answer = "Angehörige pflegen weniger";
+            var arbeit = model.Arbeit.ArbeitVerteilung.Details[0];
+            arbeit.Bereich = "Pflegende Angehörige";
+            arbeit.FrauenAnzahl = 300;
+            arbeit.MaennerAnzahl = 100;
+            arbeit.Quelle = "Pflegebericht";
+            return model;
+        }
+
+        private GleichstellungModel SpeichernUndLaden(GleichstellungModel model)
+        {
+            var transformer = new GleichstellungDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            // DataService drops the module element's namespace before it hands it to the transformer.
+            var xml = new Regex("xmlns=\".+\">").Replace(reader.ReadOuterXml(), ">", 1);
+            return (GleichstellungModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(xml));
+        }
+
+        /// <summary>
+        /// The document's paragraphs, and a table as its rows with the cells joined by '|'.
+        /// </summary>
+        private static string[] Docx(GleichstellungModel model)
+        {
+            var mem = new MemoryStream();
+            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
+            {
+                doc.AddMainDocumentPart().Document = new Document(new Body(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]));
+                doc.MainDocumentPart.Document.Save();
+            }
+            mem.Position = 0;
+            using (var doc = WordprocessingDocument.Open(mem, false))
+                return doc.MainDocumentPart.Document.Body.Elements()
+                    .SelectMany(e => e is Table ? e.Elements<TableRow>().Select(r => string.Join("|", r.Elements<TableCell>().Select(c => c.InnerText))) : new[] { e.InnerText })
+                    .ToArray();
+        }
+
+        [Fact]
+        public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            var model = BeantwortetesModul();
+
+            var loaded = SpeichernUndLaden(model);
+
+            Assert.Equal(model.ExportId, loaded.ExportId);
+            Assert.Equal("Pflegereform", loaded.AllgemeineDaten.Vorhabensbezeichnung);
+            Assert.Equal(2024, loaded.AllgemeineDaten.LaufendesFinanzjahr);
+            Assert.True(loaded.WesentlichkeitsKriterien["WES_BildungErwerbEinkommen"].IsWesentlich);
+            Assert.True(loaded.Einkommen.IsEnabled);
+            var einkommen = Assert.Single(loaded.Einkommen.EinkommenVerteilung.Answer);
+            Assert.Equal("Pflegedienste", einkommen.DisplayName);
+            Assert.Equal(new object[] { 2400L, 3000L, "2600", "3000", "87" },
+                new object[] { einkommen.EinkommenFrauenDerzeit, einkommen.EinkommenMaennerDerzeit, einkommen.EinkommenFrauenErwartet, einkommen.EinkommenMaennerErwartet, einkommen.EinkommenDifferenzErwartet });
+            Assert.Equal("Die Löhne in der Pflege steigen", loaded.Einkommen.GetQuestion("EIN_Text").Value);
+            Assert.Equal("Mehr Plätze an Pflegeschulen", loaded.Bildung.GetQuestion("BI_Schultyp").Value);
+            var schule = loaded.Bildung.Schultypen.Details.Last();
+            Assert.Equal(new object[] { "Gesundheits- und Krankenpflegeschule", "Diplom", 120L, 90L },
+                new object[] { schule.Bezeichnung, schule.Abschluss, schule.NeuanfaengeAnzahl, schule.AbschluesseAnzahl });
+            Assert.True(loaded.WesentlichkeitsKriterien["WES_UnbezahlteArbeit"].IsWesentlich);
+            Assert.Equal("Angehörige pflegen weniger", loaded.Arbeit.ArbeitVerteilungErlaeuterung.Value);
+            var arbeit = loaded.Arbeit.ArbeitVerteilung.Details.Last();
+            Assert.Equal(new object[] { "Pflegende Angehörige", 300L, 100L, 400L, 75L, "Pflegebericht" },
+                new object[] { arbeit.Bereich, arbeit.FrauenAnzahl, arbeit.MaennerAnzahl, arbeit.GesamtAnzahl, arbeit.FrauenProzent, arbeit.Quelle });
+        }
+
+        [Fact]
+        public void RenderingGivesADocxWhoseTablesShowTheRows()
+        {
+            var text = Docx(BeantwortetesModul());
+
+            Assert.Equal("Auswirkungen auf die Gleichstellung von Frauen und Männern", text[0]);
+            Assert.Contains("Mehr Plätze an Pflegeschulen", text);
+            Assert.Contains("Gesundheits- und Krankenpflegeschule|Diplom|120|0|0", text);
+            Assert.Contains("Gesundheits- und Krankenpflegeschule|Diplom|90|0|0", text);
+            Assert.Contains(text, t => t.StartsWith("Pflegedienste|---|2.400|2600|3.000|3000|80|87"));
+            Assert.Contains("Die Löhne in der Pflege steigen", text);
+            Assert.Contains("Angehörige pflegen weniger", text);
+            Assert.Contains("Pflegende Angehörige|400|300|75|100|25|Pflegebericht", text);
+        }
+
+        [Fact]
+        public void EmptyRowsAndBlankAnswersAreLeftOutAndAnUnansweredModuleRendersNothing()
+        {
+            var model = NeuesModul();
+            Assert.Empty(Docx(model));
+
+            Wesentlich(model, "WES_UnbezahlteArbeit");
+            model.Arbeit.ArbeitVerteilungErlaeuterung.Answer = "   ";
+            model.Arbeit.ArbeitVerteilung.AddElement();
+            ((ArbeitVerteilungDetailAnswer)model.Arbeit.ArbeitVerteilung.AddElement()).Bereich = "Kinderbetreuung";
+
+            // The resources hold their keys as texts.
+            Assert.Equal(new[] { "Auswirkungen auf die Gleichstellung von Frauen und Männern", "ArbeitVerteilungTabelleName", "ArbeitVerteilungBereichOptionDefault|Gesamt|Frauen|Männer|Quelle/Erläuterung", "|Anzahl|Anzahl|%|Anzahl|%|", "Kinderbetreuung|0|0|0|0|0|" },
+                Docx(model).Where(t => t != ""));
+        }
+
+        [Fact]
+        public void ATableRowIsAddedAndRemovedAndAnEmptyTableIsDefault()
+        {
+            var tabelle = NeuesModul().Arbeit.ArbeitVerteilung;
+            var erste = tabelle.Details[0];
+            var zeile = (ArbeitVerteilungDetailAnswer)tabelle.AddElement();
+            zeile.Bereich = "Hausarbeit";
+
+            Assert.Equal(2, tabelle.Details.Count);
+            Assert.False(tabelle.HasDefaultValue);
+            Assert.Equal(1, tabelle.DeleteElement(zeile));
+            Assert.Equal(-1, tabelle.DeleteElement(zeile));
+            Assert.Same(erste, Assert.Single(tabelle.Details));
+            Assert.True(tabelle.HasDefaultValue);
+        }
+
+        [Fact]
+        public void WithoutNaturalPersonsOnlyTheFinanceCriteriaAreEnabledRenderedAndSaved()
+        {
+            var model = NeuesModul("False");
+
+            Assert.True(model.WesentlichkeitsKriterien["WES_DirekteLeistungen"].IsEnabled);
+            Assert.False(model.WesentlichkeitsKriterien["WES_BildungErwerbEinkommen"].IsEnabled);
+            Assert.False(model.WesentlichkeitsKriterien["WES_UnbezahlteArbeit"].IsEnabled);
+
+            Wesentlich(model, "WES_UnbezahlteArbeit");
+            model.Arbeit.ArbeitVerteilungErlaeuterung.Answer = "Angehörige pflegen weniger";
+            Assert.DoesNotContain("Angehörige pflegen weniger", Docx(model));
+            Assert.Null(SpeichernUndLaden(model).Arbeit.ArbeitVerteilungErlaeuterung.Answer);
+        }
+
+        // Under Mono the controller can't list its assembly's types (they include the WPF views),
+        // so it hands out the module's model directly.
+        private class Steuerung : GleichstellungController, IWfaModuleController
+        {
+            IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
+            {
+                return new GleichstellungModel();
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}
