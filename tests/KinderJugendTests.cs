@@ -16,6 +16,7 @@ using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Modules.KinderJugend.Controller;
 using Lanvarex.Wfa.Modules.KinderJugend.Data;
 using Lanvarex.Wfa.Modules.KinderJugend.Models;
+using Lanvarex.Wfa.Modules.KinderJugend.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.KinderJugend.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Microsoft.Practices.Prism.Events;
@@ -154,6 +155,25 @@ namespace Lanvarex.Wfa.Tests
             ((TextQuestionTextTop)Seite(model, 1).GetQuestion("Schutz_Foerderung_Betreu_Txt")).Answer = "Kein Bezug zu Kindern";
             Assert.Equal(new[] { "Auswirkungen auf Kinder und Jugend", "", "Auswirkungen auf den Schutz und Förderung der Entwicklung und Gesundheit von Kindern",
                 "Das Vorhaben hat keine wesentlichen Auswirkungen auf den Schutz und Förderung der Entwicklung und Gesundheit von Kindern.", "", "Erläuterung", "Kein Bezug zu Kindern", "" }, RenderDocx());
+        }
+
+        [Fact]
+        public void TheMasterOptionDisablesTheOthersAndLeavesOnlyTheFallbackForCare()
+        {
+            Setze(1, "Schutz_Foerderung_Betreu_Wes", Resources.Schutz_Foerderung_Betreu_Wes_Option_2_Text);
+            var schutz = Seite(model, 1).SubPages[0];
+            var risiko = (TextMultipleSelectionQuestionTextTopWithMaster)schutz.GetQuestion("Gefaehrdungsrisiko_Mfa");
+            risiko.PossibleAnswers[0].IsSelected = true;
+            ((TextQuestionTextTopWithXamlRemark)schutz.GetQuestion("Gefaehrdungsrisiko_Txt")).Answer = "Weniger Aufsicht";
+            Assert.True(schutz.GetQuestion("Gefaehrdungsrisiko_Txt").IsEnabled);
+
+            risiko.PossibleAnswers[2].IsSelected = true;
+
+            Assert.False(risiko.PossibleAnswers[0].IsEnabled);
+            Assert.False(schutz.GetQuestion("Gefaehrdungsrisiko_Txt").IsEnabled);
+            Assert.Equal(new[] { Resources.Gefaehrdungsrisiko_Mfa_Option_0, Resources.Gefaehrdungsrisiko_Mfa_Option_2 }, risiko.Answer);
+            Assert.Equal(new[] { "Auswirkungen auf Kinder und Jugend", "", "Auswirkungen auf die Betreuung und Bildung von Kindern",
+                "Das Vorhaben hat keine wesentlichen Auswirkungen auf die Betreuung und Bildung von Kindern.", "" }, RenderDocx());
         }
 
         // The controller finds its model type by scanning the module's exported types, which loads
