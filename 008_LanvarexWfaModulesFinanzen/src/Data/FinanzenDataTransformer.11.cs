@@ -1,5 +1,3 @@
-using Lanvarex.Wfa.InnerMapping;
-using Lanvarex.Wfa.InnerMapping.TemplateEngine;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.EoVT;
@@ -21,7 +19,6 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs.PersonalaufwandNeu;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs.Sonstige;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs.Transferaufwand;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs.Werkleistungen;
-using Lanvarex.Wfa.Modules.Finanzen.ViewModels.SonstigeView.Tabs.RepraesentativityTab;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 

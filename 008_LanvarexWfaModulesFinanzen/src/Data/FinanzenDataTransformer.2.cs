@@ -66,6 +66,68 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
 			xmlInvestition.IsSaleEnabled = investition.IsSaleEnabled.ToString();
 		}
 
+		private void AegInvestitionenXmlModelToModel(Investition investition, Models.Xml.AEGs.Investitionen.XmlInvestition xmlInvestition, int laufendesFinanzjahr, int dauer, bool isInProject, bool isRepraesentativesJahr)
+		{
+			LogService.LogMessageMethodExecutionHasStarted(ClassTypeName, MethodInfo.GetCurrentMethod().Name);
+
+			int intValue;
+			decimal decimalValue;
+			DateTime dateValue;
+
+			investition.ReadyToRaiseModelPropertyChangedEvent = true;
+			investition.SetFHManually = bool.Parse(xmlInvestition.Set_FH_Manually);
+			investition.IsSaleEnabled = bool.Parse(xmlInvestition.IsSaleEnabled);
+
+			//Basisdaten
+			((TextQuestion)investition.Questions[0]).Answer = xmlInvestition.Bezeichnung;
+			if (!string.IsNullOrEmpty(xmlInvestition.AnschTyp_Id))
+			{
+				((AnschaffungstypQuestion)investition.Questions[1]).Answer = xmlInvestition.AnschTyp_Id;
+			}
+			((TextQuestion)investition.Questions[2]).Answer = xmlInvestition.Beschreibung;
+			((TextSingularSelectionQuestion)investition.Questions[3]).Answer = xmlInvestition.Oe_Id;
+			if (int.TryParse(xmlInvestition.Einheiten, out intValue))
+			{
+				((PositiveIntegerQuestion)investition.Questions[4]).Answer = intValue;
+			}
+			if (DateTime.TryParse(xmlInvestition.Kaufdatum, out dateValue))
+			{
+				((DateQuestion)investition.Questions[5]).Answer = dateValue;
+			}
+			if (DateTime.TryParse(xmlInvestition.Verkaufdatum, out dateValue))
+			{
+				((DateQuestion)investition.Questions[6]).Answer = dateValue;
+			}
+			if (decimal.TryParse(xmlInvestition.Kauf_Betrag_pro_Einheit, out decimalValue))
+			{
+				((DecimalQuestion)investition.Questions[7]).Answer = decimalValue;
+			}
+			if (decimal.TryParse(xmlInvestition.Verkauf_Betrag_pro_Einheit, out decimalValue))
+			{
+				((DecimalQuestion)investition.Questions[8]).Answer = decimalValue;
+			}
+			if (int.TryParse(xmlInvestition.Nutzungsjahre, out intValue))
+			{
+				((PositiveIntegerQuestion)investition.Questions[9]).Answer = intValue;
+			}
+			((TextQuestion)investition.Questions[10]).Answer = xmlInvestition.Kalkulationserlaeuterung;
+
+			int jahrIndex = 0;
+			foreach (XmlFHItem itemFH in xmlInvestition.FH)
+			{
+				if (itemFH.Art_FH == "A")
+				{
+					investition.Finanzierungshaushalt.Data[jahrIndex].Jahr = int.Parse(itemFH.Jahr_FH);
+					investition.Finanzierungshaushalt.Data[jahrIndex].VerringerungsBetrag = decimal.Parse(itemFH.Betrag_FH);
+				}
+				else
+				{
+					investition.Finanzierungshaushalt.Data[jahrIndex].ErhoehungsBetrag = decimal.Parse(itemFH.Betrag_FH);
+					jahrIndex++;
+				}
+			}
+		}
+
 		#endregion
 
 		#region Kumuliert
@@ -239,8 +301,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
 			((TextSingularSelectionQuestion)jahr.Children[3]).Answer = xmlJahr.Oe_Id;
 			((TextQuestion)jahr.Children[4]).Answer = xmlJahr.Pbbsa_Erlaeuterung;
 
-			Personalaufwand personalaufwand = jahr.Personalaufwand;
-			Investitionen investitionen;
+			Models.AEGs.Kumuliert.Personalaufwand personalaufwand = jahr.Personalaufwand;
+			Models.AEGs.Kumuliert.Investitionen investitionen;
 			WeitereAufwendungen weitereAufwendungen;
 			WeitereErtraege weitereErtraege;
 

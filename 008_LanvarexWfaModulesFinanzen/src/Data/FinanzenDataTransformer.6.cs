@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using Lanvarex.Wfa.DataStructures.Database;
-using Lanvarex.Wfa.DataStructures.POCOs;
 using Lanvarex.Wfa.DataStructures.Wertebereichslisten;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml;
@@ -11,12 +9,6 @@ using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung;
-using Lanvarex.Wfa.Modules.Finanzen.Models.HaushaltErgebnisFinanzierung.Ergebnishaushalt;
-using Lanvarex.Wfa.Modules.Finanzen.Models.HaushaltErgebnisFinanzierung.Finanzierungshaushalt;
-using Lanvarex.Wfa.Modules.Finanzen.Models.HaushaltErgebnisFinanzierung.HaushaltBase.LimitierungenJahre;
-using Lanvarex.Wfa.Modules.Finanzen.Models.HaushaltErgebnisFinanzierung.HaushaltBase.LimitierungTotal;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Kofinanzierungsbedarf.Limment;
-using Lanvarex.Wfa.Modules.Finanzen.Models.ProjektFinanzierungsbedarf.ProjektFinanzierungserlaeuterung;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Data
 {

@@ -1,31 +1,15 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using Lanvarex.Wfa.DataStructures.Interfaces.Enums;
-using Lanvarex.Wfa.DataStructures.Interfaces.Helpers;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.DataStructures.Interfaces.Models.Contracts;
-using Lanvarex.Wfa.DataStructures.Interfaces.ModulPaths;
-using Lanvarex.Wfa.Interfaces.Enums;
 using Lanvarex.Wfa.Interfaces.Models;
-using Lanvarex.Wfa.Interfaces.Models.BegruendungSonArtTables;
-using Lanvarex.Wfa.Interfaces.Models.PersonalKostenTables;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
-using Lanvarex.Wfa.Interfaces.Models.SachkostenTables;
-using Lanvarex.Wfa.Interfaces.Properties;
-using Lanvarex.Wfa.Interfaces.Wiki;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.LFinA;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Module;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Module.Paragrafendarstellungen;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Module.Tables;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.AEGs;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Xml.Paragrafendarstellungen;
 using Lanvarex.Wfa.WfaModuleBase.Data;
-using Lanvarex.Wfa.WfaModuleBase.Helpers;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using ReflectionHelper = Lanvarex.Wfa.DataStructures.Interfaces.Helpers.ReflectionHelper;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Data
 {

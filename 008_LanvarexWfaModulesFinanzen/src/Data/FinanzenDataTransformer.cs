@@ -132,7 +132,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data {
             // The funding notes apply only to projects of at least the Unter100000Euro size. Below
             // that the section is disabled and any stored notes are ignored. The size must already
             // be set, so the general data has to be read before this check.
-            if (finanzenZweiModel.ProfilDesVorhabens.Groesse != Groessenordnung.Unter100000Euro) {
+            if (finanzenZweiModel.ProfilDesVorhabens.Groesse != Util.Groessenordnung.Unter100000Euro) {
                 BedeckungErlaeuterungXmlModelToModel(finanzenZweiModel, finanzenZweiXmlModel);
             } else {
                 finanzenZweiModel.BedeckungErlaeuterungen.IsEnabled = false;
