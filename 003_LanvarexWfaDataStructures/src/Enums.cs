@@ -20,7 +20,8 @@ namespace Lanvarex.Wfa.DataStructures {
         Shell,
         GeneralWfaModule,
         WfaModuleSpecific,
-        FileOperation
+        FileOperation,
+        Info
     }
 
     public enum NotificationPriority {

@@ -20,7 +20,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Util
         /// <summary>
         /// A null obj returns null; otherwise obj itself can be the result.
         /// </summary>
-        public static DependencyObject FindFirstControlInChildren(DependencyObject obj, String controlType)
+        public static DependencyObject FindFirstControlInChildren(this DependencyObject obj, String controlType)
         {
             if (obj == null) return null;
             var q = FindInVisualTreeDown(obj, controlType);
@@ -98,7 +98,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Util
         /// Starts with element itself. The walk stops at the first ancestor that is not a
         /// UIElement.
         /// </summary>
-        public static T FindVisualParent<T>(UIElement element)
+        public static T FindVisualParent<T>(this UIElement element)
         where T : UIElement
         {
             UIElement parent = element;
