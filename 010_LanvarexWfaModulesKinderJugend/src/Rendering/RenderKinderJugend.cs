@@ -59,9 +59,9 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
             
             #region PÜ
             //Page 1
-            string Pü_schutzfoerdBetr_Wes = getWesentlichkeitById(schutzfoerdBetr.Children, "Schutz_Foerderung_Betreu_Wes");
-            // getWesentlichkeitById returns an empty string for a missing question, so ToLower never
-            // sees null from it; any answer other than the two known phrases leaves showModule
+            string Pü_schutzfoerdBetr_Wes = getAnswerById(schutzfoerdBetr.Children, "Schutz_Foerderung_Betreu_Wes");
+            // getAnswerById returns an empty string for a missing question, so ToLower never sees
+            // null from it; any answer other than the two known phrases leaves showModule
             // unchanged.
             if (Pü_schutzfoerdBetr_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
@@ -79,7 +79,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
             }
 
             //Page 2
-            string Pü_versorgung_Wes = getWesentlichkeitById(versorgung.Children, "Versorgung_Wes");
+            string Pü_versorgung_Wes = getAnswerById(versorgung.Children, "Versorgung_Wes");
             if (Pü_versorgung_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
                 if (!string.IsNullOrWhiteSpace(getAnswerById(versorgung.Children, "Versorgung_Txt")))
@@ -91,7 +91,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
             }
 
             //Page 3
-            string pü_zukunftWes_Wes = getWesentlichkeitById(zukunftWes.Children, "Zukunftssicherung_Wes");
+            string pü_zukunftWes_Wes = getAnswerById(zukunftWes.Children, "Zukunftssicherung_Wes");
             if (pü_zukunftWes_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
                 if (!string.IsNullOrWhiteSpace(getAnswerById(zukunftWes.Children, "ZukunftssicherungWes_Txt")))
@@ -147,7 +147,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
         private static void RenderSchutzfoerderungsbetrag(List<OpenXmlElement> elements, KinderJugendModel model)
         {
             //Page 1
-            string Pü_Wes = getWesentlichkeitById(schutzfoerdBetr.Children, "Schutz_Foerderung_Betreu_Wes");
+            string Pü_Wes = getAnswerById(schutzfoerdBetr.Children, "Schutz_Foerderung_Betreu_Wes");
             if (Pü_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
                 string Pü_Txt = getAnswerById(schutzfoerdBetr.Children, "Schutz_Foerderung_Betreu_Txt");
@@ -290,7 +290,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
         private static void RenderVersorgung(List<OpenXmlElement> elements, KinderJugendModel model)
         {
             //Page2
-            string PP_Wes = getWesentlichkeitById(versorgung.Children, "Versorgung_Wes");
+            string PP_Wes = getAnswerById(versorgung.Children, "Versorgung_Wes");
             if (PP_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
                 string PP_Txt = getAnswerById(versorgung.Children, "Versorgung_Txt");
@@ -360,7 +360,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
         private static void RenderZukunftssicherung(List<OpenXmlElement> elements, KinderJugendModel model)
         {
             //Page 3
-            string pü_zukunftWes_Wes = getWesentlichkeitById(zukunftWes.Children, "Zukunftssicherung_Wes");
+            string pü_zukunftWes_Wes = getAnswerById(zukunftWes.Children, "Zukunftssicherung_Wes");
             if (pü_zukunftWes_Wes.ToLower() == "keine wesentlichen auswirkungen")
             {
                 string pü_zukunftWes_Txt = getAnswerById(zukunftWes.Children, "ZukunftssicherungWes_Txt");
@@ -516,21 +516,6 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
 
                 return isEmpty;
             }
-        }
-
-        /// <summary>
-        /// Returns the phrase the render methods compare against when the answer of the element
-        /// with a matching ID is its option 1 text ("keine wesentlichen auswirkungen") or option 2
-        /// text ("wesentliche auswirkungen"); any other answer is returned as it stands.
-        /// </summary>
-        private static string getWesentlichkeitById(IEnumerable<IElement> questions, string ID)
-        {
-            string answer = getAnswerById(questions, ID);
-            if (answer == Properties.Resources.ResourceManager.GetString(ID + "_Option_1_Text"))
-                return "keine wesentlichen auswirkungen";
-            if (answer == Properties.Resources.ResourceManager.GetString(ID + "_Option_2_Text"))
-                return "wesentliche auswirkungen";
-            return answer;
         }
 
         /// <summary>
