@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
+using CommonServiceLocator;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Models;
+using Lanvarex.Wfa.Modules.Finanzen.Controller;
+using Lanvarex.Wfa.Modules.Finanzen.Data;
+using Lanvarex.Wfa.Modules.Finanzen.Models;
+using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
+using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
+using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
+using Lanvarex.Wfa.RenderDocx;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvarex.Wfa.Tests
+{
+    public class FinanzenTests : IDisposable
+    {
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly Steuerung controller;
+        private readonly FinanzenModel model;
+
+        // As the Basis module creates the module: the budget year as initialization data and in
+        // the copied base data; then an over-100,000 € project of three years whose AEG years
+        // are switched on in the matrix, as the view does.
+        public FinanzenTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
+            var services = new Dictionary<Type, object>
+            {
+                { typeof(IEventAggregator), new EventAggregator() },
+                { typeof(LogService.LogService), new LogService.LogService() }
+            };
+            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            controller = new Steuerung();
+            model = (FinanzenModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
+            model.InitializeModel(2020);
+            model.ProfilDesVorhabens.GetQuestionNonRecursive("Laufendes_Finanzjahr").SetAnswer((short)2020);
+            model.ActivateModelPropertyChangedEventHandler();
+            model.ExportId = Guid.NewGuid();
+            ((GroessenordnungFrage)model.ProfilDesVorhabens.GetQuestion("Groessenordnung")).Answer = false;
+            model.ProjektLaufendeAuswirkungenExist.ProjektExistsQuestion.Answer = true;
+            var projekt = model.Projekt;
+            projekt.AuswirkungsdauerFrage.Answer = "3";
+            projekt.RepraesentativesJahrFrage.Answer = false;
+            ((YesNoQuestion)projekt.AegAuswahlListe.Children.First(item => item.ID == "AegInvestitionen")).Answer = true;
+            projekt.AegMatrix2.Jahre[0].IsBetrieblicherSachaufwandAvailable = true;
+            projekt.AegMatrix2.Jahre[1].IsWerkleistungenAvailable = true;
+            Eintrag(projekt.BetrieblicherSachaufwand.Jahre[0].AegItems[0], "Laptops", 4, 2500m);
+            Eintrag(projekt.Werkleistungen.Jahre[1].AegItems[0], "Gutachten", 2, 30000m);
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        private static T Frage<T>(ParentElement element, string id)
+        {
+            return (T)(object)element.Children.First(item => item.ID == id);
+        }
+
+        private static void Eintrag(AegItemBase aegItem, string bezeichnung, int einheiten, decimal betragProEinheit)
+        {
+            Frage<TextQuestion>(aegItem, "Bezeichnung").Answer = bezeichnung;
+            Frage<PositiveIntegerQuestion>(aegItem, "Einheiten").Answer = einheiten;
+            Frage<DecimalQuestion>(aegItem, "Betrag_Pro_Einheit").Answer = betragProEinheit;
+        }
+
+        private void Investiere()
+        {
+            var investitionen = model.Projekt.Investitionen;
+            var investition = new Investition(1, investitionen.LaufendesFinanzjahr, investitionen.Dauer, true, false);
+            investitionen.Children.Add(investition);
+            investition.Parent = investitionen;
+            investition.ReadyToRaiseModelPropertyChangedEvent = true;
+            Frage<TextQuestion>(investition, "Bezeichnung").Answer = "Server";
+            Frage<PositiveIntegerQuestion>(investition, "Einheiten").Answer = 2;
+            Frage<DecimalQuestion>(investition, "Kauf_Betrag_Pro_Einheit").Answer = 60000m;
+            Frage<DateQuestion>(investition, "Kaufdatum").Answer = new DateTime(2020, 7, 1);
+            Frage<PositiveIntegerQuestion>(investition, "Nutzungsjahre").Answer = 5;
+        }
+
+        // As Save writes the module and Load hands its part, without the namespace, back to it.
+        private FinanzenModel SpeichernUndLaden()
+        {
+            var transformer = new FinanzenDataTransformer(controller);
+            var file = new StringBuilder();
+            using (var writer = XmlWriter.Create(file))
+                transformer.Serialize(model, writer);
+            var reader = XmlReader.Create(new StringReader(file.ToString()));
+            reader.ReadToFollowing("Wirkungsdimension");
+            reader.Read();
+            var teil = reader.ReadOuterXml();
+            teil = teil.Replace(new Regex("xmlns=\".+\">").Match(teil).Value, ">");
+            return (FinanzenModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(teil));
+        }
+
+        // As the output document command prepares the model, takes its parts and unwraps their tables.
+        private List<string[]> TabellenZeilen()
+        {
+            model.PrepareForRender();
+            var mem = new MemoryStream();
+            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
+            {
+                var body = new Body(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument).SelectMany(part => part));
+                new RenderService().TabellenzellenMinusJustieren(body);
+                doc.AddMainDocumentPart().Document = new Document(body);
+                doc.MainDocumentPart.Document.Save();
+            }
+            mem.Position = 0;
+            using (var doc = WordprocessingDocument.Open(mem, false))
+                return doc.MainDocumentPart.Document.Body.Elements<Table>().SelectMany(table => table.Elements<TableRow>())
+                    .Select(row => row.Elements<TableCell>().Select(cell => cell.InnerText).ToArray()).ToList();
+        }
+
+        [Fact]
+        public void AegEntriesGoThroughTheDataTransformerToXmlAndBackEqual()
+        {
+            Investiere();
+
+            var projekt = SpeichernUndLaden().Projekt;
+
+            var aufwand = projekt.BetrieblicherSachaufwand.Jahre[0].AegItems[0];
+            Assert.Equal(new[] { "Laptops", "4", "2500" }, new[] { "Bezeichnung", "Einheiten", "Betrag_Pro_Einheit" }.Select(id => aufwand.Children.First(item => item.ID == id).Value));
+            Assert.Equal("Gutachten", Frage<TextQuestion>(projekt.Werkleistungen.Jahre[1].AegItems[0], "Bezeichnung").Answer);
+            Assert.Equal(new[] { 10000m, 60000m, 0m }, projekt.AegMatrix2.Jahre.Take(3).Select(jahr => jahr.BetrieblicherSachaufwand + jahr.Werkleistungen));
+            var investition = Assert.Single(projekt.Investitionen.GetaetigteInvestitionen);
+            Assert.Equal(new DateTime(2020, 7, 1), investition.Anschaffungsdatum);
+            Assert.Equal(120000m, investition.Anschaffungskosten);
+            Assert.Equal(new[] { 12000m, 24000m, 24000m }, projekt.Investitionen.Ergebnishaushalt.Data.Take(3).Select(jahr => jahr.VerringerungsBetrag));
+            Assert.Equal(120000m, projekt.Investitionen.Finanzierungshaushalt.Data.Single(jahr => jahr.Jahr == 2020).VerringerungsBetrag);
+        }
+
+        [Fact]
+        public void RenderingGivesADocxWhoseTablesShowTheEntriesAndTheirYearTotals()
+        {
+            var zeilen = TabellenZeilen();
+
+            Assert.Contains(new[] { "Betrieblicher Sachaufwand", "10", "0", "0", "0", "0" }, zeilen);
+            Assert.Contains(new[] { "Werkleistungen", "0", "60", "0", "0", "0" }, zeilen);
+            Assert.Contains(new[] { "Aufwendungen gesamt", "10", "60", "0", "0", "0" }, zeilen);
+            Assert.Contains(new[] { "Auszahlungen/ zu bedeckender Betrag", "10", "60", "", "", "" }, zeilen);
+            Assert.Contains(new[] { "Laptops", "Bund", "4", "2.500,00", "", "", "", "", "", "", "", "" }, zeilen);
+            Assert.Contains(new[] { "Gutachten", "Bund", "", "", "2", "30.000,00", "", "", "", "", "", "" }, zeilen);
+        }
+
+        [Fact]
+        public void ThePartOfAnotherModuleIsRefused()
+        {
+            var transformer = new FinanzenDataTransformer(controller);
+
+            Assert.Throws<InvalidOperationException>(() => transformer.Deserialize("<Gleichstellung exportid=\"" + Guid.NewGuid() + "\" typeid=\"4000\"><Vorhabensbezeichnung>Ausbau</Vorhabensbezeichnung></Gleichstellung>"));
+        }
+
+        // The controller finds its model type by scanning the module's exported types, which loads
+        // its WPF views; under Mono only the model is created directly.
+        private class Steuerung : FinanzenController, IWfaModuleController
+        {
+            IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
+            {
+                return new FinanzenModel();
+            }
+        }
+
+        private class DictionaryServiceLocator : ServiceLocatorImplBase
+        {
+            private readonly Dictionary<Type, object> services;
+
+            public DictionaryServiceLocator(Dictionary<Type, object> services)
+            {
+                this.services = services;
+            }
+
+            protected override object DoGetInstance(Type serviceType, string key)
+            {
+                return services[serviceType];
+            }
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+            {
+                return new[] { services[serviceType] };
+            }
+        }
+    }
+}
