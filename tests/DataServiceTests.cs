@@ -6,7 +6,6 @@ using System.Resources;
 using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Xml;
-using CommonServiceLocator;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Infrastructure.Events;
@@ -33,13 +32,7 @@ namespace Lanvarex.Wfa.Tests
         public DataServiceTests()
         {
             var events = new EventAggregator();
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), events },
-                { typeof(LogService.LogService), new LogService.LogService() },
-                { typeof(IDialogService), dialoge }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste(events).Add(typeof(IDialogService), dialoge);
             events.GetEvent<NotificationEvent>().Subscribe(meldungen.Add);
             dataService = new DataService.DataService();
             controller = new WfaModuleBaseTests.RoundTripController();
@@ -48,8 +41,7 @@ namespace Lanvarex.Wfa.Tests
         // As Save writes the main file: the version, then each module through its data transformer.
         private string Speichere(string version)
         {
-            var model = (WfaModuleBaseTests.RoundTripModel)controller.CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
+            var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(controller);
             model.ExportId = new Guid("0d7c4b1e-5a0f-4c39-8f51-7d1b6a2e9c44");
             model.Seite.Titel.Answer = "Änderung des Gebührengesetzes (€)";
             model.Seite.Anzahl.Answer = 7;
@@ -157,26 +149,6 @@ namespace Lanvarex.Wfa.Tests
             public string ShowSaveAsDialog(string defaultExtension, string fileNameWithoutExtension, string filter, string title, bool addExtension, string initialDirectory, bool overwritePrompt)
             {
                 throw new NotSupportedException();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

@@ -1,16 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
-using System.Text.RegularExpressions;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -20,31 +9,18 @@ using Lanvarex.Wfa.Modules.Gleichstellung.Data;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class GleichstellungTests : IDisposable
+    public class GleichstellungTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
 
         public GleichstellungTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
         }
 
         /// <summary>
@@ -53,8 +29,7 @@ namespace Lanvarex.Wfa.Tests
         /// </summary>
         private GleichstellungModel NeuesModul(string natuerlichePersonen = "True")
         {
-            var model = (GleichstellungModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
+            var model = TestSupport.NeuesModell<GleichstellungModel>(controller);
             model.ActivateModelPropertyChangedEventHandler();
             model.ExportId = Guid.NewGuid();
             var payload = new BaseDataChangedEventPayload();
@@ -110,34 +85,12 @@ namespace Lanvarex.Wfa.Tests
 
         private GleichstellungModel SpeichernUndLaden(GleichstellungModel model)
         {
-            var transformer = new GleichstellungDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            // DataService drops the module element's namespace before it hands it to the transformer.
-            var xml = new Regex("xmlns=\".+\">").Replace(reader.ReadOuterXml(), ">", 1);
-            return (GleichstellungModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(xml));
+            return TestSupport.SpeichernUndLaden<GleichstellungModel>(new GleichstellungDataTransformer(controller), model, true);
         }
 
-        /// <summary>
-        /// The document's paragraphs, and a table as its rows with the cells joined by '|'.
-        /// </summary>
         private static string[] Docx(GleichstellungModel model)
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                doc.AddMainDocumentPart().Document = new Document(new Body(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]));
-                doc.MainDocumentPart.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements()
-                    .SelectMany(e => e is Table ? e.Elements<TableRow>().Select(r => string.Join("|", r.Elements<TableCell>().Select(c => c.InnerText))) : new[] { e.InnerText })
-                    .ToArray();
+            return TestSupport.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToArray();
         }
 
         [Fact]
@@ -237,26 +190,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new GleichstellungModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

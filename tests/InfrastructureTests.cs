@@ -1,27 +1,11 @@
-using System;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
 using Lanvarex.Wfa.Infrastructure;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class InfrastructureTests : IDisposable
+    public class InfrastructureTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-
-        public InfrastructureTests()
-        {
-            // The lists are read in the program's culture (decimal comma) and cached on first use.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
-        }
-
         [Fact]
         public void GehaltsgruppenAndDurchschnittsstundensatzComeFromTheEmbeddedFile()
         {

@@ -1,15 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -18,34 +7,20 @@ using Lanvarex.Wfa.Modules.Konsumentenschutz.Data;
 using Lanvarex.Wfa.Modules.Konsumentenschutz.Models;
 using Lanvarex.Wfa.Modules.Konsumentenschutz.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class KonsumentenschutzTests : IDisposable
+    public class KonsumentenschutzTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly KonsumentenschutzModel model;
 
         public KonsumentenschutzTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-            model = (KonsumentenschutzModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
+            model = TestSupport.NeuesModell<KonsumentenschutzModel>(controller);
         }
 
         private static Page Seite(KonsumentenschutzModel m, int index)
@@ -73,31 +48,9 @@ namespace Lanvarex.Wfa.Tests
             zeile.Spalte5 = "Schätzung";
         }
 
-        private KonsumentenschutzModel SpeichernUndLaden()
-        {
-            var transformer = new KonsumentenschutzDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            return (KonsumentenschutzModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
-        }
-
         private string[] RenderDocx()
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var main = doc.AddMainDocumentPart();
-                var parts = ((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument);
-                main.Document = new Document(new Body(parts[0].Cast<OpenXmlElement>()));
-                main.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+            return TestSupport.Absaetze(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
         [Fact]
@@ -110,7 +63,7 @@ namespace Lanvarex.Wfa.Tests
             Setze(2, "Finanzielle_Auswirkungen_Wes", Resources.Finanzielle_Auswirkungen_Wes_Option_2_Text);
             BeantwortePositionUndFinanzen();
 
-            var loaded = SpeichernUndLaden();
+            var loaded = TestSupport.SpeichernUndLaden<KonsumentenschutzModel>(new KonsumentenschutzDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal("Novelle des Konsumentenschutzgesetzes", loaded.AllgemeineDaten.Vorhabensbezeichnung);
@@ -166,26 +119,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new KonsumentenschutzModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

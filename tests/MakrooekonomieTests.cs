@@ -1,18 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
-using System.Text;
-using System.Text.RegularExpressions;
-using System.Threading;
 using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Services;
@@ -21,8 +10,8 @@ using Lanvarex.Wfa.Modules.Makrooekonomie.Data;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
+using Attrappe = Lanvarex.Wfa.Tests.TestSupport.Attrappe;
 
 namespace Lanvarex.Wfa.Tests
 {
@@ -35,40 +24,13 @@ namespace Lanvarex.Wfa.Tests
             projekt.Dispose();
         }
 
-        private string Speichern(MakrooekonomieModel model)
-        {
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                new MakrooekonomieDataTransformer(projekt.Makro).Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            // DataService drops the module element's namespace before it hands it to the transformer.
-            return new Regex("xmlns=\".+\">").Replace(reader.ReadOuterXml(), ">", 1);
-        }
-
-        internal static string[][] Docx(IEnumerable<OpenXmlElement> elements)
-        {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                doc.AddMainDocumentPart().Document = new Document(new Body(elements));
-                doc.MainDocumentPart.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements()
-                    .Select(e => e is Table ? e.Elements<TableRow>().Select(r => string.Join("|", r.Elements<TableCell>().Select(c => c.InnerText))).ToArray() : new[] { e.InnerText })
-                    .ToArray();
-        }
-
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
             var model = projekt.BeantworteterMakro();
             var transformer = new MakrooekonomieDataTransformer(projekt.Makro);
 
-            var loaded = (MakrooekonomieModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(Speichern(model)));
+            var loaded = (MakrooekonomieModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(TestSupport.ModulXml(new MakrooekonomieDataTransformer(projekt.Makro), model, true)));
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal(2015, loaded.AllgemeineDaten.LaufendesFinanzjahr);
@@ -87,7 +49,7 @@ namespace Lanvarex.Wfa.Tests
         {
             var model = projekt.BeantworteterMakro();
 
-            var text = Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
+            var text = TestSupport.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
 
             Assert.Contains("Höhere Pensionen stärken den Konsum", text);
             Assert.Contains("Konsum|Privat|10,0|20,0|0,0|0,0|0,0", text);
@@ -128,9 +90,8 @@ namespace Lanvarex.Wfa.Tests
         /// The services a project's modules find through the service locator, the loaded models of
         /// the project and its base module, in the program's culture (decimal comma).
         /// </summary>
-        internal class Projekt : IDisposable
+        internal class Projekt : DeAtKultur
         {
-            private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             public readonly List<IWfaModuleModel> Geladen = new List<IWfaModuleModel>();
             public readonly IWfaBaseModuleModel Basis = Attrappe.Von<IWfaBaseModuleModel>((methode, args) => methode == "get_Guid" ? (object)new Guid("3f9a1c52-7d4e-4b8a-9c1d-2e5f6a7b8c90") : null);
             // Under Mono the controller can't list its assembly's types (they include the WPF
@@ -139,19 +100,7 @@ namespace Lanvarex.Wfa.Tests
 
             public Projekt()
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-                var services = new Dictionary<Type, object>
-                {
-                    { typeof(IEventAggregator), new EventAggregator() },
-                    { typeof(LogService.LogService), new LogService.LogService() },
-                    { typeof(IWfaModuleService), Attrappe.Von<IWfaModuleService>(Modulservice) }
-                };
-                ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
-            }
-
-            public void Dispose()
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
+                TestSupport.Dienste().Add(typeof(IWfaModuleService), Attrappe.Von<IWfaModuleService>(Modulservice));
             }
 
             private object Modulservice(string methode, object[] args)
@@ -169,8 +118,7 @@ namespace Lanvarex.Wfa.Tests
             /// </summary>
             public MakrooekonomieModel BeantworteterMakro()
             {
-                var model = (MakrooekonomieModel)Makro.CreateIWfaModuleModelInstance();
-                model.InitializeModel(null);
+                var model = TestSupport.NeuesModell<MakrooekonomieModel>(Makro);
                 model.ActivateModelPropertyChangedEventHandler();
                 model.BaseModule = Basis;
                 model.ExportId = Guid.NewGuid();
@@ -183,51 +131,6 @@ namespace Lanvarex.Wfa.Tests
                 model.Konsum.AusmassPrivat.Wert1 = 20m;
                 ((TextQuestion)model.GesamtwirtschaftlicheEffekte.GetQuestion("GE_Auswirkungen")).Answer = "Die Effekte bleiben regional";
                 return model;
-            }
-        }
-
-        /// <summary>
-        /// Stands in for an interface of the Shell's services: each call is answered by the given
-        /// function from the member's name and arguments.
-        /// </summary>
-        internal class Attrappe : RealProxy
-        {
-            private readonly Func<string, object[], object> antwort;
-
-            private Attrappe(Type typ, Func<string, object[], object> antwort) : base(typ)
-            {
-                this.antwort = antwort;
-            }
-
-            public static T Von<T>(Func<string, object[], object> antwort)
-            {
-                return (T)new Attrappe(typeof(T), antwort).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(antwort(call.MethodName, call.Args), null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        internal class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

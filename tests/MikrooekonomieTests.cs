@@ -1,15 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -19,34 +8,20 @@ using Lanvarex.Wfa.Modules.Mikrooekonomie.Models;
 using Lanvarex.Wfa.Modules.Mikrooekonomie.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Mikrooekonomie.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class MikrooekonomieTests : IDisposable
+    public class MikrooekonomieTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly MikrooekonomieModel model;
 
         public MikrooekonomieTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-            model = (MikrooekonomieModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
+            model = TestSupport.NeuesModell<MikrooekonomieModel>(controller);
         }
 
         private static Page Seite(MikrooekonomieModel m, int index, int unterseite)
@@ -66,30 +41,9 @@ namespace Lanvarex.Wfa.Tests
             zeile.Spalte5 = "Wirtschaftskammer";
         }
 
-        private MikrooekonomieModel SpeichernUndLaden()
-        {
-            var transformer = new MikrooekonomieDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            return (MikrooekonomieModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
-        }
-
         private string[] RenderDocx()
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var main = doc.AddMainDocumentPart();
-                main.Document = new Document(new Body(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]));
-                main.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+            return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
         [Fact]
@@ -103,7 +57,7 @@ namespace Lanvarex.Wfa.Tests
             BeantworteSteuern();
             ((TextQuestionTextTopWithRemark)((Page)model.Data).SubPages[3].GetQuestion("Sonstige_Auswirkungen_Txt")).Answer = "Weniger Einwegware";
 
-            var loaded = SpeichernUndLaden();
+            var loaded = TestSupport.SpeichernUndLaden<MikrooekonomieModel>(new MikrooekonomieDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal("Verpackungsverordnung", loaded.AllgemeineDaten.Vorhabensbezeichnung);
@@ -168,26 +122,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new MikrooekonomieModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
-using System.Xml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Modules.Soziales.Data;
@@ -10,7 +7,7 @@ using Lanvarex.Wfa.Modules.Soziales.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
 using Projekt = Lanvarex.Wfa.Tests.MakrooekonomieTests.Projekt;
-using Attrappe = Lanvarex.Wfa.Tests.MakrooekonomieTests.Attrappe;
+using Attrappe = Lanvarex.Wfa.Tests.TestSupport.Attrappe;
 
 namespace Lanvarex.Wfa.Tests
 {
@@ -37,8 +34,7 @@ namespace Lanvarex.Wfa.Tests
         /// </summary>
         private SozialesModel BeantworteterSoziales()
         {
-            var model = (SozialesModel)controller.CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
+            var model = TestSupport.NeuesModell<SozialesModel>(controller);
             model.BaseModule = projekt.Basis;
             model.ExportId = Guid.NewGuid();
             ((WfaModuleChoiceQuestion)model.AllgemeineDaten.GetQuestion("Abschaetzung_EU2020Sozialzielgruppe")).Answer = true;
@@ -60,15 +56,8 @@ namespace Lanvarex.Wfa.Tests
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
             var model = BeantworteterSoziales();
-            var transformer = new SozialesDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
 
-            var loaded = (SozialesModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+            var loaded = TestSupport.SpeichernUndLaden<SozialesModel>(new SozialesDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             var simulation = Mikrosimulation(loaded);
@@ -86,14 +75,14 @@ namespace Lanvarex.Wfa.Tests
             projekt.Geladen.Add(model);
             projekt.Geladen.Add(makro);
 
-            var text = MakrooekonomieTests.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
+            var text = TestSupport.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
 
             Assert.Contains("Weniger Haushalte unter der Schwelle", text);
             Assert.Contains("Auswirkungen auf den Arbeitsmarkt", text);
             Assert.Contains("Frauen|34|101|67|0|0", text);
             // With Soziales loaded for the same project, Makrooekonomie leaves its labour market
             // chapter to it.
-            var makroText = MakrooekonomieTests.Docx(makro.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
+            var makroText = TestSupport.Docx(makro.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
             Assert.DoesNotContain("Auswirkungen auf den Arbeitsmarkt via Objekt Modell", makroText);
             Assert.DoesNotContain("Frauen|34|101|67|0|0", makroText);
         }
@@ -105,7 +94,7 @@ namespace Lanvarex.Wfa.Tests
             projekt.Geladen.Add(model);
             projekt.Geladen.Add(projekt.BeantworteterMakro());
 
-            var tabelle = MakrooekonomieTests.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).Single(t => t[0].EndsWith("Zahl der Personen mit einer"));
+            var tabelle = TestSupport.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).Single(t => t[0].EndsWith("Zahl der Personen mit einer"));
 
             Assert.Equal(9, tabelle.Length);
             Assert.Equal(new[] { "1.200", "700", "500", "0", "0", "0", "0", "0", "0" }, tabelle[3].Split('|').Skip(1));
@@ -115,8 +104,7 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void LabourMarketDataCountsOnlyWhileTheMakrooekonomieModuleOfTheProjectIsLoaded()
         {
-            var model = (SozialesModel)controller.CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
+            var model = TestSupport.NeuesModell<SozialesModel>(controller);
             model.BaseModule = projekt.Basis;
             projekt.Geladen.Add(model);
             var frage = ((Page)model.Data).SubPages.OfType<Arbeitsbedingungen>().Single().GetQuestion("MakroArbeitsmarktExists");

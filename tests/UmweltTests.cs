@@ -1,15 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Globalization;
-using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -19,34 +8,20 @@ using Lanvarex.Wfa.Modules.Umwelt.Models;
 using Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Umwelt.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class UmweltTests : IDisposable
+    public class UmweltTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly UmweltModel model;
 
         public UmweltTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-            model = (UmweltModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
+            model = TestSupport.NeuesModell<UmweltModel>(controller);
         }
 
         private static Page Seite(UmweltModel m, int index)
@@ -71,31 +46,9 @@ namespace Lanvarex.Wfa.Tests
             tabelle.Details[0].Spalte3 = "Schätzung der Netzbetreiber";
         }
 
-        private UmweltModel SpeichernUndLaden()
-        {
-            var transformer = new UmweltDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            return (UmweltModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
-        }
-
         private string[] RenderDocx()
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var main = doc.AddMainDocumentPart();
-                var parts = model.GetDocumentParts(RenderDocxCategory.FinalDocument);
-                main.Document = new Document(new Body(parts[0]));
-                main.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+            return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
         [Fact]
@@ -113,7 +66,7 @@ namespace Lanvarex.Wfa.Tests
             sonstige.Details[0].Spalte1 = "Boden";
             sonstige.Details[0].Spalte3 = "Verdichtung";
 
-            var loaded = SpeichernUndLaden();
+            var loaded = TestSupport.SpeichernUndLaden<UmweltModel>(new UmweltDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal("Ausbau der Kläranlage", loaded.AllgemeineDaten.Vorhabensbezeichnung);
@@ -183,26 +136,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new UmweltModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

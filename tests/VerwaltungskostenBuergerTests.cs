@@ -1,15 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -20,34 +10,20 @@ using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wpf.Controls;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class VerwaltungskostenBuergerTests : IDisposable
+    public class VerwaltungskostenBuergerTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly VerwaltungskostenBuergerModel model;
 
         public VerwaltungskostenBuergerTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-            model = (VerwaltungskostenBuergerModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
+            model = TestSupport.NeuesModell<VerwaltungskostenBuergerModel>(controller);
         }
 
         private Informationsverpflichtung ErfasseAntrag()
@@ -74,17 +50,7 @@ namespace Lanvarex.Wfa.Tests
 
         private string[] RenderDocx()
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var main = doc.AddMainDocumentPart();
-                var parts = model.GetDocumentParts(RenderDocxCategory.FinalDocument);
-                main.Document = new Document(new Body(parts.Where(p => p != null).SelectMany(p => p)));
-                main.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+            return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument).Where(p => p != null).SelectMany(p => p));
         }
 
         [Fact]
@@ -129,14 +95,7 @@ namespace Lanvarex.Wfa.Tests
             model.Auswirkungen.Schaetzung.Answer.ZeitaufwandStunden = 27;
             model.Auswirkungen.Schaetzung.Answer.ZeitaufwandMinuten = 15;
 
-            var transformer = new VerwaltungskostenBuergerDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            var loaded = (VerwaltungskostenBuergerModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+            var loaded = TestSupport.SpeichernUndLaden<VerwaltungskostenBuergerModel>(new VerwaltungskostenBuergerDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal(700, loaded.Auswirkungen.Schaetzung.Answer.Fallzahl);
@@ -189,26 +148,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new VerwaltungskostenBuergerModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

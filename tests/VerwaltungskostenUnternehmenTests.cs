@@ -1,15 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -21,34 +12,20 @@ using Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wpf.Controls;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class VerwaltungskostenUnternehmenTests : IDisposable
+    public class VerwaltungskostenUnternehmenTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly VerwaltungskostenUnternehmenModel model;
 
         public VerwaltungskostenUnternehmenTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
-            model = (VerwaltungskostenUnternehmenModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
+            model = TestSupport.NeuesModell<VerwaltungskostenUnternehmenModel>(controller);
         }
 
         // The answer is stored before the selection's WPF CollectionView is touched; that view
@@ -100,17 +77,7 @@ namespace Lanvarex.Wfa.Tests
 
         private string[] RenderDocx()
         {
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var main = doc.AddMainDocumentPart();
-                var parts = model.GetDocumentParts(RenderDocxCategory.FinalDocument);
-                main.Document = new Document(new Body(parts.Where(p => p != null).SelectMany(p => p)));
-                main.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements().Select(e => e.InnerText).ToArray();
+            return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument).Where(p => p != null).SelectMany(p => p));
         }
 
         [Fact]
@@ -155,14 +122,7 @@ namespace Lanvarex.Wfa.Tests
             model.Auswirkungen.Schaetzung.Answer.VerwaltungsTaetigkeitStunden = 2.5M;
             model.Auswirkungen.Schaetzung.Answer.UnternehmensAnzahl = 100;
 
-            var transformer = new VerwaltungskostenUnternehmenDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            var loaded = (VerwaltungskostenUnternehmenModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+            var loaded = TestSupport.SpeichernUndLaden<VerwaltungskostenUnternehmenModel>(new VerwaltungskostenUnternehmenDataTransformer(controller), model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal(2.5M, loaded.Auswirkungen.Schaetzung.Answer.VerwaltungsTaetigkeitStunden);
@@ -223,26 +183,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new VerwaltungskostenUnternehmenModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

@@ -1,10 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Resources;
-using System.Text;
-using System.Xml;
-using CommonServiceLocator;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Controller;
@@ -12,7 +7,6 @@ using Lanvarex.Wfa.WfaModuleBase.Data;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
@@ -73,29 +67,17 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void DataTransformerWritesTheAnswersToXmlAndReadsThemBackEqual()
         {
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             var controller = new RoundTripController();
             var transformer = new DynamicWfaModuleDataTransformer(controller);
-            var model = (RoundTripModel)controller.CreateIWfaModuleModelInstance();
-            model.InitializeModel(null);
+            var model = TestSupport.NeuesModell<RoundTripModel>(controller);
             model.ExportId = Guid.NewGuid();
             model.Seite.Titel.Answer = "Vorhaben <A & B>";
             model.Seite.Anzahl.Answer = 12;
             model.Seite.Tabelle.Details[0].Spalte1 = "Unternehmen";
             model.Seite.Tabelle.Details[0].Spalte2 = 40;
 
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            var loaded = (RoundTripModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
+            var loaded = TestSupport.SpeichernUndLaden<RoundTripModel>(transformer, model);
 
             Assert.Equal(model.ExportId, loaded.ExportId);
             Assert.Equal("Vorhaben <A & B>", loaded.Seite.Titel.Answer);
@@ -166,26 +148,6 @@ namespace Lanvarex.Wfa.Tests
                 Children.Add(Titel);
                 Children.Add(Anzahl);
                 Children.Add(Tabelle);
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using CommonServiceLocator;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.DataStructures.Models;
@@ -37,14 +36,9 @@ namespace Lanvarex.Wfa.Tests
         public WfaModuleServiceTests()
         {
             regionManager.Regions.Add(new Region(RegionNames.MainRegion));
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), events },
-                { typeof(IRegionManager), regionManager },
-                { typeof(IModuleManager), new ModuleManager(null) },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            var services = TestSupport.Dienste(events);
+            services.Add(typeof(IRegionManager), regionManager);
+            services.Add(typeof(IModuleManager), new ModuleManager(null));
             dataService = new DataService.DataService();
             service = new WfaModuleService.WfaModuleService(dataService, null);
             events.GetEvent<WfaModuleControllerInitializedEvent>().Publish(new Controller(typeof(Basismodell)));
@@ -198,20 +192,6 @@ namespace Lanvarex.Wfa.Tests
             public IWfaModuleView CreateIWfaModuleViewInstance(IWfaModuleViewModel viewModel) => throw new NotSupportedException();
             public IWfaModuleViewModel CreateIWfaModuleViewModelInstance(IWfaModuleModel model, WfaSiblingId siblingId) => throw new NotSupportedException();
             public Type GetIWfaModuleModelType() => modelType;
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key) => services[serviceType];
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new[] { services[serviceType] };
         }
     }
 }
