@@ -1,15 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
-using System.Text.RegularExpressions;
-using System.Threading;
-using System.Xml;
-using CommonServiceLocator;
 using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -22,14 +13,12 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
 using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class FinanzenTests : IDisposable
+    public class FinanzenTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly Steuerung controller;
         private readonly FinanzenModel model;
 
@@ -38,13 +27,7 @@ namespace Lanvarex.Wfa.Tests
         // are switched on in the matrix, as the view does.
         public FinanzenTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             controller = new Steuerung();
             model = (FinanzenModel)((IWfaModuleController)controller).CreateIWfaModuleModelInstance();
             model.InitializeModel(2020);
@@ -61,11 +44,6 @@ namespace Lanvarex.Wfa.Tests
             projekt.AegMatrix2.Jahre[1].IsWerkleistungenAvailable = true;
             Eintrag(projekt.BetrieblicherSachaufwand.Jahre[0].AegItems[0], "Laptops", 4, 2500m);
             Eintrag(projekt.Werkleistungen.Jahre[1].AegItems[0], "Gutachten", 2, 30000m);
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
         }
 
         private static T Frage<T>(ParentElement element, string id)
@@ -94,37 +72,13 @@ namespace Lanvarex.Wfa.Tests
             Frage<PositiveIntegerQuestion>(investition, "Nutzungsjahre").Answer = 5;
         }
 
-        // As Save writes the module and Load hands its part, without the namespace, back to it.
-        private FinanzenModel SpeichernUndLaden()
-        {
-            var transformer = new FinanzenDataTransformer(controller);
-            var file = new StringBuilder();
-            using (var writer = XmlWriter.Create(file))
-                transformer.Serialize(model, writer);
-            var reader = XmlReader.Create(new StringReader(file.ToString()));
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            var teil = reader.ReadOuterXml();
-            teil = teil.Replace(new Regex("xmlns=\".+\">").Match(teil).Value, ">");
-            return (FinanzenModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(teil));
-        }
-
         // As the output document command prepares the model, takes its parts and unwraps their tables.
-        private List<string[]> TabellenZeilen()
+        private string[] Docx()
         {
             model.PrepareForRender();
-            var mem = new MemoryStream();
-            using (var doc = WordprocessingDocument.Create(mem, WordprocessingDocumentType.Document))
-            {
-                var body = new Body(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument).SelectMany(part => part));
-                new RenderService().TabellenzellenMinusJustieren(body);
-                doc.AddMainDocumentPart().Document = new Document(body);
-                doc.MainDocumentPart.Document.Save();
-            }
-            mem.Position = 0;
-            using (var doc = WordprocessingDocument.Open(mem, false))
-                return doc.MainDocumentPart.Document.Body.Elements<Table>().SelectMany(table => table.Elements<TableRow>())
-                    .Select(row => row.Elements<TableCell>().Select(cell => cell.InnerText).ToArray()).ToList();
+            var body = new Body(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument).SelectMany(part => part));
+            new RenderService().TabellenzellenMinusJustieren(body);
+            return TestSupport.Docx(body.ChildElements.Select(element => element.CloneNode(true))).SelectMany(zeilen => zeilen).ToArray();
         }
 
         [Fact]
@@ -132,7 +86,7 @@ namespace Lanvarex.Wfa.Tests
         {
             Investiere();
 
-            var projekt = SpeichernUndLaden().Projekt;
+            var projekt = TestSupport.SpeichernUndLaden<FinanzenModel>(new FinanzenDataTransformer(controller), model, true).Projekt;
 
             var aufwand = projekt.BetrieblicherSachaufwand.Jahre[0].AegItems[0];
             Assert.Equal(new[] { "Laptops", "4", "2500" }, new[] { "Bezeichnung", "Einheiten", "Betrag_Pro_Einheit" }.Select(id => aufwand.Children.First(item => item.ID == id).Value));
@@ -148,14 +102,14 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void RenderingGivesADocxWhoseTablesShowTheEntriesAndTheirYearTotals()
         {
-            var zeilen = TabellenZeilen();
+            var zeilen = Docx();
 
-            Assert.Contains(new[] { "Betrieblicher Sachaufwand", "10", "0", "0", "0", "0" }, zeilen);
-            Assert.Contains(new[] { "Werkleistungen", "0", "60", "0", "0", "0" }, zeilen);
-            Assert.Contains(new[] { "Aufwendungen gesamt", "10", "60", "0", "0", "0" }, zeilen);
-            Assert.Contains(new[] { "Auszahlungen/ zu bedeckender Betrag", "10", "60", "", "", "" }, zeilen);
-            Assert.Contains(new[] { "Laptops", "Bund", "4", "2.500,00", "", "", "", "", "", "", "", "" }, zeilen);
-            Assert.Contains(new[] { "Gutachten", "Bund", "", "", "2", "30.000,00", "", "", "", "", "", "" }, zeilen);
+            Assert.Contains("Betrieblicher Sachaufwand|10|0|0|0|0", zeilen);
+            Assert.Contains("Werkleistungen|0|60|0|0|0", zeilen);
+            Assert.Contains("Aufwendungen gesamt|10|60|0|0|0", zeilen);
+            Assert.Contains("Auszahlungen/ zu bedeckender Betrag|10|60|||", zeilen);
+            Assert.Contains("Laptops|Bund|4|2.500,00||||||||", zeilen);
+            Assert.Contains("Gutachten|Bund|||2|30.000,00||||||", zeilen);
         }
 
         [Fact]
@@ -173,26 +127,6 @@ namespace Lanvarex.Wfa.Tests
             IWfaModuleModel IWfaModuleController.CreateIWfaModuleModelInstance()
             {
                 return new FinanzenModel();
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }
