@@ -13,7 +13,6 @@ using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Events;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
-using Lanvarex.Wfa.Modules.Finanzen.Models.Abschluss;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.EoVT;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
@@ -668,8 +667,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels {
                                                                                      false
                                                                                  });
                     }
-                } else if (parentElement is QuestionnairePage && (QuestionnairePage)parentElement != null && ((QuestionnairePage)parentElement).Model.GetType () == typeof (Investitionen)) {
-                    var investitionen = (Investitionen)((QuestionnairePage)parentElement).Model;
+                } else if (parentElement is QuestionnairePage && (QuestionnairePage)parentElement != null && ((QuestionnairePage)parentElement).Model.GetType () == typeof (Models.AEGs.Investitionen.Investitionen)) {
+                    var investitionen = (Models.AEGs.Investitionen.Investitionen)((QuestionnairePage)parentElement).Model;
                     if (investitionen.Parent is Models.Projekt) {
                         newElement = CreateNewElement (elementType, new object[] {
                                                                                      childrenCount,
@@ -734,7 +733,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels {
                     #endregion funktioniert ohne Kenntnis des übergeordneten Models
                 }
             } else {
-                newElement = CreateNewElement (elementType);// create empty element
+                newElement = CreateNewElement (elementType, new object[0]);// create empty element
             }
 
             // The child is added before Parent is set. Handlers reacting to the collection change

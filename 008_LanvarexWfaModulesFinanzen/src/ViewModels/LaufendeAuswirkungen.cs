@@ -2,13 +2,10 @@ using System.ComponentModel.Composition;
 using System.Security.Permissions;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.DataStructures.Interfaces.ViewModels;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.ViewModel;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels

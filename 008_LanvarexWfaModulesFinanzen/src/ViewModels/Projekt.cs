@@ -2,12 +2,8 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.DataStructures.Interfaces.ViewModels;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
-using Lanvarex.Wfa.Modules.Finanzen.Models.File;
 using Lanvarex.Wfa.Modules.Finanzen.Views.Dialogs;
-using Lanvarex.Wfa.RenderDocx.Model;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
@@ -15,13 +11,8 @@ using Microsoft.Practices.ServiceLocation;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
-using Lanvarex.Wfa.DataStructures.Enumerations;
-using Lanvarex.Wfa.LogService.Services.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
-using Lanvarex.Wfa.DataStructures.File;
 using System.Xml.Serialization;
-using Lanvarex.Wfa.DataStructures.Interfaces.Questionnaire;
-using Microsoft.Practices.Prism.Logging;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels

@@ -11,7 +11,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
-using Lanvarex.Wfa.Modules.Finanzen.ViewModels;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.LogService;
 using System.Reflection;
 using System;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;

@@ -3,13 +3,11 @@ using System.Security.Permissions;
 using System.Windows.Controls;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models.LFinA;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.ViewModel;
 namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels.LFinA
 {

@@ -21,6 +21,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Views.Dialogs;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 
@@ -115,7 +116,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
         {
             LogService.LogMessageMethodExecutionHasStarted(ClassTypeName, MethodInfo.GetCurrentMethod().Name);
             var button = sender as Button;
-            var jahr = button.Tag as Jahr;
+            var jahr = button.Tag as Models.AEGs.PersonalaufwandNeu.Jahr;
             jahr.AddNewPersonalaufwandFallzahl();
         }
 
@@ -123,7 +124,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
         {
             LogService.LogMessageMethodExecutionHasStarted(ClassTypeName, MethodInfo.GetCurrentMethod().Name);
             var button = sender as Button;
-            var jahr = button.Tag as Jahr;
+            var jahr = button.Tag as Models.AEGs.PersonalaufwandNeu.Jahr;
             jahr.AddNewPersonalaufwandMitarbeiter();
         }
 
@@ -131,7 +132,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
         {
             LogService.LogMessageMethodExecutionHasStarted(ClassTypeName, MethodInfo.GetCurrentMethod().Name);
             var button = sender as Button;
-            var jahr = button.Tag as Jahr;
+            var jahr = button.Tag as Models.AEGs.PersonalaufwandNeu.Jahr;
             jahr.AddNewPersonalaufwandVbae();
         }
 

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Views.Behaviour
 {

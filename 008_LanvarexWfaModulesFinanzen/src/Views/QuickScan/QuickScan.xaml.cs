@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan;
 using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.LogService;

@@ -2,6 +2,7 @@ using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.ServiceLocation;
 using System;
@@ -121,7 +122,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
                 {
                     case "Verwendungsgruppe":
                         // Fokus auf ComboBox setzen
-                        result = Lanvarex.Wfa.Modules.Finanzen.Util.UISupport.FindFirstControlInChildren(gridCell, "ComboBox");
+                        result = Lanvarex.Wfa.WfaModuleBase.Util.UISupport.FindFirstControlInChildren(gridCell, "ComboBox");
                         if (result != null)
                         {
                             ComboBox comboBox = (ComboBox)result;
@@ -130,7 +131,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
                         break;
                     case "Durchschnittlicher Personalaufwand":
                     case "Vollbeschäftigtenäquivalente":
-                        result = Lanvarex.Wfa.Modules.Finanzen.Util.UISupport.FindFirstControlInChildren(gridCell, "TextBox");
+                        result = Lanvarex.Wfa.WfaModuleBase.Util.UISupport.FindFirstControlInChildren(gridCell, "TextBox");
                         if (result != null)
                         {
                             TextBox textBox = (TextBox)result;
@@ -162,7 +163,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
                 {
                     case "Vollbeschäftigtenäquivalente":
                     case "Durchschnittlicher Personalaufwand":
-                        DependencyObject result = Lanvarex.Wfa.Modules.Finanzen.Util.UISupport.FindFirstControlInChildren(gridCell, "TextBox");
+                        DependencyObject result = Lanvarex.Wfa.WfaModuleBase.Util.UISupport.FindFirstControlInChildren(gridCell, "TextBox");
                         if (result != null)
                         {
                             TextBox textBox = (TextBox)result;

@@ -10,6 +10,7 @@ using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using System.Windows;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
@@ -21,7 +22,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
     {
          #region Fields
          private string classTypeName;
-        private LogService logService;
+        private LogService.LogService logService;
         private bool isManualEditCommit = false;
 
         #endregion Fields
@@ -47,13 +48,13 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
         /// Resolved from the service locator on first use, so LogService must be registered before
         /// the first add or remove click.
         /// </summary>
-        protected LogService LogService
+        protected LogService.LogService LogService
         {
             get
             {
                 if (logService == null)
                 {
-                    logService = ServiceLocator.Current.GetInstance<LogService>();
+                    logService = ServiceLocator.Current.GetInstance<LogService.LogService>();
                 }
 
                 return logService;

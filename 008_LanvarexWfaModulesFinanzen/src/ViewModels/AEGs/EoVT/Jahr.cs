@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Security.Permissions;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Microsoft.Practices.Prism.Commands;

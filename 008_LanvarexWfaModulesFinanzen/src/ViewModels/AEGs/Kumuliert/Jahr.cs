@@ -4,17 +4,13 @@ using System.Security.Permissions;
 using System.Windows;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
-using Lanvarex.Wfa.DataStructures.Interfaces.ViewModels;
-using Lanvarex.Wfa.Infrastructure.Interfaces;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.ViewModel;
 using Microsoft.Practices.ServiceLocation;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
-using Lanvarex.Wfa.Modules.Finanzen.Views.UserControls;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
 

@@ -3,15 +3,16 @@ using System.Linq;
 using Microsoft.Practices.ServiceLocation;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.ComponentModel;
 
 using Lanvarex.Wpf.Prism.Controls;
 using Lanvarex.Wpf.Controls;
-using Lanvarex.Wfa.Controls.ControlUtil;
 
 using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using System.Data;
 
 namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert

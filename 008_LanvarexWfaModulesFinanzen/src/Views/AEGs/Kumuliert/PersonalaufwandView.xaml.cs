@@ -12,6 +12,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
     using Lanvarex.Wfa.LogService;
     using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
     using Lanvarex.Wfa.Modules.Finanzen.Util;
+    using Lanvarex.Wfa.WfaModuleBase.Util;
     using Lanvarex.Wfa.Modules.Finanzen.Views.Dialogs;
     using Microsoft.Practices.ServiceLocation;
 

@@ -2,6 +2,7 @@ using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.ViewModels.AEGs.Kumuliert;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using System;
 using System.Linq;
 using System.Windows;

@@ -3,6 +3,7 @@ using Lanvarex.Wfa.LogService;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Lanvarex.Wfa.Modules.Finanzen.Views.Dialogs;
 using Microsoft.Practices.ServiceLocation;
 using System;
@@ -23,7 +24,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
         #region fields
         private string classTypeName;
         private FocusNavigationDirection direction;
-        private LogService logService;
+        private LogService.LogService logService;
         private bool isManualEditCommit = false;
         #endregion
 
@@ -42,14 +43,14 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
             }
         }
 
-        protected LogService LogService
+        protected LogService.LogService LogService
         {
             get
             {
                 // The log service is resolved from the service locator on first use only.
                 if (this.logService == null)
                 {
-                    this.logService = ServiceLocator.Current.GetInstance<LogService>();
+                    this.logService = ServiceLocator.Current.GetInstance<LogService.LogService>();
                 }
                 return this.logService;
             }
