@@ -9,6 +9,7 @@ namespace Lanvarex.Wfa.Shell
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            this.Properties["ZoomFactor"] = 1.0;
             this.bootstrapper = new Bootstrapper();
             this.bootstrapper.Run();
         }

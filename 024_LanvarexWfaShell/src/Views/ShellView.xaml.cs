@@ -21,6 +21,11 @@ namespace Lanvarex.Wfa.Shell.Views
             }
         }
 
+        private void ZoomSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            Application.Current.Properties["ZoomFactor"] = e.NewValue;
+        }
+
         private void ShellView_Closing(object sender, CancelEventArgs e)
         {
             e.Cancel = !((ShellViewModel)this.DataContext).CheckCanExit();
