@@ -1,16 +1,24 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.ExceptionServices;
-using System.Text;
 using System.Xml;
 using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Infrastructure.Events;
+using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Data;
+using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Services;
+using Lanvarex.Wfa.Interfaces.ViewModels;
+using Lanvarex.Wfa.Interfaces.ViewModels.Questionnaire;
+using Lanvarex.Wfa.Interfaces.Views;
 using Lanvarex.Wfa.WfaModuleBase.Data;
+using Lanvarex.Wfa.WfaModuleBase.Util;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
 
@@ -19,15 +27,14 @@ using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    // DataService.Load, Save and ImportWfaModule reach Application, UIElement and Mouse, which do
-    // not load under Mono; the tests call the steps below them: the version update of the read
-    // file (UpdateFileVersion) and LoadXmlFile.
     public class DataServiceTests
     {
+        private readonly Guid exportId = new Guid("0d7c4b1e-5a0f-4c39-8f51-7d1b6a2e9c44");
         private readonly Dialoge dialoge = new Dialoge();
         private readonly List<Notification> meldungen = new List<Notification>();
         private readonly DataService.DataService dataService;
-        private readonly WfaModuleBaseTests.RoundTripController controller;
+        private readonly Steuerung controller;
+        private readonly ResourceManager texte = new ResourceManager("Lanvarex.Wfa.DataService.Properties.Resources", typeof(DataService.DataService).Assembly);
 
         public DataServiceTests()
         {
@@ -35,94 +42,118 @@ namespace Lanvarex.Wfa.Tests
             TestSupport.Dienste(events).Add(typeof(IDialogService), dialoge);
             events.GetEvent<NotificationEvent>().Subscribe(meldungen.Add);
             dataService = new DataService.DataService();
-            controller = new WfaModuleBaseTests.RoundTripController();
+            controller = new Steuerung();
+            controller.Initialize();
+            // UIServices.SetBusyState sets the wait cursor and resets it through Application.Current's
+            // dispatcher, which no test has; the tests start with the wait cursor already set.
+            typeof(UIServices).GetField("IsBusy", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         }
 
-        // As Save writes the main file: the version, then each module through its data transformer.
-        private string Speichere(string version)
+        private Ansicht Modul(string titel, Guid id)
         {
             var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(controller);
-            model.ExportId = new Guid("0d7c4b1e-5a0f-4c39-8f51-7d1b6a2e9c44");
-            model.Seite.Titel.Answer = "Änderung des Gebührengesetzes (€)";
+            model.ExportId = id;
+            model.Seite.Titel.Answer = titel;
             model.Seite.Anzahl.Answer = 7;
-            var datei = Path.GetTempFileName();
-            using (var writer = XmlWriter.Create(datei, new XmlWriterSettings { Encoding = Encoding.UTF8 }))
-            {
-                writer.WriteStartDocument();
-                writer.WriteStartElement("wf1");
-                writer.WriteElementString("version", version);
-                new DynamicWfaModuleDataTransformer(controller).Serialize(model, writer);
-            }
-            return datei;
+            return new Ansicht { ViewModel = new AnsichtModell { Model = model, DisplayedModuleName = model.Name } };
         }
 
-        private XmlDocument Aktualisiere(string version, string datei)
+        private static WfaModuleBaseTests.RoundTripPage Seite(IWfaModuleModel model)
         {
-            try
-            {
-                return (XmlDocument)typeof(DataService.DataService).GetMethod("UpdateFileVersion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataService, new object[] { version, datei });
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
+            return ((WfaModuleBaseTests.RoundTripModel)model).Seite;
         }
 
-        // As Load reads the updated document: ISO-8859-15 bytes, the module below Wirkungsdimension.
-        private void PruefeModul(XmlDocument doc)
+        // A module saved through Save As into a new file and closed; the file's version is then set
+        // as another program version wrote it.
+        private string Datei(string version)
         {
-            var reader = XmlReader.Create(new MemoryStream(Encoding.GetEncoding("ISO-8859-15").GetBytes(doc.OuterXml)));
-            reader.ReadToFollowing("Modul");
-            reader.ReadToFollowing("Wirkungsdimension");
-            reader.Read();
-            Assert.Equal("900", reader.GetAttribute("typeid"));
-            var transformer = new DynamicWfaModuleDataTransformer(controller);
-            var model = (WfaModuleBaseTests.RoundTripModel)transformer.GetIWfaModuleModelFromXmlModel(transformer.Deserialize(reader.ReadOuterXml()));
-            Assert.Equal(new Guid("0d7c4b1e-5a0f-4c39-8f51-7d1b6a2e9c44"), model.ExportId);
-            Assert.Equal("Änderung des Gebührengesetzes (€)", model.Seite.Titel.Answer);
-            Assert.Equal(7, model.Seite.Anzahl.Answer);
+            var ansicht = Modul("Änderung des Gebührengesetzes (€)", exportId);
+            dialoge.Datei = Path.GetTempFileName();
+            Assert.True(dataService.SaveAs(new List<IWfaModuleView> { ansicht }));
+            dataService.CloseWfaModule(ansicht);
+            File.WriteAllText(dialoge.Datei, File.ReadAllText(dialoge.Datei).Replace("<version>" + dataService.Version + "</version>", "<version>" + version + "</version>"));
+            return dialoge.Datei;
+        }
+
+        private void PruefeMeldung(string text, params object[] werte)
+        {
+            var meldung = meldungen.Last();
+            Assert.Equal(NotificationType.Error, meldung.Type);
+            Assert.Equal(string.Format(texte.GetString(text), werte), meldung.Message);
         }
 
         [Fact]
-        public void AFileOfTheCurrentVersionReadsBackWithTheSameAnswersAndModuleIds()
+        public void AProjectSavedWithAModuleReadsBackWithTheSameAnswersAndModuleIds()
         {
-            var doc = Aktualisiere(dataService.Version, Speichere(dataService.Version));
+            var basis = Modul("Änderung des Gebührengesetzes (€)", Guid.Empty);
+            var modul = Modul("Gebühren für Unternehmen", exportId);
+            dialoge.Datei = Path.GetTempFileName();
+            Assert.True(dataService.Save(new List<IWfaModuleView> { basis, modul }));
+            dataService.CloseWfaModule(basis);
+            dataService.CloseWfaModule(modul);
 
-            PruefeModul(doc);
+            var models = dataService.Load(dialoge.Datei);
+
+            Assert.Equal(new[] { "Änderung des Gebührengesetzes (€)", "Gebühren für Unternehmen" }, models.Select(m => Seite(m).Titel.Answer));
+            Assert.Equal(new[] { 7, 7 }, models.Select(m => (int)Seite(m).Anzahl.Answer));
+            Assert.Equal(new[] { Guid.Empty, exportId }, models.Select(m => m.ExportId));
+            Assert.Equal(new[] { false, true }, models.Select(m => m.IsReadOnly));
+            Assert.Equal(dialoge.Datei, dataService.LoadedWfaModules[models[1].Guid]);
             Assert.False(dataService.LastVorhabenWasUpdated);
             Assert.Equal(0, dialoge.Fragen);
         }
 
         [Fact]
-        public void AnOlderFileIsMigratedStepByStepOnlyAfterTheUserAgrees()
+        public void AnOlderFileIsMigratedOnlyAfterTheUserAgrees()
         {
-            PruefeModul(Aktualisiere("5.10", Speichere("5.10")));
+            var model = Assert.Single(dataService.Load(Datei("5.10")));
+            Assert.Equal("Änderung des Gebührengesetzes (€)", Seite(model).Titel.Answer);
+            Assert.Equal(exportId, model.ExportId);
             Assert.True(dataService.LastVorhabenWasUpdated);
 
             dialoge.Antwort = false;
-            Assert.Null(Aktualisiere("4.2", Speichere("4.2")));
+            Assert.Empty(dataService.Load(Datei("4.2")));
             Assert.Equal(2, dialoge.Fragen);
+            PruefeMeldung("UpdateVersionFail");
         }
 
         [Fact]
         public void AFileWithAnUnknownVersionOrWithoutXmlIsRefused()
         {
-            Assert.Throws<InvalidOperationException>(() => Aktualisiere("9.9", Speichere("9.9")));
+            var datei = Datei("9.9");
+            Assert.Empty(dataService.Load(datei));
+            PruefeMeldung("Notification_FileNotLoaded", datei, texte.GetString("Notification_InvalidVersion"));
 
-            var datei = Path.GetTempFileName();
+            datei = Path.GetTempFileName();
             File.WriteAllText(datei, "Vorhaben: Gebührengesetz");
-            var doc = dataService.LoadXmlFile(datei);
+            Assert.Empty(dataService.Load(datei));
+            PruefeMeldung("Notification_FileNotLoaded", datei, texte.GetString("Notification_InvalidVersion"));
 
-            Assert.Null(doc.DocumentElement);
-            var meldung = Assert.Single(meldungen);
-            Assert.Equal(NotificationType.Error, meldung.Type);
-            var texte = new ResourceManager("Lanvarex.Wfa.DataService.Properties.Resources", typeof(DataService.DataService).Assembly);
-            Assert.Equal(string.Format(texte.GetString("Notification_FileContentIsNotXml"), datei), meldung.Message);
+            Assert.Null(dataService.LoadXmlFile(datei).DocumentElement);
+            PruefeMeldung("Notification_FileContentIsNotXml", datei);
+        }
+
+        [Fact]
+        public void AnExportedModuleImportsWithItsAnswersIntoTheProject()
+        {
+            var basis = Modul("Änderung des Gebührengesetzes (€)", Guid.Empty);
+            var modul = Modul("Gebühren für Unternehmen", exportId);
+            var hauptdatei = dialoge.Datei = Path.GetTempFileName();
+            Assert.True(dataService.Save(new List<IWfaModuleView> { basis, modul }));
+            dialoge.Datei = Path.GetTempFileName();
+            Assert.True(dataService.ExportWfaModule(modul, false));
+            Seite(modul.ViewModel.Model).Titel.Answer = "";
+
+            var importiert = dataService.ImportWfaModule(modul, basis.ViewModel.Model);
+
+            Assert.Equal("Gebühren für Unternehmen", Seite(importiert).Titel.Answer);
+            Assert.Equal(exportId, importiert.ExportId);
+            Assert.Equal(hauptdatei, dataService.LoadedWfaModules[importiert.Guid]);
         }
 
         private class Dialoge : IDialogService
         {
+            public string Datei;
             public bool Antwort = true;
             public int Fragen;
 
@@ -143,13 +174,43 @@ namespace Lanvarex.Wfa.Tests
 
             public string ShowLoadDialog(string filter, string title, string initialDirectory)
             {
-                throw new NotSupportedException();
+                return Datei;
             }
 
             public string ShowSaveAsDialog(string defaultExtension, string fileNameWithoutExtension, string filter, string title, bool addExtension, string initialDirectory, bool overwritePrompt)
             {
-                throw new NotSupportedException();
+                return Datei;
             }
+        }
+
+        private class AnsichtModell : IWfaModuleViewModel
+        {
+            public IQuestionnairePage CurrentQuestionnairePage { get; set; }
+            public string DisplayedModuleName { get; set; }
+            public bool HasModel => Model != null;
+            public bool IsActive { get; set; }
+            public bool IsCloseable { get; set; }
+            public IWfaModuleModel Model { get; set; }
+            public ICollectionView QuestionnairePageViews => null;
+            public WfaSiblingId SiblingId { get; set; }
+            public void HandleBaseDataChanged(IBaseDataChangedEventPayload payload) { }
+            public void PrepareForClose() { }
+        }
+
+        // The program's modules export their data transformer type, which the controller looks up;
+        // the test module's is WfaModuleBase's own.
+        private class Steuerung : WfaModuleBaseTests.RoundTripController, IWfaModuleController
+        {
+            IWfaModuleDataTransformer IWfaModuleController.CreateIWfaModuleDataTransformer()
+            {
+                return new DynamicWfaModuleDataTransformer(this);
+            }
+        }
+
+        private class Ansicht : IWfaModuleView
+        {
+            public bool HasViewModelAndModel => ViewModel != null && ViewModel.HasModel;
+            public IWfaModuleViewModel ViewModel { get; set; }
         }
     }
 }
