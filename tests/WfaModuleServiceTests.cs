@@ -141,6 +141,7 @@ namespace Lanvarex.Wfa.Tests
             public void InitializeBaseData(IParentElement BaseData) { }
             public void InitializeModel(object initializationData) { }
             public void PrepareForRender() => Vorbereitet = true;
+            public void PrepareForSave() { }
         }
 
         private class Basismodell : Modell, IWfaBaseModuleModel

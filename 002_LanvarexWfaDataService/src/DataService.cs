@@ -1156,6 +1156,7 @@ namespace Lanvarex.Wfa.DataService
 						}
 
 						var model = view.ViewModel.Model;
+						model.PrepareForSave();
 						// This throws when no controller matches the model's runtime type. The
 						// catch reports the save as failed.
 						IWfaModuleController controller = GetIWfaModuleController(model);

@@ -23,5 +23,6 @@ namespace Lanvarex.Wfa.Interfaces.Models
         void InitializeBaseData(IParentElement BaseData);
         void InitializeModel(object initializationData);
         void PrepareForRender();
+        void PrepareForSave();
     }
 }
