@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.Linq;
-using System.Threading;
-using CommonServiceLocator;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
@@ -13,37 +9,24 @@ using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
-using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
 {
-    public class FinanzenModelsTests : IDisposable
+    public class FinanzenModelsTests : DeAtKultur
     {
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         private readonly FinanzenModel model;
         private readonly Projekt projekt;
 
         public FinanzenModelsTests()
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
-            var services = new Dictionary<Type, object>
-            {
-                { typeof(IEventAggregator), new EventAggregator() },
-                { typeof(LogService.LogService), new LogService.LogService() }
-            };
-            ServiceLocator.SetLocatorProvider(() => new DictionaryServiceLocator(services));
+            TestSupport.Dienste();
             model = new FinanzenModel();
             model.InitializeModel(2020);
             model.ActivateModelPropertyChangedEventHandler();
             ((GroessenordnungFrage)model.ProfilDesVorhabens.GetQuestion("Groessenordnung")).Answer = false;
             model.ProjektLaufendeAuswirkungenExist.ProjektExistsQuestion.Answer = true;
             projekt = model.Projekt;
-        }
-
-        public void Dispose()
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
         }
 
         [Fact]
@@ -198,26 +181,6 @@ namespace Lanvarex.Wfa.Tests
             {
                 tabelle.Rows[i + 1][1] = jahre[i];
                 tabelle.Rows[i + 1][2] = jahre[i];
-            }
-        }
-
-        private class DictionaryServiceLocator : ServiceLocatorImplBase
-        {
-            private readonly Dictionary<Type, object> services;
-
-            public DictionaryServiceLocator(Dictionary<Type, object> services)
-            {
-                this.services = services;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key)
-            {
-                return services[serviceType];
-            }
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
-            {
-                return new[] { services[serviceType] };
             }
         }
     }
