@@ -1,6 +1,7 @@
 // Stand-in for Prism 4 (Microsoft.Practices.Prism, not served): an event with payload. Subscribers
 // are held by a weak reference unless keepSubscriberReferenceAlive is true; a filter decides which
-// payloads reach a subscriber; the ThreadOption picks the thread the subscriber runs on.
+// payloads reach a subscriber; the ThreadOption picks the thread the subscriber runs on. The most
+// recent subscriber is called first.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -53,8 +54,8 @@ namespace Microsoft.Practices.Prism.Events
                         subscriptions.RemoveAt(i);
                         continue;
                     }
-                    targets.Insert(0, new KeyValuePair<Subscription, Action<TPayload>>(subscription, action));
-                    filters.Insert(0, filter);
+                    targets.Add(new KeyValuePair<Subscription, Action<TPayload>>(subscription, action));
+                    filters.Add(filter);
                 }
             }
 
