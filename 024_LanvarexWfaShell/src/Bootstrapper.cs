@@ -37,7 +37,7 @@ namespace Lanvarex.Wfa.Shell
             ServiceLocator.SetLocatorProvider(() => serviceLocator);
 
             VersionInfo versionInfo = this.Container.GetExportedValue<VersionInfo>();
-            versionInfo.StartupPath = startupPath;
+            versionInfo.StartupPath = startupPath.TrimEnd(Path.DirectorySeparatorChar);
             versionInfo.FileLoggerDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Lanvarex.Wfa");
             versionInfo.ShellVersion = typeof(Bootstrapper).Assembly.GetName().Version.ToString();
             Directory.CreateDirectory(versionInfo.FileLoggerDirectory);

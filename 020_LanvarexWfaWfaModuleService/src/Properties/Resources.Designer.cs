@@ -51,7 +51,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to KonsistenzpruefungModulExportiertFehler.
+        ///   Looks up a localized string similar to : Das Modul ist exportiert und kann nicht geprüft werden..
         /// </summary>
         internal static string KonsistenzpruefungModulExportiertFehler {
             get {
@@ -60,7 +60,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to NeuesVorhaben {0}.
+        ///   Looks up a localized string similar to Neues Vorhaben {0}.
         /// </summary>
         internal static string NeuesVorhaben {
             get {
@@ -78,7 +78,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to NonSavedModulesCannotBeExported.
+        ///   Looks up a localized string similar to Nicht gespeicherte Module können nicht exportiert werden. Jetzt speichern?.
         /// </summary>
         internal static string NonSavedModulesCannotBeExported {
             get {
@@ -87,7 +87,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notification_ConsistencyErrorsFound.
+        ///   Looks up a localized string similar to Bei der Konsistenzprüfung wurden Fehler gefunden..
         /// </summary>
         internal static string Notification_ConsistencyErrorsFound {
             get {
@@ -96,7 +96,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notification_NewWfaBaseModuleCreated.
+        ///   Looks up a localized string similar to Ein neues Vorhaben wurde angelegt..
         /// </summary>
         internal static string Notification_NewWfaBaseModuleCreated {
             get {
@@ -105,7 +105,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notification_OutputDocumentNotGenerated {0}.
+        ///   Looks up a localized string similar to Das Ergebnisdokument wurde nicht erstellt. {0}.
         /// </summary>
         internal static string Notification_OutputDocumentNotGenerated {
             get {
@@ -114,7 +114,7 @@ namespace Lanvarex.Wfa.WfaModuleService.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Notification_WfaModuleLoaded {0}.
+        ///   Looks up a localized string similar to Das Modul {0} wurde geladen..
         /// </summary>
         internal static string Notification_WfaModuleLoaded {
             get {

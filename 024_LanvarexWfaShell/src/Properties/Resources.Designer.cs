@@ -51,7 +51,7 @@ namespace Lanvarex.Wfa.Shell.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to WindowTitle.
+        ///   Looks up a localized string similar to Wirkungsfolgenabschätzung.
         /// </summary>
         internal static string WindowTitle {
             get {

@@ -136,12 +136,12 @@ namespace Lanvarex.Wfa.Shell.ViewModels
                 this.ActiveIWfaModuleViewModelChangedEventHandler);
             // Notifications are delivered on the UI thread because LastNotification feeds a
             // binding. Passing false holds the handler by a weak reference. Only events whose
-            // Category is NotificationCategory.Shell reach the handler.
+            // Category is NotificationCategory.Shell or the DataService's FileOperation reach the handler.
             this.EventAggregator.GetEvent<NotificationEvent>().Subscribe(
                 this.NotificationEventHandler,
                 ThreadOption.UIThread,
                 false,
-                notification => notification.Category == NotificationCategory.Shell);
+                notification => notification.Category == NotificationCategory.Shell || notification.Category == NotificationCategory.FileOperation);
             this.EventAggregator.GetEvent<SaveLocationChangedEvent>().Subscribe(
             this.SaveLocationChangedEventHandler);
             this.EventAggregator.GetEvent<WfaModuleLoadedEvent>().Subscribe(
