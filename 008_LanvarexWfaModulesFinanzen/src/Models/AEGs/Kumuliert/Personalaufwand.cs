@@ -410,7 +410,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
         #region Member
 
         protected double maxLengthErlaeuterung;
-        public DataTable PersonalaufwandDataTable;
+        public DataTable PersonalaufwandDataTable { get; set; }
 
         public decimal summePbbsa;
         protected decimal summePersonalaufwand;
