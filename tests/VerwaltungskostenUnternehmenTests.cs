@@ -146,6 +146,24 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void ARateEditedAfterChoosingTheGroupLoadsAsSavedAndIsPrinted()
+        {
+            model.ActivateModelPropertyChangedEventHandler();
+            model.ivps.IsEnabled = true;
+            var ivp = ErfasseMeldung(true);
+            ((Gruppierung)ivp.SubPages[0]).verwaltungskostenTable.Answer[0].Stundensatz = 50;
+            Assert.Equal(13800M, ivp.VerwaltungslastenIVP);
+
+            var loaded = TestSupport.SpeichernUndLaden<VerwaltungskostenUnternehmenModel>(new VerwaltungskostenUnternehmenDataTransformer(controller), model);
+
+            var geladen = (Informationsverpflichtung)Assert.Single(loaded.ivps.SubPages);
+            Assert.Equal(50M, ((Gruppierung)geladen.SubPages[0]).verwaltungskostenTable.Answer[0].Stundensatz);
+            Assert.Equal(13800M, geladen.VerwaltungslastenIVP);
+            ((EssentialCriterionSelectionQuestion)model.Auswirkungen.GetQuestion("Auswirkungen_Wes")).Answer = WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen];
+            Assert.Contains(RenderDocx(), a => a.StartsWith("Unternehmensgruppierung 1: Kraftwerke") && a.EndsWith("Informationsverpflichtung01:305010,0059072"));
+        }
+
+        [Fact]
         public void RenderingGivesADocxShowingTheBurden()
         {
             ((EssentialCriterionSelectionQuestion)model.Auswirkungen.GetQuestion("Auswirkungen_Wes")).Answer = WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen];

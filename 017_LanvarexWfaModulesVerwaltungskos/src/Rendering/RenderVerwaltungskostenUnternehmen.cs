@@ -507,8 +507,8 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Rendering
                                 // rate counts as 0 in the cost formula.
                                 if (answer.Gehaltsgruppe != null)
                                 {
-                                    gehaltBer = DocxBodyElements.ObjToInteger(answer.Gehaltsgruppe.Stundensatz, false);
-                                    gehaltBerDbl = Convert.ToDouble(answer.Gehaltsgruppe.Stundensatz);
+                                    gehaltBer = DocxBodyElements.ObjToInteger(answer.Stundensatz, false);
+                                    gehaltBerDbl = Convert.ToDouble(answer.Stundensatz);
                                 }
 
                                 //Gehalt

@@ -114,7 +114,11 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Models.Questionnaire
 
                     // Migration old to new Gehaltsgruppen
                     if (item.GehaltsgruppenId != 0)
+                    {
+                        var stundensatz = item.Stundensatz;
                         item.Gehaltsgruppe = Gehaltsgruppen.FirstOrDefault(g => g.Id == item.GehaltsgruppenId);
+                        if (stundensatz != 0) item.Stundensatz = stundensatz;
+                    }
                 }
             }
             if (e.OldItems != null)
