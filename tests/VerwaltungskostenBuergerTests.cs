@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -7,6 +8,7 @@ using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Controller;
 using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Data;
 using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models;
 using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Models.Questionnaire;
+using Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wpf.Controls;
@@ -24,6 +26,19 @@ namespace Lanvarex.Wfa.Tests
             TestSupport.Dienste();
             controller = new Steuerung();
             model = TestSupport.NeuesModell<VerwaltungskostenBuergerModel>(controller);
+        }
+
+        // The answer is stored before the selection's WPF CollectionView is touched; that view
+        // does not load under Mono.
+        private static void Waehle(RadioButtonListQuestion frage, string option)
+        {
+            try
+            {
+                frage.Answer = option;
+            }
+            catch (FileNotFoundException)
+            {
+            }
         }
 
         private Informationsverpflichtung ErfasseAntrag()
@@ -116,15 +131,19 @@ namespace Lanvarex.Wfa.Tests
         public void RenderingGivesADocxShowingTheCosts()
         {
             ((EssentialCriterionSelectionQuestion)model.Auswirkungen.GetQuestion("Auswirkungen_Wes")).Answer = WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen];
-            ErfasseAntrag();
+            var ivp = ErfasseAntrag();
+            Waehle((RadioButtonListQuestion)ivp.GetQuestion("Art"), Resources.Art_Option_1);
+            Waehle((RadioButtonListQuestion)ivp.GetQuestion("Ursprung"), Resources.Ursprung_Option_0);
 
             var absaetze = RenderDocx();
 
             Assert.Equal("Auswirkungen auf die Verwaltungskosten für Bürger/innen", absaetze[0]);
             Assert.Contains(absaetze, a => a.Contains("Antrag auf Wohnbeihilfe") && a.Contains("308") && a.EndsWith("3"));
             Assert.Contains("Detaillierte Darstellung der Berechnung der Verwaltungskosten für Bürger/innen", absaetze);
-            Assert.Contains(absaetze, a => a.StartsWith("Informationsverpflichtung 1") && a.Contains("§ 5 WBG") && a.EndsWith("3082.540"));
+            Assert.Contains(absaetze, a => a.StartsWith("Informationsverpflichtung 1") && a.EndsWith("§ 5 WBGgeändertnational3082.540"));
             Assert.Contains(absaetze, a => a.StartsWith("Personengruppe 1: Mieter/innen") && a.Contains("Verwaltungstätigkeit 1: Einarbeitung in die Informationsverpflichtung") && a.EndsWith("12,503002.500"));
+            var vorblatt = (Lanvarex.Wfa.WfaModuleBase.Models.Pages.Vorblatt)((Page)model.Data).SubPages.Last();
+            Assert.Equal("Für Bürgerinnen und Bürger entsteht durch die Informationsverpflichtungen eine Belastung von rund 308 Stunden und 2.540 € pro Jahr.", vorblatt.TextQuestion_Answer);
         }
 
         [Fact]

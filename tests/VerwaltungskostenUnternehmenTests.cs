@@ -167,17 +167,21 @@ namespace Lanvarex.Wfa.Tests
         public void RenderingGivesADocxShowingTheBurden()
         {
             ((EssentialCriterionSelectionQuestion)model.Auswirkungen.GetQuestion("Auswirkungen_Wes")).Answer = WesentlichkeitsKriterium.OptionTypeText[WesentlichkeitsKriterium.EnumOptionType.WesentlicheAuswirkungen];
-            ErfasseMeldung(true);
+            var ivp = ErfasseMeldung(true);
+            Waehle((RadioButtonListQuestion)ivp.GetQuestion("Art"), Resources.Art_Option_0);
+            Waehle((RadioButtonListQuestion)ivp.GetQuestion("Ursprung"), Resources.Ursprung_Option_1);
 
             var absaetze = RenderDocx();
 
             Assert.Equal("Auswirkungen auf die Verwaltungskosten für Unternehmen", absaetze[0]);
             Assert.Contains(absaetze, a => a.EndsWith("1Meldung der Emissionen§ 12 EG-K11"));
             Assert.Contains("Detaillierte Darstellung der Berechnung der Verwaltungskosten für Unternehmen", absaetze);
-            Assert.Contains(absaetze, a => a.StartsWith("Informationsverpflichtung 1") && a.EndsWith("10.680"));
+            Assert.Contains(absaetze, a => a.StartsWith("Informationsverpflichtung 1") && a.EndsWith("Meldung der Emissionen§ 12 EG-KneuEU10.680"));
             Assert.Contains(absaetze, a => a.StartsWith("Unternehmensgruppierung 1: Kraftwerke") && a.EndsWith("Verwaltungstätigkeit 1: Einarbeitung in die Informationsverpflichtung01:303710,0057156"));
             Assert.Contains("Unternehmensanzahl50Frequenz4Sowieso-Kosten in %20", absaetze);
             Assert.Contains("Fallzahl100Sowieso-Kosten in %0", absaetze);
+            var vorblatt = (Lanvarex.Wfa.WfaModuleBase.Models.Pages.Vorblatt)((Page)model.Data).SubPages.Last();
+            Assert.Equal("Für Unternehmen entsteht durch 1 neue Informationsverpflichtungen eine Belastung von rund 11.000 € pro Jahr.", vorblatt.TextQuestion_Answer);
         }
 
         [Fact]
