@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Modules.Soziales.Data;
 using Lanvarex.Wfa.Modules.Soziales.Models;
@@ -114,6 +115,27 @@ namespace Lanvarex.Wfa.Tests
 
             projekt.Geladen.Add(projekt.BeantworteterMakro());
             Assert.Equal("True", frage.Value);
+        }
+
+        [Fact]
+        public void TheHiddenScreeningAnswersTakeTheAnswerOfBasis()
+        {
+            var basis = TestSupport.NeuesModell<SozialesModel>(controller).AllgemeineDaten;
+            ((WfaModuleChoiceQuestion)basis.GetQuestion("Abschaetzung_Arbeitnehmer")).Answer = false;
+            var model = TestSupport.NeuesModell<SozialesModel>(controller);
+            model.BaseModule = projekt.Basis;
+            // A file saved while the hidden answer was still Ja, loaded with Basis answering Nein.
+            ((WfaModuleChoiceQuestion)model.AllgemeineDaten.GetQuestion("Abschaetzung_Arbeitnehmer")).Answer = true;
+
+            model.InitializeBaseData(basis);
+
+            Assert.False(((Page)model.Data).SubPages.OfType<Arbeitsbedingungen>().Single().IsEnabled);
+            Assert.Equal("False", model.AllgemeineDaten.GetQuestion("Abschaetzung_Arbeitnehmer").Value);
+
+            var payload = new BaseDataChangedEventPayload();
+            payload.BaseDataAnswers.Add("Abschaetzung_EU2020Sozialzielgruppe", new BaseDataAnswer { Text = "False" });
+            model.HandleBaseDataChanged(payload);
+            Assert.Equal("False", model.AllgemeineDaten.GetQuestion("Abschaetzung_EU2020Sozialzielgruppe").Value);
         }
     }
 }

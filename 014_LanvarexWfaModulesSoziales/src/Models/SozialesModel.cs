@@ -96,12 +96,10 @@ namespace Lanvarex.Wfa.Modules.Soziales.Models
             bool flag;
             var q = baseData.GetQuestion("Abschaetzung_Arbeitnehmer");
             if (q != null && bool.TryParse(q.Value, out flag))
+            {
                 ((Page)Data).SubPages.OfType<Arbeitsbedingungen>().First().IsEnabled = flag;
-            // The module's own answer is read after the base answer, so when both parse, the local
-            // one decides whether Arbeitsbedingungen is enabled.
-            q = ((ParentElement)AllgemeineDaten).GetQuestion("Abschaetzung_Arbeitnehmer");
-            if (q != null && bool.TryParse(q.Value, out flag))
-                ((Page)Data).SubPages.OfType<Arbeitsbedingungen>().First().IsEnabled = flag;
+                ((WfaModuleChoiceQuestion)AllgemeineDaten.GetQuestion("Abschaetzung_Arbeitnehmer")).Answer = flag;
+            }
             q = baseData.GetQuestion("Abschaetzung_EU2020Sozialzielgruppe");
             if (q != null && bool.TryParse(q.Value, out flag))
                 ((Page)Data).SubPages.OfType<Europa2020>().First().IsEnabled = flag;
@@ -139,23 +137,21 @@ namespace Lanvarex.Wfa.Modules.Soziales.Models
                         // it, so every section is still updated.
                         changesFriendlyEnough = EnableSubpage<Arbeitsbedingungen>(answer) || changesFriendlyEnough;
                         var q = AllgemeineDaten.Children.Where(x => ((IModelBase)x).ID == "Abschaetzung_Arbeitnehmer").FirstOrDefault() as WfaModuleChoiceQuestion;
-                        // The local question is set to true whatever the incoming answer is, so
-                        // only the section state follows the base value.
                         if (q != null)
-                            q.Answer = true;
+                            q.Answer = answer;
                         break;
                     case "Abschaetzung_EU2020Sozialzielgruppe":
                         changesFriendlyEnough = EnableSubpage<Europa2020>(answer) || changesFriendlyEnough;
                         q = AllgemeineDaten.Children.Where(x => ((IModelBase)x).ID == "Abschaetzung_EU2020Sozialzielgruppe").FirstOrDefault() as WfaModuleChoiceQuestion;
                         if (q != null)
-                            q.Answer = true;
+                            q.Answer = answer;
                         break;
                     case "Abschaetzung_Arme":
                         changesFriendlyEnough = EnableSubpage<Behinderte>(answer) || changesFriendlyEnough;
                         changesFriendlyEnough = EnableSubpage<Pflegegeld>(answer) || changesFriendlyEnough;
                         q = AllgemeineDaten.Children.Where(x => ((IModelBase)x).ID == "Abschaetzung_Arme").FirstOrDefault() as WfaModuleChoiceQuestion;
                         if (q != null)
-                            q.Answer = true;
+                            q.Answer = answer;
                         break;
                 }
             }
