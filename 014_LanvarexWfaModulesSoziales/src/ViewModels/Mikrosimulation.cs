@@ -142,7 +142,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.ViewModels {
                     evt.Publish(new Notification {
                         Category = NotificationCategory.GeneralWfaModule,
                         Type = NotificationType.Warning,
-                        Message = string.Format(Resources.Notification_XmlFileImported)
+                        Message = string.Format(Resources.Notification_XmlFileImported, xmlDocument.BaseURI)
                     });
                 }
             }
