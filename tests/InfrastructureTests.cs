@@ -21,7 +21,7 @@ namespace Lanvarex.Wfa.Tests
         {
             Assert.Equal(4, WertebereichslistenManager.GetVerwaltungstaetigkeitBuerger().Count());
             Assert.Contains("Interne Sitzungen", WertebereichslistenManager.GetVerwaltungstaetigkeitUnternehmen().Select(t => t.Bezeichnung));
-            Assert.Equal(317056.5m, WertebereichslistenManager.GetBruttoInlandsProdukt().Single(b => b.Jahr == 2012).Betrag);
+            Assert.Equal(317056500000m, WertebereichslistenManager.GetBruttoInlandsProdukt().Single(b => b.Jahr == 2012).Betrag);
             Assert.Equal(13, WertebereichslistenManager.GetBereich().Count());
             Assert.Equal("Exporte", WertebereichslistenManager.GetBereich().Single(b => b.Id == 13).Bezeichnung);
 

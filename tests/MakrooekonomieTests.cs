@@ -72,8 +72,9 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(20m * 0.54m, effekte.WertschoepfungWert2);
             Assert.Equal(0m, effekte.WertschoepfungWert3);
             Assert.Equal(20m * 8.20m + 10m * 8.04m, effekte.BeschaeftigungWert1);
-            // The share of the GDP takes the 2013 GDP, the latest year before 2015 with a value.
-            Assert.Equal(effekte.WertschoepfungWert1 / (322878.2m / 1000000m) * 100, effekte.WertschoepfungProzBIPWert1);
+            // The share of the GDP takes the 2013 GDP, the latest year before 2015 with a value:
+            // 16,4 Mio. Euro of 322.878,2 Mio. Euro.
+            Assert.Equal(0.00508m, Math.Round(effekte.WertschoepfungProzBIPWert1, 5));
         }
 
         [Fact]
