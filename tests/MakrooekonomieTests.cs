@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Data;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models;
+using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
@@ -48,6 +50,7 @@ namespace Lanvarex.Wfa.Tests
         public void RenderingWritesTheAnswersAndTheComputedEffectsIntoTheDocument()
         {
             var model = projekt.BeantworteterMakro();
+            ((EssentialCriterionSelectionQuestion)model.WesentlichkeitsKriterien["Angebot"].Children[0]).Answer = "keine wesentlichen Auswirkungen";
 
             var text = TestSupport.Docx(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
 
@@ -55,9 +58,24 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Konsum|Privat|10,0|20,0|0,0|0,0|0,0", text);
             Assert.Contains("Gesamtinduzierte Nachfrage|10,0|20,0|0,0|0,0|0,0", text);
             Assert.Contains("Die Effekte bleiben regional", text);
-            Assert.Contains("GesamtwirtschaftlicheEffekteTabelleHeaderWertschoepfung|5,5|16,4|10,8|0,0|0,0", text);
+            Assert.Contains("Gesamtwirtschaftliche Effekte|2015|2016|2017|2018|2019", text);
+            Assert.Contains("Wertschöpfung in Mio. Euro|5,5|16,4|10,8|0,0|0,0", text);
+            Assert.Contains("Wertschöpfung in % des BIP|0,00|0,01|0,00|0,00|0,00", text);
             Assert.Contains("Auswirkungen auf den Arbeitsmarkt via Objekt Modell", text);
             Assert.Contains("Frauen|34|101|67|0|0", text);
+            // The supply side answered without significant effects is a row of the Angaben zur
+            // Wesentlichkeit.
+            Assert.Contains(AngabenZurWesentlichkeit(model), z => z.Contains("Gesamt- wirtschaft | Angebot und gesamtwirtschaftliche Rahmenbedingungen |"));
+        }
+
+        /// <summary>
+        /// The rows of the result document's "Angaben zur Wesentlichkeit" for the given modules.
+        /// </summary>
+        internal static List<string> AngabenZurWesentlichkeit(params IWfaModuleModel[] modelle)
+        {
+            var elemente = new List<OpenXmlElement>();
+            typeof(RenderService).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { modelle.ToList(), elemente });
+            return TestSupport.Docx(elemente).SelectMany(t => t).ToList();
         }
 
         [Fact]

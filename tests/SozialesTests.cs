@@ -72,7 +72,12 @@ namespace Lanvarex.Wfa.Tests
         public void RenderingTakesTheLabourMarketFromTheMakrooekonomieModuleOfTheSameProject()
         {
             var model = BeantworteterSoziales();
+            var behinderte = ((Page)model.Data).SubPages.OfType<Behinderte>().Single();
+            var wesentlich = (EssentialCriterionSelectionQuestion)behinderte.GetQuestion("Behinderte_Wes");
+            wesentlich.Answer = wesentlich.PossibleAnswers[1];
+            ((TextQuestion)behinderte.GetQuestion("Behinderte_Txt")).Answer = "Die Pflichtstellen bleiben unverändert";
             var makro = projekt.BeantworteterMakro();
+            ((TextQuestion)makro.Arbeitsmarkt.GetQuestion("AM_AnzahlAuslaenderText")).Answer = "Kaum Zuzug von Arbeitskräften";
             projekt.Geladen.Add(model);
             projekt.Geladen.Add(makro);
 
@@ -81,6 +86,11 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Weniger Haushalte unter der Schwelle", text);
             Assert.Contains("Auswirkungen auf den Arbeitsmarkt", text);
             Assert.Contains("Frauen|34|101|67|0|0", text);
+            Assert.Contains("Auswirkungen auf die Anzahl der ausländischen Arbeitskräfte", text);
+            // Keine wesentlichen Auswirkungen: the section's short block and a row of the Angaben
+            // zur Wesentlichkeit.
+            Assert.Contains("Die Pflichtstellen bleiben unverändert", text);
+            Assert.Contains(MakrooekonomieTests.AngabenZurWesentlichkeit(model), z => z.Contains("Soziales | Gesellschaftliche Teilhabe von Menschen mit Behinderung"));
             // With Soziales loaded for the same project, Makrooekonomie leaves its labour market
             // chapter to it.
             var makroText = TestSupport.Docx(makro.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
