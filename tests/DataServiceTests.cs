@@ -118,7 +118,7 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
-        public void AFileWithAnUnknownVersionOrWithoutXmlIsRefused()
+        public void AFileWithAnUnknownVersionOrWithoutXmlIsRefusedAndAnXmlFileKeepsItsName()
         {
             var datei = Datei("9.9");
             Assert.Empty(dataService.Load(datei));
@@ -131,6 +131,9 @@ namespace Lanvarex.Wfa.Tests
 
             Assert.Null(dataService.LoadXmlFile(datei).DocumentElement);
             PruefeMeldung("Notification_FileContentIsNotXml", datei);
+
+            File.WriteAllText(datei, "<data />");
+            Assert.Equal(datei, dataService.LoadXmlFile(datei).BaseURI);
         }
 
         [Fact]

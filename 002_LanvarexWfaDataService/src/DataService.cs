@@ -856,7 +856,7 @@ namespace Lanvarex.Wfa.DataService
 
 				try
 				{
-					doc.LoadXml(html);
+					doc.Load(new XmlTextReader(fileName, new StringReader(html)) { XmlResolver = null });
 				}
 				catch (Exception)
 				{
