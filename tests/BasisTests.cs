@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
 using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Infrastructure.Events;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -116,6 +117,19 @@ namespace Lanvarex.Wfa.Tests
             Assert.EndsWith("Die Felder 'Ressort', 'Untergliederung' und 'Wirkungsziel' sind Pflichtfelder. " + Environment.NewLine, angabe.CheckConsistency());
             Assert.True(Angabe(loaded, "Untergliederung").DisplayConsistencyError);
             Assert.False(Angabe(loaded, "Ressort").DisplayConsistencyError);
+        }
+
+        [Fact]
+        public void ChangingTheYearTellsTheOtherModulesTheNewYear()
+        {
+            var gesendet = new List<IBaseDataChangedEventPayload>();
+            events.GetEvent<BaseDataChangedEvent>().Subscribe(gesendet.Add);
+            Beantworte();
+            model.ActivateModelPropertyChangedEventHandler();
+
+            ((YearQuestion)model.ProfilDesVorhabens.GetQuestion("Laufendes_Finanzjahr")).Answer = 2025;
+
+            Assert.Equal("2025", Assert.Single(gesendet).BaseDataAnswers["Laufendes_Finanzjahr"].Text);
         }
 
         private string[] RenderDocx()

@@ -190,7 +190,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
                 RaiseBaseDataChangedEvent();
 
             }
-            else if ((e.Model as ModelBase).Category == ModelCategory.Question)
+            else if ((e.Model as ModelBase).Category == ModelCategory.Question || (e.Model as ModelBase).Category == ModelCategory.Inputs)
             {
                 // Raise Basedata Change Event if the user answers any question at any questionnaire
                 BaseDataChangedEventPayload BaseDataObjectsPayload = new BaseDataChangedEventPayload();
