@@ -171,10 +171,6 @@ namespace Lanvarex.Wfa.Tests
             finanzen.InitializeBaseData(anforderung.BaseData);
             finanzen.ActivateModelPropertyChangedEventHandler();
             geladen.Add(finanzen);
-            var vorblatt = model.Wfa.Vorblatt;
-            Assert.Empty(vorblatt.VorblattListe);
-            Assert.Same(finanzen, vorblatt.VorblattFinanzen.FinanzenModel);
-            Assert.False(vorblatt.VorblattFinanzen.IsVisible);
 
             ((GroessenordnungFrage)finanzen.ProfilDesVorhabens.GetQuestion("Groessenordnung")).Answer = false;
             finanzen.ProjektLaufendeAuswirkungenExist.ProjektExistsQuestion.Answer = true;
@@ -187,8 +183,11 @@ namespace Lanvarex.Wfa.Tests
             finanzen.BedeckungErlaeuterungen.UpdateCalculations();
             Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model, finanzen }, false);
 
-            Assert.True(vorblatt.VorblattFinanzen.IsVisible);
             var absaetze = RenderDocx();
+            var vorblatt = model.Wfa.Vorblatt;
+            Assert.Empty(vorblatt.VorblattListe);
+            Assert.Same(finanzen, vorblatt.VorblattFinanzen.FinanzenModel);
+            Assert.True(vorblatt.VorblattFinanzen.IsVisible);
             Assert.Contains("Finanzielle Auswirkungen auf den Bundeshaushalt und andere öffentliche Haushalte:", absaetze);
             Assert.Contains("in Tsd. €20242025202620272028Nettofinanzierung Bund-2030000", absaetze);
             Assert.Contains(new ResourceManager("Lanvarex.Wfa.Modules.Basis.Properties.Resources", typeof(BasisModel).Assembly).GetString("WirkungsdimensionenForumlation_MinOne"), absaetze);

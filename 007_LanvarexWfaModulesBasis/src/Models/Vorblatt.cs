@@ -366,9 +366,8 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
             get
             {
                 // Reading VorblattListe here may rebuild the list, which can replace
-                // vorblattfinanzen. That is why the list is read before vorblattfinanzen is used
-                // again further on.
-                if (vorblattfinanzen.IsVisible || VorblattListe.Any(m => m.IsVisible))
+                // vorblattfinanzen. That is why the list is read before vorblattfinanzen is used.
+                if (VorblattListe.Any(m => m.IsVisible) || vorblattfinanzen.IsVisible)
                 {
                     if (vorblattfinanzen.IsVisible && VorblattListe.All(m => m.IsVisible) && vorblattListe.Count > 1)
                     {
