@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Resources;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Infrastructure;
@@ -153,6 +152,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.EndsWith("120 Tage60 Tage"));
             Assert.Contains("Massnahme 1: Elektronische Einreichung", absaetze);
             Assert.Contains("Umsetzung von Ziel 1", absaetze);
+            Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf die Wirkungsdimensionen gemäß § 17 Abs. 1 BHG 2013.", absaetze);
+            Assert.Contains(absaetze, a => a.Contains("Vorhabensart:Bundesgesetz"));
         }
 
         [Fact]
@@ -190,7 +191,7 @@ namespace Lanvarex.Wfa.Tests
             Assert.True(vorblatt.VorblattFinanzen.IsVisible);
             Assert.Contains("Finanzielle Auswirkungen auf den Bundeshaushalt und andere öffentliche Haushalte:", absaetze);
             Assert.Contains("in Tsd. €20242025202620272028Nettofinanzierung Bund-2030000", absaetze);
-            Assert.Contains(new ResourceManager("Lanvarex.Wfa.Modules.Basis.Properties.Resources", typeof(BasisModel).Assembly).GetString("WirkungsdimensionenForumlation_MinOne"), absaetze);
+            Assert.Contains("In den weiteren Wirkungsdimensionen gemäß § 17 Abs. 1 BHG 2013 treten keine wesentlichen Auswirkungen auf.", absaetze);
         }
     }
 }
