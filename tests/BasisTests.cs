@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Resources;
 using Lanvarex.Wfa.DataStructures;
+using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.Infrastructure;
 using Lanvarex.Wfa.Infrastructure.Events;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -118,6 +118,19 @@ namespace Lanvarex.Wfa.Tests
             Assert.False(Angabe(loaded, "Ressort").DisplayConsistencyError);
         }
 
+        [Fact]
+        public void ChangingTheYearTellsTheOtherModulesTheNewYear()
+        {
+            var gesendet = new List<IBaseDataChangedEventPayload>();
+            events.GetEvent<BaseDataChangedEvent>().Subscribe(gesendet.Add);
+            Beantworte();
+            model.ActivateModelPropertyChangedEventHandler();
+
+            ((YearQuestion)model.ProfilDesVorhabens.GetQuestion("Laufendes_Finanzjahr")).Answer = 2025;
+
+            Assert.Equal("2025", Assert.Single(gesendet).BaseDataAnswers["Laufendes_Finanzjahr"].Text);
+        }
+
         private string[] RenderDocx()
         {
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
@@ -139,6 +152,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.EndsWith("120 Tage60 Tage"));
             Assert.Contains("Massnahme 1: Elektronische Einreichung", absaetze);
             Assert.Contains("Umsetzung von Ziel 1", absaetze);
+            Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf die Wirkungsdimensionen gemäß § 17 Abs. 1 BHG 2013.", absaetze);
+            Assert.Contains(absaetze, a => a.Contains("Vorhabensart:Bundesgesetz"));
         }
 
         [Fact]
@@ -157,10 +172,6 @@ namespace Lanvarex.Wfa.Tests
             finanzen.InitializeBaseData(anforderung.BaseData);
             finanzen.ActivateModelPropertyChangedEventHandler();
             geladen.Add(finanzen);
-            var vorblatt = model.Wfa.Vorblatt;
-            Assert.Empty(vorblatt.VorblattListe);
-            Assert.Same(finanzen, vorblatt.VorblattFinanzen.FinanzenModel);
-            Assert.False(vorblatt.VorblattFinanzen.IsVisible);
 
             ((GroessenordnungFrage)finanzen.ProfilDesVorhabens.GetQuestion("Groessenordnung")).Answer = false;
             finanzen.ProjektLaufendeAuswirkungenExist.ProjektExistsQuestion.Answer = true;
@@ -173,11 +184,14 @@ namespace Lanvarex.Wfa.Tests
             finanzen.BedeckungErlaeuterungen.UpdateCalculations();
             Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model, finanzen }, false);
 
-            Assert.True(vorblatt.VorblattFinanzen.IsVisible);
             var absaetze = RenderDocx();
+            var vorblatt = model.Wfa.Vorblatt;
+            Assert.Empty(vorblatt.VorblattListe);
+            Assert.Same(finanzen, vorblatt.VorblattFinanzen.FinanzenModel);
+            Assert.True(vorblatt.VorblattFinanzen.IsVisible);
             Assert.Contains("Finanzielle Auswirkungen auf den Bundeshaushalt und andere öffentliche Haushalte:", absaetze);
             Assert.Contains("in Tsd. €20242025202620272028Nettofinanzierung Bund-2030000", absaetze);
-            Assert.Contains(new ResourceManager("Lanvarex.Wfa.Modules.Basis.Properties.Resources", typeof(BasisModel).Assembly).GetString("WirkungsdimensionenForumlation_MinOne"), absaetze);
+            Assert.Contains("In den weiteren Wirkungsdimensionen gemäß § 17 Abs. 1 BHG 2013 treten keine wesentlichen Auswirkungen auf.", absaetze);
         }
     }
 }
