@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -8,6 +10,7 @@ using Lanvarex.Wfa.Modules.Gleichstellung.Controller;
 using Lanvarex.Wfa.Modules.Gleichstellung.Data;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models;
 using Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire;
+using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
 
@@ -75,11 +78,14 @@ namespace Lanvarex.Wfa.Tests
 
             Wesentlich(model, "WES_UnbezahlteArbeit");
             model.Arbeit.ArbeitVerteilungErlaeuterung.Answer = "Angehörige pflegen weniger";
+            model.Arbeit.ArbeitVerteilung.Bereich = model.Arbeit.ArbeitVerteilung.AuswahlWerteBereich[1];
             var arbeit = model.Arbeit.ArbeitVerteilung.Details[0];
             arbeit.Bereich = "Pflegende Angehörige";
             arbeit.FrauenAnzahl = 300;
             arbeit.MaennerAnzahl = 100;
             arbeit.Quelle = "Pflegebericht";
+
+            ((EssentialCriterionSelectionQuestion)model.WesentlichkeitsKriterien["WES_Gesundheit"].Children[0]).Answer = "keine wesentlichen Auswirkungen";
             return model;
         }
 
@@ -122,9 +128,10 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
-        public void RenderingGivesADocxWhoseTablesShowTheRows()
+        public void RenderingGivesADocxWhoseTablesShowTheRowsAndTheWesentlichkeitListsTheCriterion()
         {
-            var text = Docx(BeantwortetesModul());
+            var model = BeantwortetesModul();
+            var text = Docx(model);
 
             Assert.Equal("Auswirkungen auf die Gleichstellung von Frauen und Männern", text[0]);
             Assert.Contains("Mehr Plätze an Pflegeschulen", text);
@@ -133,7 +140,13 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(text, t => t.StartsWith("Pflegedienste|---|2.400|2600|3.000|3000|80|87"));
             Assert.Contains("Die Löhne in der Pflege steigen", text);
             Assert.Contains("Angehörige pflegen weniger", text);
+            Assert.Contains("Tätigkeit|Gesamt|Frauen|Männer|Quelle/Erläuterung", text);
             Assert.Contains("Pflegende Angehörige|400|300|75|100|25|Pflegebericht", text);
+
+            var wesentlichkeit = new List<OpenXmlElement>();
+            typeof(RenderService).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
+                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, wesentlichkeit });
+            Assert.Contains(TestSupport.Docx(wesentlichkeit).SelectMany(t => t), t => t.Contains("Gleichstellung von Frauen und Männern | Körperliche und seelische Gesundheit | Mindestens 1 000 Betroffene"));
         }
 
         [Fact]
@@ -147,8 +160,7 @@ namespace Lanvarex.Wfa.Tests
             model.Arbeit.ArbeitVerteilung.AddElement();
             ((ArbeitVerteilungDetailAnswer)model.Arbeit.ArbeitVerteilung.AddElement()).Bereich = "Kinderbetreuung";
 
-            // The resources hold their keys as texts.
-            Assert.Equal(new[] { "Auswirkungen auf die Gleichstellung von Frauen und Männern", "ArbeitVerteilungTabelleName", "ArbeitVerteilungBereichOptionDefault|Gesamt|Frauen|Männer|Quelle/Erläuterung", "|Anzahl|Anzahl|%|Anzahl|%|", "Kinderbetreuung|0|0|0|0|0|" },
+            Assert.Equal(new[] { "Auswirkungen auf die Gleichstellung von Frauen und Männern", "Verteilung der unbezahlten Arbeit auf Frauen und Männer", "Bereich|Gesamt|Frauen|Männer|Quelle/Erläuterung", "|Anzahl|Anzahl|%|Anzahl|%|", "Kinderbetreuung|0|0|0|0|0|" },
                 Docx(model).Where(t => t != ""));
         }
 
@@ -166,6 +178,14 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(-1, tabelle.DeleteElement(zeile));
             Assert.Same(erste, Assert.Single(tabelle.Details));
             Assert.True(tabelle.HasDefaultValue);
+        }
+
+        [Fact]
+        public void TheAveragesOfATaxRowAreRoundedNotCutOff()
+        {
+            var zeile = new SteuerAusnahmenAnswer { FrauenAnzahl = 3000, FrauenSumme = 2000000, MaennerAnzahl = 3000, MaennerSumme = 2000000 };
+
+            Assert.Equal(new[] { 667L, 667L, 667L }, new[] { zeile.FrauenSchnitt, zeile.MaennerSchnitt, zeile.GesamtSchnitt });
         }
 
         [Fact]

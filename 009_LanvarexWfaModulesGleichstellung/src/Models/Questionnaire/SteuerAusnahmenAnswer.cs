@@ -133,9 +133,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 {
                     return 0;
                 }
-                // The division is integer division before the conversion, so the result is
-                // truncated and Math.Round has no effect; 7 over 2 gives 3.
-                return (long)Math.Round(Convert.ToDouble(GesamtSumme / GesamtAnzahl));
+                return (long)Math.Round(Convert.ToDouble(GesamtSumme) / GesamtAnzahl);
             }
         }
 
@@ -167,9 +165,8 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 {
                     return 0;
                 }
-                // Same truncating integer division as GesamtSchnitt; a zero count returns 0
-                // instead of throwing.
-                return (long)Math.Round(Convert.ToDouble(FrauenSumme / FrauenAnzahl));
+                // A zero count returns 0 instead of throwing.
+                return (long)Math.Round(Convert.ToDouble(FrauenSumme) / FrauenAnzahl);
             }
         }
 
@@ -201,7 +198,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 {
                     return 0;
                 }
-                return (long)Math.Round(Convert.ToDouble(MaennerSumme / MaennerAnzahl));
+                return (long)Math.Round(Convert.ToDouble(MaennerSumme) / MaennerAnzahl);
             }
         }
 
