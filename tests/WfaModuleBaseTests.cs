@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Resources;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
@@ -62,6 +63,21 @@ namespace Lanvarex.Wfa.Tests
 
             mandatory.Answer = "Vorhaben";
             Assert.Equal("", page.CheckConsistency());
+        }
+
+        [Fact]
+        public void EssentialCriterionSavedUnansweredLoadsUnansweredAndIsReportedMandatory()
+        {
+            var page = new Page { ID = "Seite" };
+            var kriterium = new EssentialCriterionSelectionQuestion(
+                () => new ObservableCollection<string> { "nicht betroffen", "keine wesentlichen Auswirkungen", "wesentliche Auswirkungen" },
+                () => new ObservableCollection<string> { "", "", "" }) { ID = "Kriterium", Query = "Kriterium" };
+            page.Children.Add(kriterium);
+
+            kriterium.Answer = kriterium.ConvertAnswerXmlToModel("");
+
+            Assert.Equal(-1, kriterium.AnswerIndex);
+            Assert.Equal("Seite > Kriterium > " + Resources.MandatoryField + Environment.NewLine, page.CheckConsistency());
         }
 
         [Fact]

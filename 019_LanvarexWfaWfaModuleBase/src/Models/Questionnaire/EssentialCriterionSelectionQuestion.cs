@@ -237,8 +237,10 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
         /// </summary>
         public string ConvertAnswerXmlToModel(string answer)
         {
-            // Letters outside "NGW" are kept as the raw answer text. A matching letter needs at
-            // least that many possible answers.
+            // An empty answer stays unanswered. Letters outside "NGW" are kept as the raw answer
+            // text. A matching letter needs at least that many possible answers.
+            if (string.IsNullOrEmpty(answer))
+                return null;
             var index = "NGW".IndexOf(answer);
             if (index > -1)
                 answer = PossibleAnswers[index];
