@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
+using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.RenderDocx;
+using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
@@ -58,6 +61,22 @@ namespace Lanvarex.Wfa.Tests
                 Assert.Contains("61aTabTextRechtsb", verwendet);
                 Assert.All(verwendet, id => Assert.Contains(id, styleIds));
             }
+        }
+
+        [Fact]
+        public void DerVorblattTextEinesModulsKommtInsVorblatt()
+        {
+            TestSupport.Dienste();
+            var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(new WfaModuleBaseTests.RoundTripController());
+            var seite = new WfaModuleBase.Models.Pages.Vorblatt(model);
+            ((Page)model.Data).SubPages.Insert(0, seite);
+            var text = (TextQuestion)seite.GetQuestion("Vorblatt_Txt");
+            text.IsEnabled = true;
+            text.Answer = "Das Vorhaben hat wesentliche Auswirkungen.";
+
+            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
+
+            Assert.Contains("Das Vorhaben hat wesentliche Auswirkungen.", TestSupport.Absaetze(Vorblatt.VorblattData));
         }
 
         [Fact]
