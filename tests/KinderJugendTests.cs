@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -7,6 +10,7 @@ using Lanvarex.Wfa.Modules.KinderJugend.Data;
 using Lanvarex.Wfa.Modules.KinderJugend.Models;
 using Lanvarex.Wfa.Modules.KinderJugend.Models.Questionnaire;
 using Lanvarex.Wfa.Modules.KinderJugend.Properties;
+using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
 
@@ -50,6 +54,14 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
+        private string[] AngabenZurWesentlichkeit()
+        {
+            var teile = new List<OpenXmlElement>();
+            typeof(DocxBodyElements).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
+                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, teile });
+            return TestSupport.Docx(teile).SelectMany(zeilen => zeilen).ToArray();
+        }
+
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -81,10 +93,12 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void RenderingGivesADocxHoldingTheAnswers()
         {
+            model.ActivateModelPropertyChangedEventHandler();
             Setze(2, "Versorgung_Wes", Resources.Versorgung_Wes_Option_2_Text);
             BeantworteKosten();
             Setze(3, "Zukunftssicherung_Wes", Resources.Zukunftssicherung_Wes_Option_1_Text);
             ((TextQuestionTextTop)Seite(model, 3).GetQuestion("ZukunftssicherungWes_Txt")).Answer = "Keine Folgen für künftige Generationen";
+            ((TextQuestionTextTop)Seite(model, 5).GetQuestion("Vorblatt_Txt")).Answer = "Mehr Geld für Familien";
 
             var absaetze = RenderDocx();
 
@@ -95,6 +109,10 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf die Zukunftssicherung junger Menschen und künftiger Generationen.", absaetze);
             Assert.Contains("Keine Folgen für künftige Generationen", absaetze);
             Assert.DoesNotContain("Auswirkungen auf die Deckung des Unterhaltbedarfs", absaetze);
+            Assert.Contains("Betroffene Kinder: Unterhalt und Kinderkosten", absaetze);
+            Assert.Contains(AngabenZurWesentlichkeit(), z => z.Contains("Kinder und Jugend") && z.Contains("Sicherung der Zukunft junger Menschen in mittelfristiger Perspektive"));
+            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
+            Assert.Contains("Mehr Geld für Familien", TestSupport.Absaetze(Vorblatt.VorblattData));
         }
 
         [Fact]

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -6,6 +9,7 @@ using Lanvarex.Wfa.Modules.Konsumentenschutz.Controller;
 using Lanvarex.Wfa.Modules.Konsumentenschutz.Data;
 using Lanvarex.Wfa.Modules.Konsumentenschutz.Models;
 using Lanvarex.Wfa.Modules.Konsumentenschutz.Properties;
+using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
 
@@ -53,6 +57,14 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
+        private string[] AngabenZurWesentlichkeit()
+        {
+            var teile = new List<OpenXmlElement>();
+            typeof(DocxBodyElements).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
+                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, teile });
+            return TestSupport.Docx(teile).SelectMany(zeilen => zeilen).ToArray();
+        }
+
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -84,11 +96,13 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void RenderingGivesADocxHoldingTheAnswers()
         {
+            model.ActivateModelPropertyChangedEventHandler();
             Setze(1, "Verhaeltnis_Wes", Resources.Verhaeltnis_Wes_Option_2_Text);
             Setze(2, "Finanzielle_Auswirkungen_Wes", Resources.Finanzielle_Auswirkungen_Wes_Option_2_Text);
             BeantwortePositionUndFinanzen();
             Setze(3, "Gesundheit_Sicherheit_Wes", Resources.Gesundheit_Sicherheit_Wes_Option_1_Text);
             ((TextQuestionTextTop)Seite(model, 3).GetQuestion("Gesundheit_Sicherheit_Txt")).Answer = "Keine Gesundheitsrisiken";
+            ((TextQuestionTextTop)Seite(model, 5).GetQuestion("Vorblatt_Txt")).Answer = "Weniger Auswahl für Konsumenten";
 
             var absaetze = RenderDocx();
 
@@ -99,6 +113,9 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.Contains("Haushalte") && a.Contains("25.000") && a.Contains("Schätzung"));
             Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf Gesundheit und Sicherheit der Verbraucherinnen/Verbraucher.", absaetze);
             Assert.Contains("Keine Gesundheitsrisiken", absaetze);
+            Assert.Contains(AngabenZurWesentlichkeit(), z => z.Contains("Konsumenten- schutzpolitik") && z.Contains("Gesundheit und Sicherheit in Zusammenhang mit Produkten oder Dienstleistungen"));
+            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
+            Assert.Contains("Weniger Auswahl für Konsumenten", TestSupport.Absaetze(Vorblatt.VorblattData));
         }
 
         [Fact]
