@@ -101,6 +101,16 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void AnEnergyAmountIsPrintedWhenItsSourceIsEmpty()
+        {
+            Setze(4, "Energie_Wes", Resources.Energie_Wes_Option_2_Text);
+            BeantworteEnergie();
+            ((FlexibleTable_DdlIntText)Seite(model, 4).SubPages[0].GetQuestion("Sab_Energie")).Details[0].Spalte1 = "";
+
+            Assert.Contains(RenderDocx(), a => a.Contains("1.200") && a.Contains("Schätzung der Netzbetreiber"));
+        }
+
+        [Fact]
         public void AnEmptyExplanationIsLeftOutAndAnUnansweredModuleRendersNothing()
         {
             Assert.Empty(RenderDocx());

@@ -783,7 +783,7 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Rendering
                             bool notempty = false;
                             // The value cell is taken as the unformatted text of the number.
                             if (Detail.Spalte1 != null && Detail.Spalte1.Trim() != "") { tabEn = true; notempty = true; dr[0] = Detail.Spalte1.Trim(); }
-                            if (Detail.Spalte1 != null && Detail.Spalte1.Trim() != "") { tabEn = true; notempty = true; dr[1] = Detail.Spalte2.ToString(); }
+                            if (Detail.Spalte2 != 0) { tabEn = true; notempty = true; dr[1] = Detail.Spalte2.ToString(); }
                             if (Detail.Spalte3 != null && Detail.Spalte3.Trim() != "") { tabEn = true; notempty = true; dr[2] = Detail.Spalte3.Trim(); }
                             if (notempty)
                             {
