@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -46,6 +48,16 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
+        // The result document's Vorblatt and "Angaben zur Wesentlichkeit" with this module alone.
+        private string[] VorblattUndWesentlichkeit()
+        {
+            var module = new List<IWfaModuleModel> { model };
+            Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(module, false);
+            var elemente = new List<OpenXmlElement>(Lanvarex.Wfa.RenderDocx.Vorblatt.VorblattData);
+            typeof(Lanvarex.Wfa.RenderDocx.Vorblatt).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { module, elemente });
+            return TestSupport.Absaetze(elemente);
+        }
+
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -73,6 +85,8 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void RenderingGivesADocxHoldingTheAnswers()
         {
+            // As in a loaded module: a significant answer enables the Vorblatt text.
+            model.ActivateModelPropertyChangedEventHandler();
             ((EssentialCriterionSelectionQuestion)((Page)model.Data).SubPages[1].GetQuestion("Finanzen_Wes")).Answer = Resources.Finanzen_Wes_Option_2_Text;
             BeantworteSteuern();
             var phasen = ((Page)model.Data).SubPages[2];
@@ -87,6 +101,12 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.Contains("Händler") && a.Contains("1.200") && a.Contains("42.000") && a.Contains("Wirtschaftskammer"));
             Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf Phasen des Unternehmenszyklus.", absaetze);
             Assert.Contains("Gründungen bleiben unberührt", absaetze);
+            Assert.Contains("Quantitative Auswirkungen aufgrund geänderter oder neuer Steuern/Gebühren/Abgaben", absaetze);
+
+            ((TextQuestionTextTop)((Page)model.Data).SubPages[4].GetQuestion("Vorblatt_Txt")).Answer = "Händler tragen eine neue Abgabe.";
+            var angaben = VorblattUndWesentlichkeit();
+            Assert.Contains(angaben, a => a.Contains("Unternehmen") && a.Contains("Auswirkungen auf die Phasen des Unternehmenszyklus") && a.Contains("Mindestens 500 betroffene Unternehmen"));
+            Assert.Contains("Händler tragen eine neue Abgabe.", angaben);
         }
 
         [Fact]

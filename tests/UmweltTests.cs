@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using DocumentFormat.OpenXml;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -51,6 +53,16 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
+        // The result document's Vorblatt and "Angaben zur Wesentlichkeit" with this module alone.
+        private string[] VorblattUndWesentlichkeit()
+        {
+            var module = new List<IWfaModuleModel> { model };
+            Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(module, false);
+            var elemente = new List<OpenXmlElement>(Lanvarex.Wfa.RenderDocx.Vorblatt.VorblattData);
+            typeof(Lanvarex.Wfa.RenderDocx.Vorblatt).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { module, elemente });
+            return TestSupport.Absaetze(elemente);
+        }
+
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -86,6 +98,8 @@ namespace Lanvarex.Wfa.Tests
         [Fact]
         public void RenderingGivesADocxHoldingTheAnswers()
         {
+            // As in a loaded module: a significant answer enables the Vorblatt text.
+            model.ActivateModelPropertyChangedEventHandler();
             Setze(4, "Energie_Wes", Resources.Energie_Wes_Option_2_Text);
             BeantworteEnergie();
             Setze(2, "Wasser_Wes", Resources.Wasser_Wes_Option_1_Text);
@@ -97,7 +111,12 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf Seen, Fließgewässer oder das Grundwasser.", absaetze);
             Assert.Contains("Kein Einfluss auf Gewässer", absaetze);
             Assert.Contains("Mehr Strom für Pumpen", absaetze);
-            Assert.Contains(absaetze, a => a.Contains("1.200") && a.Contains("Schätzung der Netzbetreiber"));
+            Assert.Contains(absaetze, a => a.Contains("Zunahme des Energieverbrauchs") && a.Contains("1.200") && a.Contains("Schätzung der Netzbetreiber"));
+
+            ((TextQuestionTextTop)Seite(model, 6).GetQuestion("Vorblatt_Txt")).Answer = "Die Kläranlage braucht mehr Strom.";
+            var angaben = VorblattUndWesentlichkeit();
+            Assert.Contains(angaben, a => a.Contains("Umwelt") && a.Contains("Wasser") && a.Contains("Auswirkungen auf Menge und Qualität des Grundwassers"));
+            Assert.Contains("Die Kläranlage braucht mehr Strom.", angaben);
         }
 
         [Fact]
