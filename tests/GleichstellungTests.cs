@@ -143,10 +143,9 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Tätigkeit|Gesamt|Frauen|Männer|Quelle/Erläuterung", text);
             Assert.Contains("Pflegende Angehörige|400|300|75|100|25|Pflegebericht", text);
 
-            var wesentlichkeit = new List<OpenXmlElement>();
-            typeof(RenderService).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
-                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, wesentlichkeit });
-            Assert.Contains(TestSupport.Docx(wesentlichkeit).SelectMany(t => t), t => t.Contains("Gleichstellung von Frauen und Männern | Körperliche und seelische Gesundheit | Mindestens 1 000 Betroffene"));
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), t => t.Contains("Gleichstellung von Frauen und Männern | Körperliche und seelische Gesundheit | Mindestens 1 000 Betroffene"));
+            ((TextQuestionTextTop)model.Data.Children.OfType<WfaModuleBase.Models.Pages.Vorblatt>().Single().GetQuestion("Vorblatt_Txt")).Answer = "Pflege wird gerechter verteilt";
+            Assert.Contains("Pflege wird gerechter verteilt", TestSupport.Vorblatt(model));
         }
 
         [Fact]

@@ -54,14 +54,6 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
-        private string[] AngabenZurWesentlichkeit()
-        {
-            var teile = new List<OpenXmlElement>();
-            typeof(DocxBodyElements).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
-                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, teile });
-            return TestSupport.Docx(teile).SelectMany(zeilen => zeilen).ToArray();
-        }
-
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -110,9 +102,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Keine Folgen für künftige Generationen", absaetze);
             Assert.DoesNotContain("Auswirkungen auf die Deckung des Unterhaltbedarfs", absaetze);
             Assert.Contains("Betroffene Kinder: Unterhalt und Kinderkosten", absaetze);
-            Assert.Contains(AngabenZurWesentlichkeit(), z => z.Contains("Kinder und Jugend") && z.Contains("Sicherung der Zukunft junger Menschen in mittelfristiger Perspektive"));
-            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
-            Assert.Contains("Mehr Geld für Familien", TestSupport.Absaetze(Vorblatt.VorblattData));
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), z => z.Contains("Kinder und Jugend") && z.Contains("Sicherung der Zukunft junger Menschen in mittelfristiger Perspektive"));
+            Assert.Contains("Mehr Geld für Familien", TestSupport.Vorblatt(model));
         }
 
         [Fact]

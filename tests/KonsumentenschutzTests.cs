@@ -57,14 +57,6 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
-        private string[] AngabenZurWesentlichkeit()
-        {
-            var teile = new List<OpenXmlElement>();
-            typeof(DocxBodyElements).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
-                .Invoke(null, new object[] { new List<IWfaModuleModel> { model }, teile });
-            return TestSupport.Docx(teile).SelectMany(zeilen => zeilen).ToArray();
-        }
-
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -113,9 +105,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.Contains("Haushalte") && a.Contains("25.000") && a.Contains("Schätzung"));
             Assert.Contains("Das Vorhaben hat keine wesentlichen Auswirkungen auf Gesundheit und Sicherheit der Verbraucherinnen/Verbraucher.", absaetze);
             Assert.Contains("Keine Gesundheitsrisiken", absaetze);
-            Assert.Contains(AngabenZurWesentlichkeit(), z => z.Contains("Konsumenten- schutzpolitik") && z.Contains("Gesundheit und Sicherheit in Zusammenhang mit Produkten oder Dienstleistungen"));
-            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
-            Assert.Contains("Weniger Auswahl für Konsumenten", TestSupport.Absaetze(Vorblatt.VorblattData));
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), z => z.Contains("Konsumenten- schutzpolitik") && z.Contains("Gesundheit und Sicherheit in Zusammenhang mit Produkten oder Dienstleistungen"));
+            Assert.Contains("Weniger Auswahl für Konsumenten", TestSupport.Vorblatt(model));
         }
 
         [Fact]

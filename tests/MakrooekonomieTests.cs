@@ -65,17 +65,11 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Frauen|34|101|67|0|0", text);
             // The supply side answered without significant effects is a row of the Angaben zur
             // Wesentlichkeit.
-            Assert.Contains(AngabenZurWesentlichkeit(model), z => z.Contains("Gesamt- wirtschaft | Angebot und gesamtwirtschaftliche Rahmenbedingungen |"));
-        }
-
-        /// <summary>
-        /// The rows of the result document's "Angaben zur Wesentlichkeit" for the given modules.
-        /// </summary>
-        internal static List<string> AngabenZurWesentlichkeit(params IWfaModuleModel[] modelle)
-        {
-            var elemente = new List<OpenXmlElement>();
-            typeof(RenderService).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { modelle.ToList(), elemente });
-            return TestSupport.Docx(elemente).SelectMany(t => t).ToList();
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), z => z.Contains("Gesamt- wirtschaft | Angebot und gesamtwirtschaftliche Rahmenbedingungen |"));
+            // The stand-in base module has no Vorhabensart; without a base module the Vorblatt is shown.
+            model.BaseModule = null;
+            ((TextQuestionTextTop)model.Data.Children.OfType<WfaModuleBase.Models.Pages.Vorblatt>().Single().GetQuestion("Vorblatt_Txt")).Answer = "Der Konsum steigt leicht";
+            Assert.Contains("Der Konsum steigt leicht", TestSupport.Vorblatt(model));
         }
 
         [Fact]

@@ -48,16 +48,6 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
-        // The result document's Vorblatt and "Angaben zur Wesentlichkeit" with this module alone.
-        private string[] VorblattUndWesentlichkeit()
-        {
-            var module = new List<IWfaModuleModel> { model };
-            Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(module, false);
-            var elemente = new List<OpenXmlElement>(Lanvarex.Wfa.RenderDocx.Vorblatt.VorblattData);
-            typeof(Lanvarex.Wfa.RenderDocx.Vorblatt).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { module, elemente });
-            return TestSupport.Absaetze(elemente);
-        }
-
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -104,9 +94,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Quantitative Auswirkungen aufgrund geänderter oder neuer Steuern/Gebühren/Abgaben", absaetze);
 
             ((TextQuestionTextTop)((Page)model.Data).SubPages[4].GetQuestion("Vorblatt_Txt")).Answer = "Händler tragen eine neue Abgabe.";
-            var angaben = VorblattUndWesentlichkeit();
-            Assert.Contains(angaben, a => a.Contains("Unternehmen") && a.Contains("Auswirkungen auf die Phasen des Unternehmenszyklus") && a.Contains("Mindestens 500 betroffene Unternehmen"));
-            Assert.Contains("Händler tragen eine neue Abgabe.", angaben);
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), a => a.Contains("Unternehmen") && a.Contains("Auswirkungen auf die Phasen des Unternehmenszyklus") && a.Contains("Mindestens 500 betroffene Unternehmen"));
+            Assert.Contains("Händler tragen eine neue Abgabe.", TestSupport.Vorblatt(model));
         }
 
         [Fact]

@@ -90,12 +90,16 @@ namespace Lanvarex.Wfa.Tests
             // Keine wesentlichen Auswirkungen: the section's short block and a row of the Angaben
             // zur Wesentlichkeit.
             Assert.Contains("Die Pflichtstellen bleiben unverändert", text);
-            Assert.Contains(MakrooekonomieTests.AngabenZurWesentlichkeit(model), z => z.Contains("Soziales | Gesellschaftliche Teilhabe von Menschen mit Behinderung"));
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), z => z.Contains("Soziales | Gesellschaftliche Teilhabe von Menschen mit Behinderung"));
             // With Soziales loaded for the same project, Makrooekonomie leaves its labour market
             // chapter to it.
             var makroText = TestSupport.Docx(makro.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]).SelectMany(t => t).ToList();
             Assert.DoesNotContain("Auswirkungen auf den Arbeitsmarkt via Objekt Modell", makroText);
             Assert.DoesNotContain("Frauen|34|101|67|0|0", makroText);
+            // The stand-in base module has no Vorhabensart; without a base module the Vorblatt is shown.
+            model.BaseModule = null;
+            ((TextQuestionTextTop)((Page)model.Data).SubPages.OfType<WfaModuleBase.Models.Pages.Vorblatt>().Single().GetQuestion("Vorblatt_Txt")).Answer = "Weniger Armut";
+            Assert.Contains("Weniger Armut", TestSupport.Vorblatt(model));
         }
 
         [Fact]

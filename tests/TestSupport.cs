@@ -85,6 +85,27 @@ namespace Lanvarex.Wfa.Tests
         }
 
         /// <summary>
+        /// The result document's Vorblatt for these modules.
+        /// </summary>
+        public static string[] Vorblatt(params IWfaModuleModel[] module)
+        {
+            Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(module.ToList(), false);
+            return Absaetze(Lanvarex.Wfa.RenderDocx.Vorblatt.VorblattData);
+        }
+
+        /// <summary>
+        /// The rows of the result document's "Angaben zur Wesentlichkeit" for these modules (the
+        /// renderer's class is internal).
+        /// </summary>
+        public static string[] AngabenZurWesentlichkeit(params IWfaModuleModel[] module)
+        {
+            var elemente = new List<OpenXmlElement>();
+            typeof(Lanvarex.Wfa.RenderDocx.Vorblatt).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung")
+                .Invoke(null, new object[] { module.ToList(), elemente });
+            return Docx(elemente).SelectMany(zeilen => zeilen).ToArray();
+        }
+
+        /// <summary>
         /// The text of each element of the document's body.
         /// </summary>
         public static string[] Absaetze(IEnumerable<OpenXmlElement> elements)

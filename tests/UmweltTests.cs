@@ -53,16 +53,6 @@ namespace Lanvarex.Wfa.Tests
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);
         }
 
-        // The result document's Vorblatt and "Angaben zur Wesentlichkeit" with this module alone.
-        private string[] VorblattUndWesentlichkeit()
-        {
-            var module = new List<IWfaModuleModel> { model };
-            Lanvarex.Wfa.RenderDocx.Vorblatt.GenerateVorblatt(module, false);
-            var elemente = new List<OpenXmlElement>(Lanvarex.Wfa.RenderDocx.Vorblatt.VorblattData);
-            typeof(Lanvarex.Wfa.RenderDocx.Vorblatt).Assembly.GetType("Lanvarex.Wfa.RenderDocx.AngabenWesentlichkeit").GetMethod("AddWesentlichkeitErlaeuterung").Invoke(null, new object[] { module, elemente });
-            return TestSupport.Absaetze(elemente);
-        }
-
         [Fact]
         public void AnswersGoThroughTheDataTransformerToXmlAndBackEqual()
         {
@@ -114,9 +104,8 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains(absaetze, a => a.Contains("Zunahme des Energieverbrauchs") && a.Contains("1.200") && a.Contains("Schätzung der Netzbetreiber"));
 
             ((TextQuestionTextTop)Seite(model, 6).GetQuestion("Vorblatt_Txt")).Answer = "Die Kläranlage braucht mehr Strom.";
-            var angaben = VorblattUndWesentlichkeit();
-            Assert.Contains(angaben, a => a.Contains("Umwelt") && a.Contains("Wasser") && a.Contains("Auswirkungen auf Menge und Qualität des Grundwassers"));
-            Assert.Contains("Die Kläranlage braucht mehr Strom.", angaben);
+            Assert.Contains(TestSupport.AngabenZurWesentlichkeit(model), a => a.Contains("Umwelt") && a.Contains("Wasser") && a.Contains("Auswirkungen auf Menge und Qualität des Grundwassers"));
+            Assert.Contains("Die Kläranlage braucht mehr Strom.", TestSupport.Vorblatt(model));
         }
 
         [Fact]
