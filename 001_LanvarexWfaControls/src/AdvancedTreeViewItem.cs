@@ -34,11 +34,11 @@ namespace Lanvarex.Wfa.Controls
         private int GetLevel(AdvancedTreeViewItem item)
         {
             int level = 0;
-            // Walks the logical Parent chain and stops at the first parent that is not an
+            // Walks the chain of owning items controls and stops at the first owner that is not an
             // AdvancedTreeViewItem, so top-level items have level 0.
-            while ((item.Parent as AdvancedTreeViewItem) != null)
+            while ((ItemsControl.ItemsControlFromItemContainer(item) as AdvancedTreeViewItem) != null)
             {
-                item = (item.Parent as AdvancedTreeViewItem);
+                item = (ItemsControl.ItemsControlFromItemContainer(item) as AdvancedTreeViewItem);
                 ++level;
             }
             return level;
