@@ -23,21 +23,17 @@ namespace Lanvarex.Wfa.Controls.Model
                     {
                         // "##0.00" always shows two decimals: 5 becomes "5.00" and 12.345 becomes
                         // "12.35".
-                        string sReturn = (string.Format(formattingString, decDecimalZahl));
-                        // Spaces and the current culture's group separator in the formatted result
-                        // are replaced by a period.
-                        if (sReturn.Contains(" ")) sReturn = sReturn.Replace(" ", ".");
-                        if (sReturn.Contains(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator)) sReturn = sReturn.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, ".");
+                        string sReturn = (string.Format(CultureInfo.CurrentUICulture, formattingString, decDecimalZahl));
                         this.Text = sReturn;
                     }
                     else
                     {
-                        this.Text = (string.Format(formattingString, 0));
+                        this.Text = (string.Format(CultureInfo.CurrentUICulture, formattingString, 0));
                     }
                 }
                 else
                 {
-                    this.Text = (string.Format(formattingString, 0));
+                    this.Text = (string.Format(CultureInfo.CurrentUICulture, formattingString, 0));
                 }
             }
             base.OnLostFocus(e);
