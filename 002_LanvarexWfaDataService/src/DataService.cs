@@ -154,10 +154,10 @@ namespace Lanvarex.Wfa.DataService
 				return null;
 			}
 
-			// The indexer throws KeyNotFoundException when the base model has no entry in
-			// LoadedWfaModules. So the null-or-empty check below only catches entries that are
-			// stored empty.
-			var fileName = LoadedWfaModules[baseModel.Guid];
+			// A base model without an entry in LoadedWfaModules yields no file name, which the
+			// null-or-empty check below reports.
+			string fileName;
+			LoadedWfaModules.TryGetValue(baseModel.Guid, out fileName);
 			if (string.IsNullOrEmpty(fileName))
 			{
 				LogService.LogErrorMessage(ClassTypeName, MethodBase.GetCurrentMethod().Name, "Für das WFA-Basis-Modul konnte kein Dateiname ermittelt werden.", null);
