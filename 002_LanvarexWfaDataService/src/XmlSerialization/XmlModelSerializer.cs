@@ -2,6 +2,7 @@ using Lanvarex.Wfa.DataService.Exceptions;
 using Lanvarex.Wfa.DataService.Properties;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using System;
+using System.Linq;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
@@ -52,7 +53,8 @@ namespace Lanvarex.Wfa.DataService.XmlSerialization
 
             // A type named in the file that does not derive from XmlModel is rejected before
             // anything is deserialized.
-            Type type = Type.GetType(reader.GetAttribute("type"));
+            string typeName = reader.GetAttribute("type");
+            Type type = Type.GetType(typeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(assembly => assembly.GetType(typeName)).FirstOrDefault(t => t != null);
 
             if (type != null && !typeof(XmlModel).IsAssignableFrom(type))
             {
