@@ -386,15 +386,15 @@ namespace Lanvarex.Wfa.Infrastructure
                                      LaufendesFinanzjahr = Convert.ToInt32(grp.Element("laufendes_finanzjahr").Value),
                                      BereichId = Convert.ToInt32(grp.Element("bereich_id").Value),
                                      Jahr = Convert.ToInt32(grp.Element("jahr").Value),
-                                     Wertschoepfung = Convert.ToDecimal(grp.Element("wertschoepfung").Value.Replace(".", ",")),
-                                     Beschaeftigung = Convert.ToDecimal(grp.Element("beschaeftigung").Value.Replace(".", ",")),
-                                     Import = Convert.ToDecimal(grp.Element("import").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigung = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigungFrauen = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_f").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigungMaenner = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_m").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigung1524 = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_15_24").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigung2549 = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_25_49").Value.Replace(".", ",")),
-                                     UnselbstaendigeBeschaeftigung50plus = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_50").Value.Replace(".", ",")),
+                                     Wertschoepfung = Convert.ToDecimal(grp.Element("wertschoepfung").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     Beschaeftigung = Convert.ToDecimal(grp.Element("beschaeftigung").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     Import = Convert.ToDecimal(grp.Element("import").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigung = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigungFrauen = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_f").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigungMaenner = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_m").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigung1524 = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_15_24").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigung2549 = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_25_49").Value.Replace(",", "."), CultureInfo.InvariantCulture),
+                                     UnselbstaendigeBeschaeftigung50plus = Convert.ToDecimal(grp.Element("unselbst_beschaeftigung_50").Value.Replace(",", "."), CultureInfo.InvariantCulture),
                                  };
                 bereichJahrMultiplikator = cxgrgroups.ToList();
             }
@@ -455,7 +455,7 @@ namespace Lanvarex.Wfa.Infrastructure
 
         private static Decimal GetDecimalValue(String text)
         {
-            // Unlike the multiplier parsing, GDP amounts are read with the invariant culture, so
+            // GDP amounts are read with the invariant culture, so
             // "12.5" means twelve point five on every machine. Thousands separators are not
             // allowed and make Parse throw; a negative can be written with a sign or in
             // parentheses, for example "(3.5)" parses as -3.5.
