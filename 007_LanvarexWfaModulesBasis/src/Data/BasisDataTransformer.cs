@@ -670,6 +670,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Data
         // Fresh collections ensure that an empty list is exported, rather than nothing, when the
         // Wfa part is excluded.
         xmlModel.Ziele = new ObservableCollection<XmlZiel>();
+        var exportedZielNumbers = new System.Collections.Generic.List<int>();
 
         // Ziele
         var targets = wfa.Ziele;
@@ -677,8 +678,8 @@ namespace Lanvarex.Wfa.Modules.Basis.Data
         {
           foreach (var target in targets.ChildIParentElements)
           {
-            // Disabled Ziele are skipped. The Ziel numbers referenced by the Massnahmen are still
-            // written as stored, so on reimport they are renumbered by position.
+            // Disabled Ziele are skipped. The Ziel numbers referenced by the Massnahmen are
+            // written as positions among the exported Ziele, matching the numbering on reimport.
             if (!target.IsEnabled)
             {
               continue;
@@ -706,6 +707,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Data
             }
 
             xmlModel.Ziele.Add(xmlZiel);
+            exportedZielNumbers.Add(((Ziel)target).Number);
           }
         }
 
@@ -747,8 +749,13 @@ namespace Lanvarex.Wfa.Modules.Basis.Data
             // Daher ist die Serialisierung von XmlMassnahme.ListeDerZiele nicht mehr der führende Wert.
             foreach (var item in ((Lanvarex.Wfa.Modules.Basis.Models.Massnahme)massnahme).ListeDerZiele)
             {
+              var zielPosition = exportedZielNumbers.IndexOf(item.Number);
+              if (zielPosition < 0)
+              {
+                continue;
+              }
               var xmlMassnahmeZiel = new XmlMassnahmeZiel();
-              xmlMassnahmeZiel.Number = item.Number.ToString();
+              xmlMassnahmeZiel.Number = (zielPosition + 1).ToString();
               xmlMassnahme.MassnahmeZiele.Add(xmlMassnahmeZiel);
             }
 
