@@ -40,9 +40,8 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
         {
             get
             {
-                // Dereferences Vorblatt without a null check. It is only reached safely for
-                // modules that have a Vorblatt page or that are already exported.
-                return IsExported || Vorblatt.TextQuestion_IsEnabled;
+                // A module without a Vorblatt page is visible only when it is already exported.
+                return IsExported || (Vorblatt != null && Vorblatt.TextQuestion_IsEnabled);
             }
         }
 
