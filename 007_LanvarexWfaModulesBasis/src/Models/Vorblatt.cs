@@ -80,13 +80,12 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
 					{
 						// With non-EU modules visible, only modules whose base module is this
 						// BasisModel are listed, ordered by TypeId. With them hidden, only modules
-						// of type "2000" are taken, from every loaded module, not just this
-						// BasisModel's.
+						// of type "2000" whose base module is this BasisModel are taken.
 						loadedModules = WfaModuleService.LoadedIWfaModuleModels.Where(m => m.BaseModule != null && m.BaseModule.Guid == BasisModel.Guid).OrderBy(m => m.TypeId);
 					}
 					else
 					{
-						loadedModules = WfaModuleService.LoadedIWfaModuleModels.Where(m => m.TypeId == "2000");
+						loadedModules = WfaModuleService.LoadedIWfaModuleModels.Where(m => m.BaseModule != null && m.BaseModule.Guid == BasisModel.Guid && m.TypeId == "2000");
 					}
 					vorblattListe = new ObservableCollection<ModulVorblatt>(loadedModules.Select(m => new ModulVorblatt(m)));
 					foreach (var item in vorblattListe)
