@@ -472,7 +472,7 @@ namespace Lanvarex.Wfa.Modules.Basis.ViewModels
 		{
 			var profilDesVorhabens = (Model as Lanvarex.Wfa.Modules.Basis.Models.BasisModel).ProfilDesVorhabens;
 
-			if (!ShowNonEUElements && (profilDesVorhabens.Vorhabensart == Lanvarex.Wfa.Modules.Basis.Properties.Resources.Vorhabensart_Vorhaben_Gemaess_Paragraph_59 || profilDesVorhabens.Vorhabensart == Lanvarex.Wfa.Modules.Basis.Properties.Resources.Vorhabensart_Vorbelastungen_Gemaess_Paragraph_60))
+			if (!ShowNonEUElements || profilDesVorhabens.Vorhabensart == Lanvarex.Wfa.Modules.Basis.Properties.Resources.Vorhabensart_Vorhaben_Gemaess_Paragraph_59 || profilDesVorhabens.Vorhabensart == Lanvarex.Wfa.Modules.Basis.Properties.Resources.Vorhabensart_Vorbelastungen_Gemaess_Paragraph_60)
 			{
 				return;
 			}
