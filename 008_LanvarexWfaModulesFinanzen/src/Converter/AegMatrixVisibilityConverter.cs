@@ -33,13 +33,13 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Converter
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             // Visible only when every value reads as a bool; UnsetValue or other text collapses
-            // the matrix. A null entry throws on ToString, and an empty array gives Visible.
+            // the matrix. A null entry collapses it as well, and an empty array gives Visible.
             foreach (var value in values)
             {
                 bool boolean;
                 // TryParse on the text form accepts boxed booleans, since their ToString gives
                 // "True" or "False".
-                if (!bool.TryParse(value.ToString(), out boolean))
+                if (value == null || !bool.TryParse(value.ToString(), out boolean))
                 {
                     return Visibility.Collapsed;
                 }
