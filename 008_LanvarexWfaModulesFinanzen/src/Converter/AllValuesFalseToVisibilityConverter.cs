@@ -48,10 +48,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Converter
                     continue;
                 }
 
-                // bool.Parse throws on a non-boolean value, for example UnsetValue while a binding
-                // is not yet resolved.
-                boolean = bool.Parse(value.ToString());
-                if (boolean)
+                // A non-boolean value, for example UnsetValue while a binding
+                // is not yet resolved, counts as false.
+                if (bool.TryParse(value.ToString(), out boolean) && boolean)
                 {
                     return Visibility.Visible;
                 }
