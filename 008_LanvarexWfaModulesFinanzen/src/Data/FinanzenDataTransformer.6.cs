@@ -68,14 +68,13 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             // so saved years beyond it are ignored.
             var nrJahre = model.AegsKumuliert.Jahre.Count();
 
-            // Reallocations are copied only when the XML has any. The model-side check guards only
-            // the model's year list, so an XML list shorter than both counts throws an index
-            // error.
+            // Reallocations are copied only when the XML has any. A year is copied only when both
+            // the model's year list and the XML list hold it.
             if (xmlBedeckungErklaerung.BedeckungProjektLaender.Count > 0)
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[0].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[0].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungProjektLaender.Count)
                         modelBedeckungErklaerung.BedeckungLGSProjekt[0].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungProjektLaender[i];
                 }
@@ -94,7 +93,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[1].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[1].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungProjektGemeinden.Count)
                         modelBedeckungErklaerung.BedeckungLGSProjekt[1].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungProjektGemeinden[i];
                 }
@@ -112,7 +111,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[2].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSProjekt[2].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungProjektSozialversicherungstraeger.Count)
                         modelBedeckungErklaerung.BedeckungLGSProjekt[2].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungProjektSozialversicherungstraeger[i];
                 }
@@ -135,7 +134,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[0].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[0].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenLaender.Count)
                         modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[0].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenLaender[i];
                 }
@@ -152,7 +151,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[1].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[1].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenGemeinden.Count)
                         modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[1].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenGemeinden[i];
                 }
@@ -169,7 +168,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Data
             {
                 for (int i = 0; i < nrJahre; i++)
                 {
-                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[2].Jahre.Count)
+                    if (i < modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[2].Jahre.Count && i < xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenSozialversicherungstraeger.Count)
                         modelBedeckungErklaerung.BedeckungLGSLaufendeAuswirkungen[2].Jahre[i].Umschichtungen =
                             xmlBedeckungErklaerung.BedeckungLaufendeAuswirkungenSozialversicherungstraeger[i];
                 }
