@@ -484,7 +484,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs
       this.ID = "Jahr" + newYear.ToString();
       this.Number = newYear;
       this.UserFriendlyName = "Jahr " + newYear.ToString();
-      this.RaisePropertyChanged(this.Name);
+      this.RaisePropertyChanged(() => Name);
       for (int i = 0; i < AegItems.Count; i++)
       {
         var aegItem = AegItems[i];
