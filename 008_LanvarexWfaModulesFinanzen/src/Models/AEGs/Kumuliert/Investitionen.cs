@@ -227,7 +227,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
         private void InvestitionenDataTable_ColumnChanging(object sender, DataColumnChangeEventArgs e)
         {
             // Acquisition dates are forced into the current fiscal year, keeping month and day; a
-            // 29 February moved to a non-leap year throws.
+            // 29 February moved to a non-leap year becomes 28 February.
             if (e.Column.Ordinal == 4)
             {
                 DateTime resultDateTime;
@@ -235,7 +235,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                 {
                     if (resultDateTime.Year != Jahr)
                     {
-                        e.ProposedValue = new DateTime(Jahr, resultDateTime.Month, resultDateTime.Day);
+                        e.ProposedValue = new DateTime(Jahr, resultDateTime.Month, Math.Min(resultDateTime.Day, DateTime.DaysInMonth(Jahr, resultDateTime.Month)));
                     }
                 }
             }
@@ -314,7 +314,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                             // year follows.
                             if (resultDateTime.Month == 1)
                             {
-                                summe += afaProJahr;
+                                if ((anschaffungsjahr + nutzungsdauer) != jahr)
+                                {
+                                    summe += afaProJahr;
+                                }
                             }
                             else
                             {
