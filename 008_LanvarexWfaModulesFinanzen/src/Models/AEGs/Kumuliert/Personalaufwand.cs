@@ -170,11 +170,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                 }
             }
 
-            // Unlike the grade branch, this does not check that the grade is in the list; IndexOf
-            // then returns -1 for an unknown grade.
+            // Like the grade branch, this only recalculates when the grade is in the list.
             if (e.Column == PersonalaufwandDataTable.Columns[4]) // VBAE
             {
-                if (e.Row[0].ToString() != "")
+                if (e.Row[0].ToString() != "" &&
+                    Wertebereichslisten.Verwendungsgruppe.Contains(e.Row[0].ToString()))
                 {
                     gehalt = Wertebereichslisten.VerwendungsgruppeGehalt[
                             Wertebereichslisten.Verwendungsgruppe.IndexOf(e.Row[0].ToString())] *
@@ -377,12 +377,13 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                 if (IsEmptyRow(aktRow,
                     new KeyValuePair<int, String>(3, "Bund"),
                     new KeyValuePair<int, String>(5, "35")) ||
-                            aktRow[0].ToString() == String.Empty)
+                            aktRow[0].ToString() == String.Empty ||
+                            !Wertebereichslisten.Verwendungsgruppe.Contains(aktRow[0].ToString()))
                 {
                     continue;
                 }
                
-                // A grade not found in the list gives index -1 here.
+                // Rows whose grade is not in the list were skipped above, so the index is valid here.
                 gehalt = Wertebereichslisten.VerwendungsgruppeGehalt[
                            Wertebereichslisten.Verwendungsgruppe.IndexOf(aktRow[0].ToString())]
                         *
