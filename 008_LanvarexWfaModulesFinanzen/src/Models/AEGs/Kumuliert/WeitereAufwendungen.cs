@@ -1,5 +1,6 @@
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
 {
+    using System;
     using System.Data;
     using System.Linq.Expressions;
     using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
@@ -63,6 +64,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             WeitereAufwendungenDataTable.ColumnChanged += WeitereAufwendungen_ColumnChanged;
             WeitereAufwendungenDataTable.RowDeleted += WeitereAufwendungen_RowDeleted;
             WeitereAufwendungenDataTable.TableNewRow += WeitereAufwendungenDataTable_TableNewRow;
+            WeitereAufwendungenDataTable.RowChanged += WeitereAufwendungenDataTable_RowChanged;
             Children.Add(new TableQuestion(WeitereAufwendungenDataTable) { ID = "WeitereAufwendungen", Query = "WeitereAufwendungen" });
         }
 
@@ -89,12 +91,24 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                     decimal resultDecimal;
                     if (decimal.TryParse(e.Row[2].ToString(), out resultDecimal))
                     {
-                        // Column 3 copies column 2 only when a value is entered; clearing column 2
-                        // leaves the previous copy and the total unchanged.
+                        // Column 3 copies column 2 when a value is entered.
                         e.Row[3] = (decimal)e.Row[2];
                         SetSummeWeitereAufwendungen();
                     }
                 }
+                else
+                {
+                    e.Row[3] = DBNull.Value;
+                    SetSummeWeitereAufwendungen();
+                }
+            }
+        }
+
+        private void WeitereAufwendungenDataTable_RowChanged(object sender, DataRowChangeEventArgs e)
+        {
+            if (e.Action == DataRowAction.Add)
+            {
+                SetSummeWeitereAufwendungen();
             }
         }
 
