@@ -1,5 +1,6 @@
 namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
 {
+    using System;
     using System.Data;
     using System.Linq.Expressions;
     using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
@@ -62,6 +63,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             WeitereErtraegeDataTable.Columns.Add(Resources.ErtraegeImErgebnishaushalt, typeof(decimal));
             WeitereErtraegeDataTable.ColumnChanged += WeitereErtraege_ColumnChanged;
             WeitereErtraegeDataTable.RowDeleted += WeitereErtraege_RowDeleted;
+            WeitereErtraegeDataTable.RowChanged += WeitereErtraege_RowChanged;
             WeitereErtraegeDataTable.TableNewRow += WeitereErtraegeDataTable_TableNewRow;
             Children.Add(new TableQuestion(WeitereErtraegeDataTable) { ID = "WeitereErtraege", Query = "WeitereErtraege" });
         }
@@ -89,12 +91,24 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
                     decimal resultDecimal;
                     if (decimal.TryParse(row[2].ToString(), out resultDecimal))
                     {
-                        // Column 3 is copied only for a non-empty value; clearing column 2 keeps
-                        // the stale copy in the total.
+                        // Column 3 mirrors column 2; clearing column 2 clears the copy as well.
                         row[3] = (decimal)row[2];
                         SetSummeWeitereErtraege();
                     }
                 }
+                else
+                {
+                    row[3] = DBNull.Value;
+                    SetSummeWeitereErtraege();
+                }
+            }
+        }
+
+        private void WeitereErtraege_RowChanged(object sender, DataRowChangeEventArgs e)
+        {
+            if (e.Action == DataRowAction.Add)
+            {
+                SetSummeWeitereErtraege();
             }
         }
 
