@@ -66,7 +66,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
         /// Constructor.
         /// </summary>
         public Leistung(int number, int laufendesFinanzjahr, int dauer, bool isInProject, bool isRepraesentativesJahr, int jahr)
-            : base(number, jahr, dauer, isInProject, isRepraesentativesJahr, jahr)
+            : base(number, laufendesFinanzjahr, dauer, isInProject, isRepraesentativesJahr, jahr)
         {
             this.ID = "Leistung" + number.ToString();
             UserFriendlyName = "Leistung " + number.ToString();
