@@ -63,7 +63,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
 
         #region Constructor        
         public Leistung2(int number, int laufendesFinanzjahr, int dauer, bool isInProject, bool isRepraesentativesJahr, int jahr)
-            : base(number, jahr, dauer, isInProject, isRepraesentativesJahr, jahr)
+            : base(number, laufendesFinanzjahr, dauer, isInProject, isRepraesentativesJahr, jahr)
         {
             AuszahlungenFHs = new List<Haushalt>();
 
@@ -221,7 +221,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
 
                         e.Row[Resources.Column_Gehalt_Name] = valorisiertesGehalt;
                         e.Row[Resources.Column_Leistungsstunden_Name] = leistungstsunden;
-                        dataRow[Resources.Column_DurchschnittlicherPersonalaufwand_Name] = valorisiertesGehalt * Wertebereichslisten.GetValorisierungsfaktor(Jahr);
+                        dataRow[Resources.Column_DurchschnittlicherPersonalaufwand_Name] = valorisiertesGehalt;
 
                         CalculateRowValues(e.Row);
                         UpdateCalculations();
