@@ -667,7 +667,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
             this.Jahr += difference;
             this.LaufendesFinanzjahr += difference;
             this.UpdateHaushalte(difference);
-            this.CalculateDurchschnittlichenPersonalaufwand();
+            if (Wertebereichslisten.Verwendungsgruppe.Contains(this.Verwendungsgruppe))
+            {
+                this.CalculateDurchschnittlichenPersonalaufwand();
+            }
+
             this.UpdateCalculations();
 
             return string.Empty;
