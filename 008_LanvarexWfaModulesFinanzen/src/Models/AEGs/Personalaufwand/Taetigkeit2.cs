@@ -621,9 +621,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
                         RaisePropertyChanged(() => PbbsaAufwendungenEH);
                     }
 
-                    // Only this setter writes the yearly payment, and it writes the sum of both
-                    // expense values. PersonalaufwendungenEH does not touch the payments, which is
-                    // why UpdateCalculations sets it first.
+                    // Both expense setters write the yearly payment as the sum of both expense
+                    // values. UpdateCalculations sets PersonalaufwendungenEH first, so this setter
+                    // sees its new value.
                     if (!SetFHManually)
                     {
                         SetFinanzierungshaushalt(value + PersonalaufwendungenEH);
@@ -652,6 +652,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
                     if (ReadyToRaiseModelPropertyChangedEvent)
                     {
                         RaisePropertyChanged(() => PersonalaufwendungenEH);
+                    }
+
+                    if (!SetFHManually)
+                    {
+                        SetFinanzierungshaushalt(value + PbbsaAufwendungenEH);
                     }
 
                     ergebnisEH = PbbsaAufwendungenEH + value;
