@@ -66,8 +66,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Transferaufwand
     {
       this.LogService.LogMessageMethodExecutionHasStarted(this.ClassTypeName, System.Reflection.MethodBase.GetCurrentMethod().Name);
 
-      // The constructor already adds the two questions, the sum element and one new entry, so the
-      // copies are appended after that entry.
+      // The constructor already adds the two questions, the sum element and one new entry; that
+      // entry is removed before the copies are appended.
       Jahr targetYear = new Jahr(this.Number, this.AegId, this.IsInProject, (AegBase) this.Parent);
       targetYear.RepraesentativesJahr = this.RepraesentativesJahr;
 
@@ -76,6 +76,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Transferaufwand
       ((TextQuestion) targetYear.Children[1]).Answer = ((TextQuestion) this.Children[1]).Answer;
 
       // Handle the Buchungsstellen
+      foreach (var constructorItem in targetYear.Children.Where(item => item.GetType() == typeof(Transferaufwand)).ToList())
+      {
+        targetYear.Children.Remove(constructorItem);
+      }
+
       Transferaufwand newBuchungsstelle;
       foreach (Transferaufwand originalBuchungsstelle in this.Children.Where(item => item.GetType() == typeof(Transferaufwand)))
       {
