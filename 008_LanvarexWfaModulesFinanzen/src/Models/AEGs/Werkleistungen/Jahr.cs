@@ -66,6 +66,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Werkleistungen
             result.RepraesentativesJahr = this.RepraesentativesJahr;
             ((TextQuestion) result.Children[0]).Answer = ((TextQuestion) this.Children[0]).Answer;
             ((TextQuestion) result.Children[1]).Answer = ((TextQuestion) this.Children[1]).Answer;
+            foreach (var initial in result.Children.Where(item => item.GetType() == typeof (Werkleistung)).ToList()) {
+                result.Children.Remove(initial);
+            }
 
             foreach (
                 var source in this.Children.Where(item => item.GetType() == typeof (Werkleistung)).Cast<Werkleistung>()) {
