@@ -881,8 +881,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 AegMatrixJahresunabhaengig.Rows[0][AegIDColumnNameMapping[aegId]] = true;
             }
 
+            SuppressCheck = true;
             AegMatrixGesamt.Rows[0][AegIDColumnNameMapping[aegId]] = true;
             AegMatrixRepraesentativ.Rows[0][AegIDColumnNameMapping[aegId]] = true;
+            SuppressCheck = false;
         }
 
 
