@@ -699,7 +699,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 potentialValue = bedeckungLgs.UpdateCalculations();
                 if (potentialValue)
                 {
-                    SetExistanceProperties(bedeckungLgs.Koerperschaft, false);
+                    SetExistanceProperties(bedeckungLgs.Koerperschaft, true);
                 }
             }
         }
