@@ -54,12 +54,14 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
             set
             {
                 // The equality guard raises PropertyChanged only on a real change;
-                // AufwendungenGesamt and Nettoergebnis are computed and raise no event of their
-                // own.
+                // AufwendungenGesamt and Nettoergebnis are computed, so the setter raises their
+                // events.
                 if (this.betrieblicherSachaufwand != value)
                 {
                     this.betrieblicherSachaufwand = value;
                     this.RaisePropertyChanged(() => this.BetrieblicherSachaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -84,6 +86,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.ertraege = value;
                     this.RaisePropertyChanged(() => this.Ertraege);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -113,6 +116,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.personalaufwand = value;
                     this.RaisePropertyChanged(() => this.Personalaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -130,6 +135,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.sonstigeAufwendungen = value;
                     this.RaisePropertyChanged(() => this.SonstigeAufwendungen);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -147,6 +154,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.transferaufwand = value;
                     this.RaisePropertyChanged(() => this.Transferaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -163,6 +172,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.werkleistungen = value;
                     this.RaisePropertyChanged(() => this.Werkleistungen);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
