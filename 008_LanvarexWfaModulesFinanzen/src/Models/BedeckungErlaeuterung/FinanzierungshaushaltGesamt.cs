@@ -390,7 +390,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                         for (var repraesentativesJahreIndex = 0;
                             repraesentativesJahreIndex <= (FinanzenModel.ProfilDesVorhabens.IsEUVorhaben
                                 ? projekt.Dauer
-                                : Math.Min(projekt.Dauer, BedeckungErlaeuterungen.BetrachtungszeitraumEU)) - 1;
+                                : Math.Min(projekt.Dauer, BedeckungErlaeuterungen.BetrachtgungszeitraumStandard)) - 1;
                             repraesentativesJahreIndex++)
                         {
                             decimal summeEinzahlungen = 0;
