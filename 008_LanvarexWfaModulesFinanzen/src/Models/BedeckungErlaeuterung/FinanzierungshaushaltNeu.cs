@@ -277,15 +277,15 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
             int jahrCounter = 0;
             Jahre.ForEach(jahr => jahr.IsEnabled = false);
 
-            // EU projects span 7 years, all others 5. Jahre needs at least 7 entries. Only these
-            // first years are reset to zero, and every year is disabled first.
+            // EU projects span 7 years, all others 5. Jahre needs at least 7 entries. Every year
+            // is reset to zero, and only these first years are enabled.
             int projektdauerMax = 5;
             if (this.FinanzenModel.ProfilDesVorhabens.IsEUVorhaben) {
                 projektdauerMax = 7;
             }
-            for (var j = 0; j < projektdauerMax; j++)
+            for (var j = 0; j < Jahre.Count; j++)
             {
-                Jahre[j].IsEnabled = true;
+                Jahre[j].IsEnabled = j < projektdauerMax;
                 Jahre[j].NettofinanzierungsbedarfBund = 0;
                 Jahre[j].NettofinanzierungsbedarfGemeinden = 0;
                 Jahre[j].NettofinanzierungsbedarfLaender = 0;
