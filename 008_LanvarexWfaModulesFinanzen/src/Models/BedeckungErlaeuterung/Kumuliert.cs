@@ -154,7 +154,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
             if (this.FinanzenModel.AegsKumuliert.RepraesentativesJahr == YesNoUndefined.Yes)
             {
                 // The representative year is found by year number rather than by list position. If
-                // it is missing or disabled, only the reset loop below runs.
+                // it is missing or disabled, the years within the duration are cleared too.
                 Jahr jahr0 = this.FinanzenModel.AegsKumuliert.Jahre.FirstOrDefault(item => item.Number == LaufendesFinanzjahr);
                 if (jahr0 != null && jahr0.IsEnabled)
                 {
@@ -187,6 +187,16 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                         // inflated.
                         vbaeJahr = jahr0.Personalaufwand.GetSummeVbaes(this.Koerperschaft);
                         Jahre[i].Vbae = vbaeJahr;
+                    }
+                }
+                else
+                {
+                    for (int i = 0; i < Math.Min(this.FinanzenModel.AegsKumuliert.Dauer, betrachtungszeitraum); i++)
+                    {
+                        Jahre[i].Aufwendungen = 0;
+                        Jahre[i].Ertraege = 0;
+                        Jahre[i].Nettoergebnis = 0;
+                        Jahre[i].Vbae = 0;
                     }
                 }
 
