@@ -186,13 +186,14 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                         }
                     }
 
-                    // The total is only set after processing an enabled year. If no year is
-                    // enabled, Gesamt keeps its earlier value even though the groups were cleared.
+                    // The total is set after processing an enabled year and again after the loop,
+                    // so it also matches the cleared groups when no year is enabled.
                     // For example, groups holding 1.0 and 0.5 give 1.5.
                     Gesamt = Verwendungsgruppen.Sum(item => item.Jahre[0].Betrag);
                 }
             }
 
+            Gesamt = Verwendungsgruppen.Sum(item => item.Jahre[0].Betrag);
             VbaeProjektExists = vbaeProjektExists;
             return vbaeProjektExists;
         }
