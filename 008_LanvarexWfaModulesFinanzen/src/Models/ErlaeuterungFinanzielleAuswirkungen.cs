@@ -2543,12 +2543,6 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                     }
                 }
             }
-            // isAnythingEntered is decided before investments and other items are added. Amounts
-            // that come only from those two do not enable the table.
-            if (erhoehung != 0 || verringerung != 0)
-            {
-                isAnythingEntered = true;
-            }
             if (projektAuswirkung.Investitionen.IsEnabled)
             {
                 foreach (AEGs.Investitionen.Investition investition in projektAuswirkung.Investitionen.GetaetigteInvestitionen)
@@ -2570,6 +2564,12 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 }
             }
 
+            // isAnythingEntered is decided after investments and other items are added, so
+            // amounts that come only from those two also enable the table.
+            if (erhoehung != 0 || verringerung != 0)
+            {
+                isAnythingEntered = true;
+            }
             table.Rows[0][1] = erhoehung;
             table.Rows[1][1] = verringerung;
             table.Rows[2][1] = erhoehung - verringerung;
@@ -3264,7 +3264,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                             for (int j = 0; j < i; j++)
                             {
                                 AEGs.Kumuliert.Jahr kumuliertesVorjahr = this.FinanzenModel.AegsKumuliert.Jahre.FirstOrDefault(item => item.Number == LaufendesFinanzjahr + j);
-                                verringerung += kumuliertesVorjahr.Investitionen.GetAfa(LaufendesFinanzjahr + i, koerperschaft);
+                                if (kumuliertesVorjahr != null)
+                                {
+                                    verringerung += kumuliertesVorjahr.Investitionen.GetAfa(LaufendesFinanzjahr + i, koerperschaft);
+                                }
                             }
                             verringerung += kumuliertesJahr.Personalaufwand.GetSummePersonalaufwand(koerperschaft);
                             verringerung += kumuliertesJahr.Personalaufwand.GetSummePbbsa(koerperschaft);
