@@ -756,13 +756,13 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (BedeckungErlaeuterungen.BedeckungBund.Bedeckungen.Count == 1)
                 {
                     // The two EU year amounts are added only to a single coverage entry that has
-                    // exactly 12 children, so other layouts stay unchanged.
-                    if (BedeckungErlaeuterungen.BedeckungBund.Bedeckungen[0].Children.Count == 12)
+                    // exactly 10 children, so other layouts stay unchanged.
+                    if (BedeckungErlaeuterungen.BedeckungBund.Bedeckungen[0].Children.Count == 10)
                     {
                         // 'EU-spezifischer'-Eintrag mit der Jahreszahl LFJ+5
 
-                        var neubetrag1 = new BedeckungBundNeuEintrag(LaufendesFinanzjahr + 5);
-                        var neubetrag2 = new BedeckungBundNeuEintrag(LaufendesFinanzjahr + 6);
+                        var neubetrag1 = new DecimalQuestion(21, 2) { ID = "Betrag6", Query = "Betrag 6" };
+                        var neubetrag2 = new DecimalQuestion(21, 2) { ID = "Betrag7", Query = "Betrag 7" };
                         BedeckungErlaeuterungen.BedeckungBund.Bedeckungen[0].Children.Add(neubetrag1);
                         BedeckungErlaeuterungen.BedeckungBund.Bedeckungen[0].Children.Add(neubetrag2);
                     }
