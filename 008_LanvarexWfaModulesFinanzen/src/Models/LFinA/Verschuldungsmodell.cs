@@ -12,7 +12,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.LFinA
     /// </summary>
     public class Verschuldungsmodell
     {
-        private int Ausgangsjahr = 2005;
+        private int Ausgangsjahr = 2004;
 
         private List<decimal> BIPListe =
             Wertebereichslisten.GetBIPListe().Select(d => (decimal)d).ToList();
@@ -131,7 +131,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.LFinA
                 var prognosejahr = new Prognosejahr
                                        {
                                            BIP = BIPListe[i],
-                                           Jahr = 2004 + i,
+                                           Jahr = Ausgangsjahr + i,
                                            PriceConsPriv = PriceConsPriv[i],
                                            SchuldenInEuro = Verschuldungsliste[i],
                                            Zinssatz = Zinssatzliste[i]
