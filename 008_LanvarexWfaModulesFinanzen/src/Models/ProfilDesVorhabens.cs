@@ -200,6 +200,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
 
             laufendesFinanzjahrQuestion = new YearQuestion
                                               {
+                                                  Answer = (short)laufendesFinanzjahr,
                                                   ID = "Laufendes_Finanzjahr",
                                                   IsEnabled = false,
                                                   Query = Properties.Resources.ProfilDesVorhabens_Laufendes_Finanzjahr
