@@ -2117,7 +2117,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                 gesamtcolwidth = gesamtcolwidth + colwidth[i];
             }
 
-            decimal faktor = (decimal)(jahrcolwidth / gesamtcolwidth);
+            decimal faktor = (decimal)jahrcolwidth / gesamtcolwidth;
             for (int i = 0; i < colwidth.Length; i++)
             {
                 colwidth[i] = (int)(colwidth[i] * faktor);
@@ -2803,7 +2803,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
 
             decimal faktor = 0;
 
-            faktor = (decimal)(firstColwidth / gesamtcolwidth);
+            faktor = (decimal)firstColwidth / gesamtcolwidth;
 
             for (int i = 0; i < colwidth.Length; i++)
             {
