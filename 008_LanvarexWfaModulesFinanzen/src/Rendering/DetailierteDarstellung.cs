@@ -1703,7 +1703,7 @@ private static string NoBreakHyphon(string text)
             
             //?)Investitionen:
             if (finanzModel.ProjektLaufendeAuswirkungenExist.ProjektExists &&
-                finanzModel.Projekt.AegAuswahlListe.InvestitionenIsChecked)
+                finanzModel.Projekt.AegAuswahlListe.InvestitionenIsChecked && !flaggRep)
             {
                 var investTables = new List<OpenXmlElement>();
                 string eralusesinvest = "";
@@ -1886,7 +1886,7 @@ private static string NoBreakHyphon(string text)
             
             
             if (finanzModel.ProjektLaufendeAuswirkungenExist.ProjektExists &&
-                finanzModel.Projekt.AegAuswahlListe.SonstigeIsChecked)
+                finanzModel.Projekt.AegAuswahlListe.SonstigeIsChecked && !flaggRep)
             {
                 var tab = new DataTable();
                 tab.Columns.Add("Bezeichnung", typeof(String));
@@ -2096,7 +2096,7 @@ private static string NoBreakHyphon(string text)
             {
                 yearlinesIn[i] = double.Parse(dtIn.Rows[i][3].ToString());
             }
-            DocxBodyElements.LargeYearValueTableRow("Abschreibung", yearlinesIn,
+            DocxBodyElements.LargeYearValueTableRow("Buchwert", yearlinesIn,
                 new[] { 5937, 1500 },false,false,true);
             yearlinesIn = new double[anzahljahreLief];
             for (int i = 0; i < dauer; i++)
