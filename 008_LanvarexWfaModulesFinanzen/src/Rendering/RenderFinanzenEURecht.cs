@@ -1180,6 +1180,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             sb.Append("      </w:r>");
             sb.Append("    </w:p>");
             ((DocumentFormat.OpenXml.Wordprocessing.FootnoteEndnoteType)f).InnerXml = sb.ToString();
+            b.Add(f);
 #endregion
 #region Fusnote 2002
             f = new DocumentFormat.OpenXml.Wordprocessing.Footnote();
@@ -1248,6 +1249,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             sb.Append("      </w:r>");
             sb.Append("    </w:p>");
             ((DocumentFormat.OpenXml.Wordprocessing.FootnoteEndnoteType)f).InnerXml = sb.ToString();
+            b.Add(f);
 #endregion
 
             return b;
@@ -2005,9 +2007,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             #endregion
             #region Sonstige finanzielle
 
-            // BedeckungErlaeuterungen must not be null at this point, because it is dereferenced
-            // without the check used above.
-            Lanvarex.Wfa.Interfaces.Models.Questionnaire.IQuestion q1 = finanzModel.BedeckungErlaeuterungen.GetQuestion("FinanzierungshaushaltGesamtErlaeuterung");
+            // When BedeckungErlaeuterungen is null, no explanation is read.
+            Lanvarex.Wfa.Interfaces.Models.Questionnaire.IQuestion q1 = finanzModel.BedeckungErlaeuterungen != null ? finanzModel.BedeckungErlaeuterungen.GetQuestion("FinanzierungshaushaltGesamtErlaeuterung") : null;
             erlaeuterung = "";
             if (q1 != null && q1.Value != null && q1.Value.Trim() != "")
             {
