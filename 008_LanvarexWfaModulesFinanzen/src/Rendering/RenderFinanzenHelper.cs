@@ -113,15 +113,15 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
         }
 
         /// <summary>
-        /// An element's runtime type can never be exactly an interface type, so this comparison
-        /// never matches and the method returns null.
+        /// Returns the last direct child that is a parent element with the given ID, or null if
+        /// there is none.
         /// </summary>
         public static IParentElement GetChildPage(string ID, IParentElement page)
         {
             IParentElement gParent = null;
             foreach (IElement elem in page.Children)
             {
-                if (elem.GetType() == typeof(IParentElement))
+                if (elem is IParentElement && elem.ID == ID)
                 {
                     gParent = (IParentElement)elem;
                 }
@@ -1291,7 +1291,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
             else
             {
                 // In the else branch doNeuerHaushalt can still be true in the short form; the
-                // "nur" labels then name only the last level found.
+                // labels then leave out the "nur" level name.
                 if (finanzModel.BedeckungErlaeuterungen != null && finanzModel.BedeckungErlaeuterungen.FinanzierungshaushaltGesamt != null)
                 {
                     drNetto = new double[einzahlungen];
@@ -1316,9 +1316,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                         sb = new StringBuilder();
                         DocxBodyElements.YearValueTableHeader(jahre, "in Tsd. €", false, true, false, false);
 
-                        DocxBodyElements.YearValueTableRow("Einzahlungen, nur " + koerperschaft, dr1, false, false);
-                        DocxBodyElements.YearValueTableRow("Auszahlungen, nur " + koerperschaft, dr2, false, false);
-                        DocxBodyElements.YearValueTableRowBold("Nettofinanzierung, nur " + koerperschaft, drNetto, false, false);
+                        DocxBodyElements.YearValueTableRow("Einzahlungen" + (doNeuerHaushalt ? "" : ", nur " + koerperschaft), dr1, false, false);
+                        DocxBodyElements.YearValueTableRow("Auszahlungen" + (doNeuerHaushalt ? "" : ", nur " + koerperschaft), dr2, false, false);
+                        DocxBodyElements.YearValueTableRowBold("Nettofinanzierung" + (doNeuerHaushalt ? "" : ", nur " + koerperschaft), drNetto, false, false);
 
                         query = DocxBodyElements.YearValueTableFooter(true, false, false, true);
 
@@ -1357,8 +1357,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                         sb = new StringBuilder();
                         DocxBodyElements.YearValueTableHeader(jahre, "in Tsd. €", false, true, false, false);
                         {
-                            DocxBodyElements.YearValueTableRowBold("Einzahlungen, nur " + koerperschaft, dr1, false, true);
-                            DocxBodyElements.YearValueTableRowBold("Auszahlungen, nur " + koerperschaft, dr2, false, true);
+                            DocxBodyElements.YearValueTableRowBold("Einzahlungen" + (doNeuerHaushalt ? "" : ", nur " + koerperschaft), dr1, false, true);
+                            DocxBodyElements.YearValueTableRowBold("Auszahlungen" + (doNeuerHaushalt ? "" : ", nur " + koerperschaft), dr2, false, true);
 
                         }
                         query = DocxBodyElements.YearValueTableFooter(true, false, false, true);
