@@ -54,7 +54,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Rendering
                                 {
                                     TableLayout tableLaout = new TableLayout();
                                     tableLaout.Type = TableLayoutValues.Fixed;
-                                    element.Append(tableLaout);
+                                    tableProp.FirstOrDefault().Append(tableLaout);
 
                                 }
                                 else
