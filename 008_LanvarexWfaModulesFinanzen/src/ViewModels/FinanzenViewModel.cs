@@ -188,8 +188,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels {
         #region Movement Back and Forth
 
         /// <summary>
-        /// Steps back to the nearest earlier page in OrderedPages that IsPageAvailable accepts. It
-        /// relies on an available page existing before the current one.
+        /// Steps back to the nearest earlier page in OrderedPages that IsPageAvailable accepts. If
+        /// there is none, it stays on the current page.
         /// </summary>
         protected override void ExecuteBack () {
             UIServices.SetBusyState ();
@@ -200,10 +200,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.ViewModels {
 
             // Falls die Vorgängerseite nicht verfügbar ist, muss in der Liste OrderedPages die vorhergehende Seite gesucht werden, welche verfügbar ist.
             // Damit die Seiten übersprungen werden können, wird die vollständige Liste aller Seiten (OrderedPages) benötigt.
-            while (!IsPageAvailable (OrderedPages[currentIndex - 1]))
+            while (currentIndex > 0 && !IsPageAvailable (OrderedPages[currentIndex - 1]))
                 currentIndex--;
 
-            NavigateToPage (OrderedPages[currentIndex - 1]);
+            if (currentIndex > 0)
+                NavigateToPage (OrderedPages[currentIndex - 1]);
         }
 
         /// <summary>
