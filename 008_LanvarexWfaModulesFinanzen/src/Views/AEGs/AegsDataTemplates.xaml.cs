@@ -803,7 +803,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
                         // is kept. The same row can be pasted again and again.
                         aegItemCopy = aegItemCopy.DeepCopy(aegItem.Jahr, aegItem.Dauer); // can be pasted again and again
                     }
-                    else // from already pasted item: move to previous position
+                    else if (parentJahr.Children.Contains(aegItemCopy)) // from already pasted item: move to previous position
                     {
                         // Moving to the target's former index places the cut row at the focused
                         // row's position.
