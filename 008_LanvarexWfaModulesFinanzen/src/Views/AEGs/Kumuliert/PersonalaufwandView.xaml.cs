@@ -190,6 +190,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
                     dialog.Left = windowLocation.X + (windowSize.Width / 2) - (dialog.Width / 2);
                     dialog.Top = windowLocation.Y + 200;
 
+                    bool added = false;
                     if (dialog.ShowDialog() == true)
                     {
                         var bezeichnung = dialog.Bezeichnung;
@@ -203,6 +204,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
                             && (leistungsstunden != 0))
                         {
                             Wertebereichslisten.AddVerwendungsgruppe(bezeichnung, gehalt, leistungsstunden);
+                            added = true;
 
                             // The XAML reads VerwendungsgruppeCopy once through x:Static. A
                             // binding reads it again after the new group is added. Only the
@@ -222,6 +224,17 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
                                   Key.Up);
                             e2.RoutedEvent = Keyboard.KeyDownEvent;
                             InputManager.Current.ProcessInput(e2);
+                        }
+                    }
+
+                    if (!added)
+                    {
+                        // Without a new group the previous selection is restored.
+                        var previous = (e.RemovedItems != null && e.RemovedItems.Count > 0) ? e.RemovedItems[0] : null;
+                        var sourceComboBox = e.Source as ComboBox;
+                        if (sourceComboBox != null)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => sourceComboBox.SelectedItem = previous));
                         }
                     }
                 } 
