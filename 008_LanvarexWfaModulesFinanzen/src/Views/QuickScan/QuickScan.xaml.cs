@@ -234,13 +234,11 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
 
         /// <summary>
         /// A row removed with Delete stays in Rows as Deleted, and reading its fields throws.
-        /// Accepting first drops it, so SetSummePersonalaufwand can read every row. The deletion
-        /// also becomes part of the state that RejectChanges restores to.
+        /// SetSummePersonalaufwand skips such rows, so nothing is accepted here and
+        /// RejectChanges can still restore the edits of the other rows.
         /// </summary>
         private void Personalaufwand_RowDeleted(object sender, DataRowChangeEventArgs e)
         {
-            Personalaufwand.AcceptChanges();
-
             SetSummePersonalaufwand();
         }
 
@@ -273,11 +271,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
         }
 
         /// <summary>
-        /// Same as for staff costs: accept the deletion before summing so no Deleted row is read.
+        /// Same as for staff costs: the sum skips Deleted rows, so no Deleted row is read.
         /// </summary>
         private void WeitereAufwendungen_RowDeleted(object sender, DataRowChangeEventArgs e)
         {
-            WeitereAufwendungen.AcceptChanges();
             SetSummeWeitereAufwendungen();
         }
 
@@ -441,7 +438,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
         }
         
         /// <summary>
-        /// Sums column 4 over all rows, counting blank or non-numeric costs as 0. Setting the
+        /// Sums column 4 over all rows not marked Deleted, counting blank or non-numeric costs as 0. Setting the
         /// property also recomputes the overhead. For example, 9,000 and 4,200 give 13,200, and a
         /// 20 percent share then gives 2,640.
         /// </summary>
@@ -452,7 +449,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
             decimal sumValue = 0;
             foreach (DataRow dr in Personalaufwand.Rows)
             {
-                if (Decimal.TryParse(dr[4].ToString(), out value))
+                if (dr.RowState != DataRowState.Deleted && Decimal.TryParse(dr[4].ToString(), out value))
                     sumValue += value;
             }
             SummePersonalaufwand = sumValue;
@@ -468,7 +465,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
             decimal sumValue = 0;
             foreach (DataRow dr in WeitereAufwendungen.Rows)
             {
-                if (Decimal.TryParse(dr[0].ToString(), out value))
+                if (dr.RowState != DataRowState.Deleted && Decimal.TryParse(dr[0].ToString(), out value))
                     sumValue += value;
             }
             SummeWeitereAufwendungen = sumValue;
