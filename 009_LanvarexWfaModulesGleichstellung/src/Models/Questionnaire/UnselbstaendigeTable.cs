@@ -67,6 +67,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
         {
             this.answer = new ObservableCollection<UnselbstaendigeAnswer>();
             this.answer.Add(new UnselbstaendigeAnswer());
+            this.answer[0].PropertyChanged += UnselbstaendigeAnswer_Changed;
             this.answer.CollectionChanged += Answer_CollectionChanged;
         }
 
@@ -131,7 +132,8 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
         private void UnselbstaendigeAnswer_Changed(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "FrauenAnzahl" || e.PropertyName == "MaennerAnzahl" || e.PropertyName == "FrauenAnteilBeschDerzeit" ||
-                e.PropertyName == "FrauenAnteilBeschErwartet" || e.PropertyName == "FrauenAnteilLeitungDerzeit" || e.PropertyName == "FrauenAnteilLeitungErwartet")
+                e.PropertyName == "FrauenAnteilBeschErwartet" || e.PropertyName == "FrauenAnteilLeitungDerzeit" || e.PropertyName == "FrauenAnteilLeitungErwartet" ||
+                e.PropertyName == "GesamtAnzahl")
             {
                 CalculateSumRow();
             }
