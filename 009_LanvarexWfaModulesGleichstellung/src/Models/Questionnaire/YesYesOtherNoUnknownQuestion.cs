@@ -37,18 +37,32 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 if (answer != value)
                 {
                     answer = value;
-                    // Only sets the matching flag field and never clears the other two, so a
-                    // direct Answer assignment relies on a flag setter having cleared them. An
+                    // Sets the matching flag field and clears the other two. An
                     // unmatched value leaves every flag as it was.
                     if (value == Resources.JaButtonText)
+                    {
                         yesIsChecked = true;
+                        noIsChecked = false;
+                        yesOtherIsChecked = false;
+                    }
                     else if (value == Resources.NeinButtonText)
+                    {
                         noIsChecked = true;
+                        yesIsChecked = false;
+                        yesOtherIsChecked = false;
+                    }
                     else if (value == Resources.JaAndereButtonText)
+                    {
                         yesOtherIsChecked = true;
+                        yesIsChecked = false;
+                        noIsChecked = false;
+                    }
                     IsConsistent = true;
-                    // No change event is raised for the flags themselves, only for Answer.
+                    // Change events are raised for Answer and for the flags.
                     if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => Answer);
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => YesIsChecked);
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => NoIsChecked);
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => YesOtherIsChecked);
                 }
             }
         }
@@ -88,6 +102,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 if (noIsChecked != value)
                 {
                     noIsChecked = value;
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => NoIsChecked);
                     if (noIsChecked == true)
                     {
                         // YesIsChecked goes through its setter here, but yesOtherIsChecked is
@@ -122,6 +137,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 if (yesIsChecked != value)
                 {
                     yesIsChecked = value;
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => YesIsChecked);
                     if (yesIsChecked == true)
                     {
                         // The cascade cannot loop: NoIsChecked = false fails its "== true" test
@@ -155,6 +171,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
                 if (yesOtherIsChecked != value)
                 {
                     yesOtherIsChecked = value;
+                    if (this.ReadyToRaiseModelPropertyChangedEvent) RaisePropertyChanged(() => YesOtherIsChecked);
                     if (yesOtherIsChecked == true)
                     {
                         NoIsChecked = false;
