@@ -162,7 +162,7 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models
                     // For example, on "yes" children 4 and 5 keep their state while 1–3 and 6–7
                     // become enabled. On "no" the condition holds for every index, so all of them
                     // are disabled.
-                    if ((i != 4 && i != 5) || (q.Answer.HasValue && q.Answer.Value == false))
+                    if ((i != 4 && i != 5) || !(q.Answer.HasValue && q.Answer.Value == true))
                     {
                         Children[i].IsEnabled = q.Answer.HasValue && q.Answer.Value == true;
                     }
