@@ -258,8 +258,8 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Rendering
             sb.Append("                            <w:jc w:val=\"left\" />");
             sb.Append("                        </w:pPr>");
             sb.Append("                        <w:r w:rsidRPr=\"00030A04\">");
-            // quelle is inserted as it is, without XMLConv.
-            sb.Append("                            <w:t>" + quelle + "</w:t>");
+            // quelle is escaped through XMLConv like the other caller texts.
+            sb.Append("                            <w:t>" + XMLConv(quelle) + "</w:t>");
             sb.Append("                        </w:r>");
             sb.Append("                    </w:p>");
             sb.Append("                </w:tc>");
