@@ -380,7 +380,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
             }
             else if (pü_zukunftWes_Wes.ToLower() == "wesentliche auswirkungen")
             {
-                // The significant case writes only the free text, with no subheading of its own.
+                // The significant case writes the section subheading followed by the free text.
                 if (zukunftWes.SubPages.Count == 1)
                 {
                     Zukunftssicherung childPage = (Zukunftssicherung)zukunftWes.SubPages[0];
@@ -388,6 +388,7 @@ namespace Lanvarex.Wfa.Modules.KinderJugend.Rendering
                     string Txt = getAnswerById(childPage.Children, "Zukunftssicherung_Txt");
                     if (!string.IsNullOrWhiteSpace(Txt))
                     {
+                        elements.Add(DocxBodyElements.WFAParagraph("82ErlUeberschrL", "Auswirkungen auf die Zukunftssicherung junger Menschen und künftiger Generationen"));
                         elements.Add(DocxBodyElements.ErlText(Txt));
                         elements.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
                     }
