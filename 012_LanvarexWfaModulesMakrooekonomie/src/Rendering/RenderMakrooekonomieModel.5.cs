@@ -25,14 +25,14 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Rendering
         private static string ConvertToValueWithTwoKommas(object value)
         {
             double tmpDbl = double.Parse(value.ToString());
-            return String.Format("{0:#,##0.00}", value);
+            return String.Format("{0:#,##0.00}", tmpDbl);
 
         }
 
         private static string ConvertToValueWithOneKomma(object value)
         {
             double tmpDbl = double.Parse(value.ToString());
-            return String.Format("{0:#,##0.0}", value);
+            return String.Format("{0:#,##0.0}", tmpDbl);
 
         }
 
