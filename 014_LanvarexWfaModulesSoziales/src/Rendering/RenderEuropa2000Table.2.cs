@@ -76,7 +76,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.Rendering
 			xml.Append(@"						<w:pPr>");
 			xml.Append(@"							<w:pStyle w:val=""82ErlUeberschrL""/>");
 			xml.Append(@"							<w:rPr>");
-            xml.Append(@"                            <w:pStyle w:val=""61TabText"" />");
+            xml.Append(@"                            <w:rStyle w:val=""61TabText"" />");
 			xml.Append(@"							</w:rPr>");
 			xml.Append(@"						</w:pPr>");
 			xml.Append(@"					</w:p>");
@@ -120,7 +120,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.Rendering
 			xml.Append(@"						<w:pPr>");
 			xml.Append(@"							<w:pStyle w:val=""82ErlUeberschrL""/>");
 			xml.Append(@"							<w:rPr>");
-            xml.Append(@"                            <w:pStyle w:val=""61TabText"" />");
+            xml.Append(@"                            <w:rStyle w:val=""61TabText"" />");
 			xml.Append(@"							</w:rPr>");
 			xml.Append(@"						</w:pPr>");
 			xml.Append(@"					</w:p>");
@@ -195,7 +195,7 @@ namespace Lanvarex.Wfa.Modules.Soziales.Rendering
 			xml.Append(@"						<w:pPr>");
 			xml.Append(@"							<w:pStyle w:val=""82ErlUeberschrL""/>");
 			xml.Append(@"							<w:rPr>");
-            xml.Append(@"                            <w:pStyle w:val=""61TabText"" />");
+            xml.Append(@"                            <w:rStyle w:val=""61TabText"" />");
 			xml.Append(@"							</w:rPr>");
 			xml.Append(@"						</w:pPr>");
 			xml.Append(@"					</w:p>");
