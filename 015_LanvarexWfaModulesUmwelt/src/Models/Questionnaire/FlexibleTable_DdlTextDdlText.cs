@@ -287,14 +287,13 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
         public override bool IsConsistent
         {
             // Fails on the first partly filled row before the mandatory check is made; empty rows
-            // are skipped. Because AddElement presets column 1, a freshly added row that is left
-            // untouched is neither empty nor filled and makes the table inconsistent.
+            // are skipped, including a freshly added row left untouched with only column 1 preset.
             get
             {
                 bool atLeastOneElement = false;
                 foreach (var detail in Answer.Details)
                 {
-                    if (!detail.IsEmpty && !detail.IsFilled)
+                    if (!IsUntouched(detail) && !detail.IsFilled)
                     {
                         ErrorText = Resources.FlexibleTableColumnMissing;
                         base.IsConsistent = false;
@@ -329,6 +328,16 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
             var element = new TextTextTextTextDetailAnswer { Spalte1 = Spalte1ValueDefault, Spalte3 = Spalte3ValueDefault };
             Answer.Details.Add(element);
             return element;
+        }
+
+        /// <summary>
+        /// Eine Zeile ist leer oder enthält nur den vorbelegten Wert von Spalte1.
+        /// </summary>
+        private bool IsUntouched(TextTextTextTextDetailAnswer row)
+        {
+            return row.IsEmpty ||
+                   (string.IsNullOrEmpty(row.Spalte2) && string.IsNullOrEmpty(row.Spalte3) && string.IsNullOrEmpty(row.Spalte4) &&
+                    row.Spalte1 == Spalte1PossibleValues.FirstOrDefault());
         }
 
         /// <summary>
