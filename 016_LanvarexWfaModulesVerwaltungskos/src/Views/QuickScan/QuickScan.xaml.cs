@@ -41,6 +41,7 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenBuerger.Views.QuickScan
             // Set after DataContext, so bindings to Calculation rely on PropertyChanged, which
             // this setter never raises.
             this.Calculation = calculation;
+            this.RaisePropertyChanged("Calculation");
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
