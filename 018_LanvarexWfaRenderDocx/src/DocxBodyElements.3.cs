@@ -393,8 +393,8 @@ namespace Lanvarex.Wfa.RenderDocx
 						}
 					}
 					// Trailing partial block, for example 7 year columns give one block of five
-					// and a table of two. It is preceded by a spacing paragraph and always uses
-					// integer headings.
+					// and a table of two. It is preceded by a spacing paragraph and switches to
+					// book-value mode like a full block.
 					if ((blocks * 5) < (tmpTab.Columns.Count - 2))
 					{
 						b.Append("	  <w:p w:rsidR=\"00464F3A\" w:rsidRPr=\"00D93F8E\" w:rsidRDefault=\"00464F3A\" w:rsidP=\"00464F3A\">");
@@ -406,9 +406,14 @@ namespace Lanvarex.Wfa.RenderDocx
 						b.Append("	      </w:pPr>");
 						b.Append("	  </w:p>");
 						int[] hilf = new Int32[tmpTab.Columns.Count - 2-blocks*5];
+						string[] hilf4 = new string[hilf.Length];
+						buchwert = tmpTab.Rows[0][blocks * 5 + 2].GetType() == typeof(string);
 						for (int j = 0; j < tmpTab.Columns.Count - 2 - blocks * 5; j++)
 						{
-							hilf[j] = int.Parse(tmpTab.Rows[0][j + blocks * 5 + 2].ToString());
+							if (buchwert)
+								hilf4[j] = tmpTab.Rows[0][j + blocks * 5 + 2].ToString();
+							else
+								hilf[j] = int.Parse(tmpTab.Rows[0][j + blocks * 5 + 2].ToString());
 						}
 
 						if (tmpTab.Rows[0][0].ToString() == "headersingle")
@@ -417,7 +422,10 @@ namespace Lanvarex.Wfa.RenderDocx
 						}
 						else
 						{
-							b.Append(YearValueTableHeader(hilf, "", true, headerrechtsb, false,false));
+							if (buchwert)
+								b.Append(YearValueTableHeader(hilf4, "", true, headerrechtsb, false));
+							else
+								b.Append(YearValueTableHeader(hilf, "", true, headerrechtsb, false,false));
 						}
 
 						for (int m = 1; m < tmpTab.Rows.Count; m++)
@@ -425,7 +433,10 @@ namespace Lanvarex.Wfa.RenderDocx
 							double[] hilf2 = new Double[tmpTab.Columns.Count - 2 - blocks * 5];
 							for (int j = 0; j < tmpTab.Columns.Count - 2 - blocks * 5; j++)
 							{
-								hilf2[j] = (double)tmpTab.Rows[m][j + blocks * 5 + 2];
+								if (buchwert)
+									hilf2[j] = double.Parse(tmpTab.Rows[m][j + blocks * 5 + 2].ToString());
+								else
+									hilf2[j] = (double)tmpTab.Rows[m][j + blocks * 5 + 2];
 							}
 							if (tmpTab.Rows[m][1].ToString() == "bold")
 							{
