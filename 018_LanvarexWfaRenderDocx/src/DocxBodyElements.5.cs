@@ -564,7 +564,7 @@ namespace Lanvarex.Wfa.RenderDocx
                         {
                             if (vbae == false)
                             {
-                                total += Math.Round(double.Parse(dr[i].ToString()), MidpointRounding.AwayFromZero);
+                                total += tausend ? Math.Round(double.Parse(dr[i].ToString()), MidpointRounding.AwayFromZero) : Math.Round(double.Parse(dr[i].ToString()), 2, MidpointRounding.AwayFromZero);
                             }
                             else
                             {
