@@ -104,7 +104,9 @@ namespace Lanvarex.Wfa.RenderDocx
 						// Stops at 1, so the first row is never removed or cleared.
 						for (var i = tab.Rows.Count - 1; (i > 0); i--)
 						{
-								if (!message.Contains(tab.Rows[i][0].ToString()))
+								var key = tab.Rows[i][0].ToString();
+								int keyNum;
+								if (!message.Contains(int.TryParse(key, out keyNum) ? "#" + key + "#" : key))
 								{
 										// Continuation rows of a collapsed entry are deleted; only
 										// its first row stays, as the single "Ident zum Vorjahr"
