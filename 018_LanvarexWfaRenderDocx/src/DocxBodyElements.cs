@@ -179,9 +179,9 @@ namespace Lanvarex.Wfa.RenderDocx
             {
                 PageBreakBefore = new PageBreakBefore()
             };
-            // The style properties are nested inside the page-break properties as a child element
-            // instead of being set as ParagraphStyleId on the same object.
-            pageBreakProps.Append(styleProps);
+            // The style of the style properties is copied as ParagraphStyleId onto the page-break
+            // properties, so both are set on the same object.
+            pageBreakProps.ParagraphStyleId = (ParagraphStyleId)styleProps.ParagraphStyleId.CloneNode(true);
 
             Paragraph para = new Paragraph
             {
