@@ -724,13 +724,13 @@ namespace Lanvarex.Wfa.RenderDocx
                                 // The annex of module 2000 is Parts[1]. Its second element is
                                 // checked for a leading marker text, which is then removed and
                                 // used as the flag vorabdarabschnittBereitsMitErgText. This
-                                // assumes the annex holds at least two elements.
+                                // check runs only when the annex holds at least two elements.
                                 if (part.Parts[1].Count > 0) // make sure that Anhangteil not empty
                                 {
                                     AnhangHocHFormatVorhanden = true;
 
                                     AnhangHochformatInDerGleichenSeiteWieLetzerHauptteil = part.Parts[1];
-                                    string startNachhalitgText = AnhangHochformatInDerGleichenSeiteWieLetzerHauptteil.ToArray()[1].InnerXml;
+                                    string startNachhalitgText = AnhangHochformatInDerGleichenSeiteWieLetzerHauptteil.Count > 1 ? AnhangHochformatInDerGleichenSeiteWieLetzerHauptteil.ToArray()[1].InnerXml : "";
                                     if (startNachhalitgText.Contains("&lt;100Detaillierte Darstellung der finanziellen Auswirkungen"))
                                     {
                                         AnhangHochformatInDerGleichenSeiteWieLetzerHauptteil.ToArray()[1].InnerXml
@@ -1027,10 +1027,9 @@ namespace Lanvarex.Wfa.RenderDocx
                         DocxBodyElements.AddSeitenNummerierung(wordDoc.MainDocumentPart.Document);
                     }
 
-                    // This is the first SectionProperties in the body, which can be an inline
-                    // section break added above or the one from GenerateBody. The header reference
-                    // is appended to it, and a new final SectionProperties is then built for the
-                    // page size.
+                    // This is the first SectionProperties in the body, the one from GenerateBody.
+                    // The header reference and the page size are added to it, and it is then
+                    // moved to the end of the body as the final section.
                     SectionProperties sectionProperties = body.Descendants<SectionProperties>().FirstOrDefault();
                     if (Category == RenderDocxCategory.Full1)
                     {
@@ -1145,7 +1144,7 @@ namespace Lanvarex.Wfa.RenderDocx
                         {
                             Id = "rId7"
                         };
-                        sectionProperties.Append(hedref);
+                        sectionProperties.PrependChild(hedref);
 
                         // These are A4 landscape dimensions in twips, one larger than the 11906 ×
                         // 16838 used in the inline section breaks.
@@ -1157,7 +1156,7 @@ namespace Lanvarex.Wfa.RenderDocx
                             Orient = PageOrientationValues.Landscape,
                             Code = 9,
                         };
-                        sectionProperties = new SectionProperties(new OpenXmlElement[] { pageSize2 });
+                        sectionProperties.InsertAfter(pageSize2, hedref);
                     }
                     else
                     {
@@ -1165,7 +1164,7 @@ namespace Lanvarex.Wfa.RenderDocx
                         {
                             Id = "rId7"
                         };
-                        sectionProperties.Append(hedref);
+                        sectionProperties.PrependChild(hedref);
 
                         PageSize pageSize2 = new PageSize()
                         {
@@ -1173,8 +1172,9 @@ namespace Lanvarex.Wfa.RenderDocx
                             Height = 16839,
                             Code = 9,
                         };
-                        sectionProperties = new SectionProperties(new OpenXmlElement[] { pageSize2 });
+                        sectionProperties.InsertAfter(pageSize2, hedref);
                     }
+                    sectionProperties.Remove();
                     body.Append(sectionProperties);
 
 
