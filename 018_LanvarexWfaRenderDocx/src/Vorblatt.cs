@@ -23,8 +23,8 @@ namespace Lanvarex.Wfa.RenderDocx
     public static class Vorblatt
     {
         /// <summary>
-        /// Never reset by GenerateVorblatt, so once one run sets it to true it stays true for every
-        /// later run in the same process.
+        /// Reset at the start of every GenerateVorblatt run, so it reflects only the most recent
+        /// run.
         /// </summary>
         public static bool UnwesentlicheAuswirkungen = false;
 
@@ -41,6 +41,7 @@ namespace Lanvarex.Wfa.RenderDocx
             // Starts a fresh list on every call, so VorblattData holds only the output of the most
             // recent run.
             parts = new List<OpenXmlElement>();
+            UnwesentlicheAuswirkungen = false;
             string vorblattStandardSatz = "";
             Page vorblatt = null;
             parts = new List<OpenXmlElement>();
@@ -61,6 +62,7 @@ namespace Lanvarex.Wfa.RenderDocx
             foreach (var gfaSingleModule in model)
             {
                 var TypeId = gfaSingleModule.TypeId;
+                vorblatt = null;
                 string vorblattQuestionVorblattTxt = "";
                 if (TypeId != "2000")
                 {
@@ -128,9 +130,8 @@ namespace Lanvarex.Wfa.RenderDocx
                             }
                         }
 
-                        // vorblatt is declared outside the module loop and not cleared per module,
-                        // so a module that finds no Vorblatt page reuses the page found for an
-                        // earlier module and emits its Vorblatt_Txt again under its own heading.
+                        // vorblatt is declared outside the module loop but cleared per module,
+                        // so a module that finds no Vorblatt page emits no Vorblatt text.
                         if (vorblatt != null)
                         {
                             vorblattStandardSatz = "";
