@@ -55,10 +55,11 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Pages
                         Vorhabensart = baseDataAnswer.Value.Text;
                         break;
                     case("Laufendes_Finanzjahr"):
-                        // Int16.Parse throws on non-numeric text, and the year setter can throw as
-                        // well; either one stops the remaining keys in the payload.
-                        short d = Int16.Parse(baseDataAnswer.Value.Text);
-                        LaufendesFinanzjahr = d;
+                        // Empty or non-numeric text is skipped; the year setter can still throw and
+                        // stop the remaining keys in the payload.
+                        short d;
+                        if (Int16.TryParse(baseDataAnswer.Value.Text, out d))
+                            LaufendesFinanzjahr = d;
                         break;
                 } 
             } 
