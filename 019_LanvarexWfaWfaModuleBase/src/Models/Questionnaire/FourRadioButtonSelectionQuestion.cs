@@ -103,13 +103,13 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
 
             answerIsChecked = new bool[4];
 
-            this.answertext[0] = localOptions.ElementAt(0);
+            this.answertext[0] = localOptions.ElementAt(1);
 
-            this.answertext[1] = localOptions.ElementAt(1);
+            this.answertext[1] = localOptions.ElementAt(2);
 
-            this.answertext[2] = localOptions.ElementAt(2);
+            this.answertext[2] = localOptions.ElementAt(3);
 
-            this.answertext[3] = localOptions.ElementAt(3);
+            this.answertext[3] = localOptions.ElementAt(4);
         }
 
 
