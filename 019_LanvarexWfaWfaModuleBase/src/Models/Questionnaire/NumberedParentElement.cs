@@ -92,8 +92,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
         /// </summary>
         public virtual void UpdateUserFriendlyName(int number)
         {
-            int i = UserFriendlyName.LastIndexOf(" ");
-            string prefix = UserFriendlyName;
+            string prefix = string.IsNullOrEmpty(userFriendlyName) ? Name + " " + number.ToString() : UserFriendlyName;
+            int i = prefix.LastIndexOf(" ");
             int ignore;
             // Substring(i) keeps the leading space; int.TryParse accepts leading white space, so "
             // 2" parses.
