@@ -500,6 +500,16 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
                     }
                 }
             }
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (var i in ChildIParentElements.Cast<object>().Concat(Questions).Concat(SumElements).OfType<Element>())
+                {
+                    i.ModelPropertyChangedEvent -= HandleModelPropertyChangedEvent;
+                }
+                ChildIParentElements.Clear();
+                Questions.Clear();
+                SumElements.Clear();
+            }
             // Runs after the lists are updated, so overrides see the new state.
             HandleChildrenCollectionChanged(sender, e);
         }
