@@ -3,6 +3,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
     /// <summary>
     /// Positive integer variant that loads its remark from the "Remark" resource when unset.
     /// </summary>
+    [System.Serializable]
     public class PositiveIntegerQuestionTextTop : PositiveIntegerQuestion
     {
         public override string Remark
