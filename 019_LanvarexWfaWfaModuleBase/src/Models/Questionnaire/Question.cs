@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
 using System.Xml;
+using System.Runtime.Serialization;
 using Lanvarex.Wfa.WfaModuleBase.Util;
 using Microsoft.Practices.Prism.Commands;
 using Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire;
@@ -14,7 +15,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
     public class Question<T> : Element, IQuestion<T>
     {
         /// <summary>
-        /// Not part of binary serialization; the constructor always recreates it.
+        /// Not part of binary serialization; the constructor or deserialization recreates it.
         /// </summary>
         [NonSerialized]
         public Hilfe help; //default properties erlaubt nur statische getter
@@ -85,9 +86,9 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
             get { return answer; }
             set
             {
-                // Null never clears the answer here, and values with equal hash codes are treated
-                // as equal and dropped; SetAnswer skips both checks and raises nothing.
-                if (value != null && (answer == null || !answer.GetHashCode().Equals(value.GetHashCode())))
+                // Null never clears the answer here, and values equal to the current answer are
+                // dropped; SetAnswer skips both checks and raises nothing.
+                if (value != null && !object.Equals(answer, value))
                 {
                     answer = value;
                     if (ReadyToRaiseModelPropertyChangedEvent)
@@ -390,6 +391,14 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
             // silent.
             IsConsistent = true;
             ResetDisplayConsistencyErrorCommand = new DelegateCommand(SetDisplayConsistencyErrorFalse);
+        }
+
+        [OnDeserialized]
+        private void OnQuestionDeserialized(StreamingContext context)
+        {
+            help = new Hilfe(this);
+            help.buttonisvisible = false;
+            helpWasSet = false;
         }
 
         public void SetDisplayConsistencyErrorFalse()
