@@ -32,7 +32,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
                     PossibleAnswers = new ObservableCollection<ListSelectItem>(options);
                     // Only items created here get the change handler; a list assigned through the
                     // setter gets none, so selecting its items does not update SelectedAnswers.
-                    AttachListSelectItemChangedEvent();
+                    if (base.PossibleAnswers != null && base.PossibleAnswers.Count > 0)
+                        AttachListSelectItemChangedEvent();
                 }
                 return base.PossibleAnswers;
             }
