@@ -47,17 +47,21 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
                 if (answer != value)
                 {
                     answer = value;
-                    // A null answer leaves both flags as they were; only true or false updates one
-                    // flag.
+                    // A null answer leaves both flags as they were; true or false checks one flag
+                    // and clears the other.
                     if (value == true)
                     {
                         this.yesIsChecked = new Nullable<bool>(true);
+                        this.noIsChecked = new Nullable<bool>(false);
                         RaisePropertyChanged(() => YesIsChecked);
+                        RaisePropertyChanged(() => NoIsChecked);
                     }
                     else if (value == false)
                     {
                         this.noIsChecked = new Nullable<bool>(true);
+                        this.yesIsChecked = new Nullable<bool>(false);
                         RaisePropertyChanged(() => NoIsChecked);
+                        RaisePropertyChanged(() => YesIsChecked);
                     }
                     IsConsistent=true;
                     if (ReadyToRaiseModelPropertyChangedEvent)
