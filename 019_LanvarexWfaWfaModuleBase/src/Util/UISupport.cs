@@ -171,6 +171,10 @@ namespace Lanvarex.Wfa.WfaModuleBase.Util
                         foundChild = (T)child;
                         break;
                     }
+
+                    // recursively drill down the tree
+                    foundChild = FindChild<T>(child, childName);
+                    if (foundChild != null) break;
                 }
                 else
                 {
