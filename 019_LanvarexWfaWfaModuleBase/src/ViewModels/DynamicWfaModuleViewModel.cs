@@ -173,10 +173,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
                 {
                     // page only exists in model
                     AddVMForNewPage((IParentElement)pages[i].Parent, pages[i]);
-                    // AddVMForNewPage appends the navigation item at the end of the children, so
-                    // this check holds only when the new page is at that same position; otherwise
-                    // it throws. When j reaches navigationItems.Count first, the indexer throws
-                    // before the check runs.
+                    // AddVMForNewPage inserts the navigation item at the model index of the new
+                    // page, so this check holds when the earlier entries are in model order.
                     if (pages[i] != navigationItems[j].Page.Model)
                         throw new Exception(string.Format("VM für {0} konnte nicht angelegt werden.", pages[i].ID));
                 }
@@ -217,12 +215,12 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
 
         /// <summary>
         /// Places the new page in the flat list directly after its previous sibling and that
-        /// sibling's whole subtree, which keeps the pre-order. First throws if no page view model
-        /// belongs to parentModel.
+        /// sibling's whole subtree, which keeps the pre-order. If no page view model belongs to
+        /// parentModel, the page is placed at the top level.
         /// </summary>
         protected virtual void AddVMForNewPage(IParentElement parentModel, IParentElement newObjectModel)
         {
-            var parentVM = questionnairePages.First(p => ((QuestionnairePage)p).Model == parentModel) as QuestionnairePage;
+            var parentVM = questionnairePages.FirstOrDefault(p => ((QuestionnairePage)p).Model == parentModel) as QuestionnairePage;
             var pageIndex = questionnairePages.IndexOf(parentVM) + 1; // +1, because we insert after the parent
 
             // ensure insert after previous page and its subpages
@@ -251,8 +249,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
             var page = GetPageViewModel(newObjectModel);
             PopulateModelDataToPage(page, newObjectModel);
             questionnairePages.Insert(pageIndex, page);
-            // The navigation item is always appended to the parent's children, whatever the model
-            // index of the new page.
+            // The navigation item is inserted among the parent's children at the model index of
+            // the new page.
             AddNavigationItem(page, parentVM);
         }
 
@@ -262,7 +260,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels
             var parentItems = (parentPage != null ? GetNavigationItem(parentPage as QuestionnairePage).Children : this.NavigationItems);
 
             NavigationItem navigationItem = CreateNavigationItem(page);
-            parentItems.Add(navigationItem);
+            var pageModel = (Page)page.Model;
+            parentItems.Insert(((Page)pageModel.Parent).SubPages.IndexOf(pageModel), navigationItem);
             page2navigationItem.Add(page, navigationItem);
         }
 
