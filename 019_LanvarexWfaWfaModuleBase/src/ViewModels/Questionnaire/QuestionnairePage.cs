@@ -70,9 +70,9 @@ namespace Lanvarex.Wfa.WfaModuleBase.ViewModels.Questionnaire
     {
       get
       {
-        // Falls back to the model's ShortName. Model must then implement IParentElement, or the
+        // Falls back to the model's ShortName when a model is set. Model must then implement IParentElement, or the
         // as-cast gives null and this throws.
-        if (String.IsNullOrEmpty(this.navigationName))
+        if (String.IsNullOrEmpty(this.navigationName) && this.Model != null)
         {
           return (Model as IParentElement).ShortName;
         }
