@@ -17,7 +17,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
         // ============================================================================
 
         public static readonly DependencyProperty ClearConsistencyErrorOnBorderInnerTbFocusLostProperty =
-          DependencyProperty.RegisterAttached("ClearConsistencyErrorOnBorderInnerTbFocusLostChecked", typeof(bool), typeof(ClearConsistencyErrorOnBorderInnerTbFocusLostBehavior),
+          DependencyProperty.RegisterAttached("ClearConsistencyErrorOnBorderInnerTbFocusLost", typeof(bool), typeof(ClearConsistencyErrorOnBorderInnerTbFocusLostBehavior),
              new UIPropertyMetadata(false, ClearConsistencyErrorOnBorderInnerTbFocusLostPropertyChanged));
 
         public static Boolean GetClearConsistencyErrorOnBorderInnerTbFocusLost(DependencyObject obj)
