@@ -61,8 +61,9 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
                     // For example, if the current item is a string, this is the first question
                     // whose answer is a string.
                     var pq = combo.DataContext as IParentElement;
-                    if (pq != null)
-                        iq = pq.Questions.Where(x => x.GetAnswer().GetType() == combo.Items.CurrentItem.GetType() ).FirstOrDefault();
+                    var current = combo.Items.CurrentItem;
+                    if (pq != null && current != null)
+                        iq = pq.Questions.Where(x => { var answer = x.GetAnswer(); return answer != null && answer.GetType() == current.GetType(); }).FirstOrDefault();
                 }
                 if (iq != null)
                     iq.DisplayConsistencyError = false;
