@@ -133,7 +133,8 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
 			if( openPopup != null )
 			{
 				openPopup.IsOpen = false;
-				Popup_Closed( null, null );
+				if( openPopup != null )
+					Popup_Closed( null, null );
 			}
 
 			var hyperlink = (Hyperlink)sender;
