@@ -1348,7 +1348,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             try
             {
                 // A sibling id is reserved before the file is read, and if none is free the load
-                // is refused. The id is not released again when the file turns out to be empty or
+                // is refused. The id is released again when the file turns out to be empty or
                 // fails to load.
                 siblingId = WfaSiblingIdManager.GetNextWfaSiblingId();
             }
@@ -1374,6 +1374,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             if (models.Count == 0)
             {
                 // Vorhaben-Datei konnte nicht korrekt geladen werden.
+                WfaSiblingIdManager.ReleaseSiblingId(siblingId);
                 return;
             }
 
@@ -1441,8 +1442,8 @@ namespace Lanvarex.Wfa.WfaModuleService
             // Exported modules were registered in ExportedWfaModules by CreateViewModelAndView
             // during the loop above. The lock on the base data is restored here.
             // ExportedWfaModules is never cleared when projects are closed, so its entries come
-            // from every loaded project.
-            if (this.ExportedWfaModules.Count > 0)
+            // from every loaded project. Only entries belonging to the models just loaded count.
+            if (models.Any(item => this.ExportedWfaModules.ContainsKey(item.ExportId)))
             {
                 // Das Basis-Modul in den readonly-Modus schalten, wenn exportierte Module geladen wurden.
                 if (basisModel != null)
@@ -1451,9 +1452,8 @@ namespace Lanvarex.Wfa.WfaModuleService
 
                     foreach(var kvp in ExportedWfaModules)
                     {
-                        // Matching is by TypeId against all loaded models across every project,
-                        // and the first hit is taken.
-                        var exportedModel = LoadedIWfaModuleModels.FirstOrDefault(item => item.TypeId == kvp.Value);
+                        // Matching is by ExportId against the models of this project only.
+                        var exportedModel = models.FirstOrDefault(item => item.ExportId == kvp.Key);
 
                         if (exportedModel != null)
                         {
