@@ -60,8 +60,11 @@ namespace Lanvarex.Wpf.Controls
         protected override void OnLostFocus(RoutedEventArgs e)
         {
             base.OnLostFocus(e);
-            // Empty text, or a lone "-", becomes a zero value.
-            Value = BigTimeSpan.Parse(Text);
+            // Empty text, or a lone "-", becomes a zero value. Text is then always rewritten from Value.
+            BigTimeSpan tspan;
+            if (BigTimeSpan.TryParse(Text, out tspan))
+                Value = tspan;
+            Text = Value.ToString();
         }
 
         protected virtual void DataObjectCopyingEventHandler(object sender, DataObjectCopyingEventArgs e)
@@ -254,7 +257,7 @@ namespace Lanvarex.Wpf.Controls
 
         public override bool Equals(object obj)
         {
-            return false;
+            return obj is BigTimeSpan && Equals((BigTimeSpan)obj);
         }
 
         public bool Equals(BigTimeSpan b)
