@@ -65,7 +65,7 @@ namespace Lanvarex.Wpf.Controls
 		{
 			if (e.Key != Key.Back && e.Key != Key.Tab && e.Key != Key.Escape)
 			{
-				if (e.KeyboardDevice.GetKeyStates(Key.Capital) != KeyStates.None)
+				if ((e.KeyboardDevice.GetKeyStates(Key.Capital) & KeyStates.Down) != KeyStates.None)
 					e.Handled = true;
 				else
 				{
