@@ -14,7 +14,7 @@ namespace Lanvarex.Wpf.Controls
     public class DecimalTextBox : TextBox
     {
 
-        protected string formattingString;
+        protected string formattingString = "{0:###,##0}";
 
         #region DependencyProperties
 
@@ -94,7 +94,7 @@ namespace Lanvarex.Wpf.Controls
             else
                 if (e.Key != Key.Back && e.Key != Key.Tab && e.Key != Key.Escape)
                 {
-                    if (e.KeyboardDevice.GetKeyStates(Key.Capital) != KeyStates.None || e.KeyboardDevice.Modifiers != ModifierKeys.None)
+                    if ((e.KeyboardDevice.GetKeyStates(Key.Capital) & KeyStates.Down) != KeyStates.None || e.KeyboardDevice.Modifiers != ModifierKeys.None)
                     {
                         e.Handled = true;
                     }
@@ -115,7 +115,7 @@ namespace Lanvarex.Wpf.Controls
 
                         // Inserts the key's character at the caret and requires the result to
                         // parse. A key with no mapping gives "invalid" and is rejected.
-                        if (decimal.TryParse(strTest.Insert(Math.Min(this.CaretIndex, strTest.Length), this.MapKeyToString(e.Key)), out decTest))
+                        if (decimal.TryParse(strTest.Insert(Math.Min(this.CaretIndex, strTest.Length), this.MapKeyToString(e.Key)), NumberStyles.Number, CultureInfo.CurrentUICulture, out decTest))
                         {
                             if (!CheckAmountConformsToPrecisionAndScale(decTest) || !CheckAmountConformsToOtherRequirements(decTest))
                                 e.Handled = true;
@@ -139,24 +139,19 @@ namespace Lanvarex.Wpf.Controls
                         NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands,
                         CultureInfo.CurrentUICulture, out result))
                     {
-                        string goodFormat = string.Format(this.formattingString, result);
-                        // Spaces and the culture's group separator are both turned into ".".
-                        if (goodFormat.Contains(" "))
-                            goodFormat = goodFormat.Replace(" ", ".");
-                        if (goodFormat.Contains(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator))
-                            goodFormat = goodFormat.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator, ".");
+                        string goodFormat = string.Format(CultureInfo.CurrentUICulture, this.formattingString, result);
                         Text = goodFormat;
                     }
                     else
                     {
                         // Unparseable text, like empty text below, is shown as zero in the current
                         // format.
-                        Text = string.Format(this.formattingString, 0);
+                        Text = string.Format(CultureInfo.CurrentUICulture, this.formattingString, 0);
                     }
                 }
                 else
                 {
-                    Text = string.Format(this.formattingString, 0);
+                    Text = string.Format(CultureInfo.CurrentUICulture, this.formattingString, 0);
                 }
             }
             base.OnLostFocus(e);
@@ -213,7 +208,7 @@ namespace Lanvarex.Wpf.Controls
             String strInserted = e.DataObject.GetData(typeof(String)) as String;
 
             decimal decInserted;
-            if (!Decimal.TryParse(strInserted, out decInserted)) //unparseable number
+            if (!Decimal.TryParse(strInserted, NumberStyles.Number, CultureInfo.CurrentUICulture, out decInserted)) //unparseable number
             {
                 e.CancelCommand();
                 e.Handled = true;
@@ -225,7 +220,7 @@ namespace Lanvarex.Wpf.Controls
                 if (this.SelectedText != this.Text)
                 {
                     if ((this.Text.Contains(CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator))
-                            && decInserted.ToString().Contains(CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator))
+                            && decInserted.ToString(CultureInfo.CurrentUICulture).Contains(CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator))
                     {
                         e.CancelCommand();
                         e.Handled = true;
@@ -250,8 +245,9 @@ namespace Lanvarex.Wpf.Controls
                                      this.Text.Substring(this.SelectionStart + this.SelectionLength);
                 // The digit count removes only the decimal separator, so a minus sign counts too.
                 // "-12.5" counts as 4.
-                if (!Decimal.TryParse(textToValidate, out decInserted)
-                || decInserted.ToString().Replace(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, "").Length > this.Precision)//too many digits
+                if (!Decimal.TryParse(textToValidate, NumberStyles.Number, CultureInfo.CurrentUICulture, out decInserted)
+                || decInserted.ToString().Replace(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, "").Length > this.Precision//too many digits
+                || !CheckAmountConformsToPrecisionAndScale(decInserted) || !CheckAmountConformsToOtherRequirements(decInserted))
                 { //not permitted
                     e.CancelCommand();
                     e.Handled = true;
@@ -280,7 +276,7 @@ namespace Lanvarex.Wpf.Controls
         {
             // With Precision 5 and Scale 2: 123.45 passes, 1234.5 fails (4 integer digits > 3),
             // and 12.345 fails (3 decimals > 2).
-            String stringRepresentation = amount.ToString();
+            String stringRepresentation = amount.ToString(CultureInfo.CurrentUICulture);
             String[] splitNumberChunks = stringRepresentation.Replace(CultureInfo.CurrentUICulture.NumberFormat.NegativeSign, "").Split(new string[] { CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator }, StringSplitOptions.None);
 
             if (stringRepresentation.Replace(CultureInfo.CurrentUICulture.NumberFormat.NegativeSign, "").Replace(CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator, "").Length > this.Precision)
@@ -312,7 +308,7 @@ namespace Lanvarex.Wpf.Controls
                     return false;
                 }
 
-                if (rightPart.Length > this.Scale)
+                if (this.Scale >= 0 && rightPart.Length > this.Scale)
                 {
                     return false;
                 }
