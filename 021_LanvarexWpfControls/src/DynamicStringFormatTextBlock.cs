@@ -46,6 +46,10 @@ namespace Lanvarex.Wpf.Controls
             bind.ConverterCulture = textbinding.ConverterCulture;
             bind.ConverterParameter = textbinding.ConverterParameter;
             bind.ElementName = textbinding.ElementName;
+            if (textbinding.Source != null)
+                bind.Source = textbinding.Source;
+            if (textbinding.RelativeSource != null)
+                bind.RelativeSource = textbinding.RelativeSource;
             bind.FallbackValue = textbinding.FallbackValue;
             bind.IsAsync = textbinding.IsAsync;
             bind.Mode = textbinding.Mode;
