@@ -101,7 +101,7 @@ namespace Lanvarex.Wpf.Controls
             if (e.Key != Key.Back && e.Key != Key.Tab && e.Key != Key.Escape)
             {
                 //Check for CapsLock being pressed
-                if (e.KeyboardDevice.GetKeyStates(Key.Capital) != KeyStates.None)
+                if ((e.KeyboardDevice.GetKeyStates(Key.Capital) & KeyStates.Down) != KeyStates.None)
                 {
                     e.Handled = true;
                 }
@@ -149,7 +149,7 @@ namespace Lanvarex.Wpf.Controls
                     long number;
                     // Group separators are stripped first so a previously formatted value such as
                     // "1.234" parses back as 1234.
-                    if (Int64.TryParse(Text.Replace(CultureInfo.CurrentUICulture.NumberFormat.NumberGroupSeparator, ""),
+                    if (Int64.TryParse(Text.Replace(CultureInfo.CurrentUICulture.NumberFormat.NumberGroupSeparator, "").Replace(".", ""),
                         NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands,
                         CultureInfo.CurrentUICulture, out number))
                     {
