@@ -85,7 +85,7 @@ namespace Lanvarex.Wpf.Controls
                 if (Text != "")
                 {
                     long number;
-                    if (Int64.TryParse(Text.Replace(CultureInfo.CurrentUICulture.NumberFormat.NumberGroupSeparator, ""),
+                    if (Int64.TryParse(Text.Replace(CultureInfo.CurrentUICulture.NumberFormat.NumberGroupSeparator, "").Replace(".", ""),
                         NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands,
                         CultureInfo.CurrentUICulture, out number))
                     {
