@@ -56,7 +56,11 @@ namespace Lanvarex.Wpf.Controls
         {
             base.OnLostFocus(e);
             // Empty text, or a lone "-", becomes TimeSpan.Zero.
-            Value = Parse(Text);
+            TimeSpan newValue;
+            if (TryParse(Text, out newValue))
+                Value = newValue;
+            else
+                Text = Value.ToStringHHHMM();
         }
 
         protected virtual void DataObjectCopyingEventHandler(object sender, DataObjectCopyingEventArgs e)
