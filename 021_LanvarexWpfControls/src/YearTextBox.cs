@@ -48,7 +48,7 @@ namespace Lanvarex.Wpf.Controls
             if (e.Key != Key.Back && e.Key != Key.Tab && e.Key != Key.Escape)
             {
                 //Check for CapsLock being pressed
-                if (e.KeyboardDevice.GetKeyStates(Key.Capital) != KeyStates.None)
+                if ((e.KeyboardDevice.GetKeyStates(Key.Capital) & KeyStates.Down) != KeyStates.None)
                 {
                     e.Handled = true;
                 }
