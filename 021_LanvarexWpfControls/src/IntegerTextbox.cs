@@ -29,7 +29,7 @@ namespace Lanvarex.Wpf.Controls
 
             // Only digits and group separators pass with this style, so a pasted leading sign
             // fails and the paste is cancelled.
-            if (!Int64.TryParse(stringToPaste, NumberStyles.AllowThousands, null, out longToPaste))
+            if (!Int64.TryParse(stringToPaste, NumberStyles.AllowThousands, CultureInfo.CurrentUICulture, out longToPaste))
             {
                 e.CancelCommand();
                 e.Handled = true;

@@ -46,7 +46,7 @@ namespace Lanvarex.Wpf.Controls
 
             // A pasted sign fails parsing with this style, so negative clipboard text is cancelled
             // here.
-            if (!Int64.TryParse(stringToPaste, NumberStyles.AllowThousands, null, out longToPaste))
+            if (!Int64.TryParse(stringToPaste, NumberStyles.AllowThousands, CultureInfo.CurrentUICulture, out longToPaste))
             {
                 e.CancelCommand();
                 e.Handled = true;
