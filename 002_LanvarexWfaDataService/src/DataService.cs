@@ -242,6 +242,14 @@ namespace Lanvarex.Wfa.DataService
 				return null;
 			}
 
+			string baseFileName;
+			if (!LoadedWfaModules.TryGetValue(baseModel.Guid, out baseFileName))
+			{
+				LogService.LogErrorMessage(ClassTypeName, MethodBase.GetCurrentMethod().Name, "Für das WFA-Basis-Modul konnte kein Dateiname ermittelt werden.", null);
+				NotifyWfaModuleNotImported(view.ViewModel.Model.Name, Resources.Notification_NoFileForThisWfaModule);
+				return null;
+			}
+
 			filename = ServiceLocator.Current.GetInstance<IDialogService>().ShowLoadDialog(Resources.DialogFilter_wf2, Resources.DialogTitle_ImportFile, "");
 			if (filename == null)
 			{
@@ -255,9 +263,8 @@ namespace Lanvarex.Wfa.DataService
 			{
 				// The imported module is mapped to the base module's file, not to the file it was
 				// imported from. A later Save therefore writes it into the main file. Add throws
-				// if the module's Guid is already mapped, and the indexer throws if baseModel is
-				// not mapped.
-				LoadedWfaModules.Add(model.Guid, LoadedWfaModules[baseModel.Guid]);
+				// if the module's Guid is already mapped.
+				LoadedWfaModules.Add(model.Guid, baseFileName);
 				EventAggregator.GetEvent<NotificationEvent>().Publish(new Notification { Category = NotificationCategory.FileOperation, Message = string.Format(Resources.Notification_WfaModuleImported, view.ViewModel.Model.Name) });
 			}
 
