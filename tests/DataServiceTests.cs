@@ -154,6 +154,22 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(hauptdatei, dataService.LoadedWfaModules[importiert.Guid]);
         }
 
+        [Fact]
+        public void AnExportOfAProjectNeverSavedCanNeitherBeCancelledNorImportedAndTheUserIsTold()
+        {
+            var basis = Modul("Änderung des Gebührengesetzes (€)", Guid.Empty);
+            var modul = Modul("Gebühren für Unternehmen", exportId);
+            dialoge.Datei = Path.GetTempFileName();
+            Assert.True(dataService.ExportWfaModule(modul, false));
+            var name = modul.ViewModel.Model.Name;
+
+            Assert.Null(dataService.CancelExport(modul, basis.ViewModel.Model));
+            PruefeMeldung("Notification_ExportNotCancelled", name, texte.GetString("Notification_NoFileForThisWfaModule"));
+
+            Assert.Null(dataService.ImportWfaModule(modul, basis.ViewModel.Model));
+            PruefeMeldung("Notification_WfaModuleNotImported", name, texte.GetString("Notification_NoFileForThisWfaModule"));
+        }
+
         private class Dialoge : IDialogService
         {
             public string Datei;
