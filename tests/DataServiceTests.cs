@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Xml;
+using System.Xml.Serialization;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
 using Lanvarex.Wfa.DataStructures.Models;
@@ -168,6 +169,19 @@ namespace Lanvarex.Wfa.Tests
 
             Assert.Null(dataService.ImportWfaModule(modul, basis.ViewModel.Model));
             PruefeMeldung("Notification_WfaModuleNotImported", name, texte.GetString("Notification_NoFileForThisWfaModule"));
+        }
+
+        [Fact]
+        public void AModelOfAModulesAssemblyWrappedForXmlReadsBackAsItsOwnClass()
+        {
+            var serializer = new XmlSerializer(typeof(DataService.XmlSerialization.XmlModelSerializer));
+            var text = new StringWriter();
+            serializer.Serialize(text, (DataService.XmlSerialization.XmlModelSerializer)new WfaModuleBase.Models.DynamicXmlModel { Name = "Gleichstellung", TypeId = "4000" });
+
+            WfaModuleBase.Models.XmlModel model = (DataService.XmlSerialization.XmlModelSerializer)serializer.Deserialize(new StringReader(text.ToString()));
+
+            Assert.IsType<WfaModuleBase.Models.DynamicXmlModel>(model);
+            Assert.Equal(new[] { "Gleichstellung", "4000" }, new[] { model.Name, model.TypeId });
         }
 
         private class Dialoge : IDialogService
