@@ -424,9 +424,9 @@ namespace Lanvarex.Wfa.Infrastructure
                                          : grp.Element("code").Value.Trim(),
                                      Bezeichnung = grp.Element("elemente").Value,
                                      AnzahlFrauen = grp.Element("anzahl_frauen").Value == string.Empty ? 0L : Convert.ToInt64(grp.Element("anzahl_frauen").Value),
-                                     DurchschnittFrauen = grp.Element("durchschnitt_frauen").Value == string.Empty ? 0d : Convert.ToDouble(grp.Element("durchschnitt_frauen").Value.Replace(".", ",")),
+                                     DurchschnittFrauen = grp.Element("durchschnitt_frauen").Value == string.Empty ? 0d : Convert.ToDouble(grp.Element("durchschnitt_frauen").Value.Replace(",", "."), CultureInfo.InvariantCulture),
                                      AnzahlMaenner = grp.Element("anzahl_maenner").Value == string.Empty ? 0L : Convert.ToInt64(grp.Element("anzahl_maenner").Value),
-                                     DurchschnittMaenner = grp.Element("durchschnitt_maenner").Value == string.Empty ? 0d : Convert.ToDouble(grp.Element("durchschnitt_maenner").Value.Replace(".", ",")),
+                                     DurchschnittMaenner = grp.Element("durchschnitt_maenner").Value == string.Empty ? 0d : Convert.ToDouble(grp.Element("durchschnitt_maenner").Value.Replace(",", "."), CultureInfo.InvariantCulture),
                                      Sortierung = Convert.ToInt32(grp.Element("sortierung").Value),
                                  };
                 oenace = cxgrgroups.ToList();
