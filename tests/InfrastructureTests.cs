@@ -1,4 +1,7 @@
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using Lanvarex.Wfa.Infrastructure;
 using Xunit;
 
@@ -36,6 +39,31 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal("Unbekannt ", unbekannt.Code);
             Assert.Equal(0L, unbekannt.AnzahlFrauen);
             Assert.Equal(0d, unbekannt.DurchschnittMaenner);
+        }
+
+        [Fact]
+        public void MultipliersAndAveragesReadTheSameUnderADotDecimalCulture()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            NeuLesen();
+            try
+            {
+                var multiplikator = WertebereichslistenManager.GetBereichJahrMultiplikator().Single(m => m.BereichId == 12 && m.Jahr == 2014);
+                Assert.Equal(0.54m, multiplikator.Wertschoepfung);
+                Assert.Equal(3.43m, multiplikator.UnselbstaendigeBeschaeftigungMaenner);
+                Assert.Equal(2300.5, WertebereichslistenManager.GetOenace().Single(o => o.Code == "C").DurchschnittFrauen);
+            }
+            finally
+            {
+                NeuLesen();
+            }
+        }
+
+        // The lists are cached on first use, in the culture of that moment.
+        private static void NeuLesen()
+        {
+            foreach (var liste in new[] { "bereichJahrMultiplikator", "oenace" })
+                typeof(WertebereichslistenManager).GetField(liste, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         [Fact]
