@@ -116,6 +116,20 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(siblingId, WfaSiblingIdManager.GetNextWfaSiblingId());
         }
 
+        [Fact]
+        public void OpeningAProjectThatIsAlreadyOpenLeavesNoSiblingIdTaken()
+        {
+            const string datei = @"C:\Vorhaben\Gebuehrengesetz.wf";
+            dataService.LoadedWfaModules[basis.ViewModel.Model.Guid] = datei;
+            var frei = WfaSiblingIdManager.GetNextWfaSiblingId();
+            WfaSiblingIdManager.ReleaseSiblingId(frei);
+
+            service.Load(datei);
+
+            Assert.Equal(frei, WfaSiblingIdManager.GetNextWfaSiblingId());
+            WfaSiblingIdManager.ReleaseSiblingId(frei);
+        }
+
         private class Modell : IWfaModuleModel
         {
             public Modell(string typeId, string name)
