@@ -1717,9 +1717,9 @@ namespace Lanvarex.Wfa.WfaModuleService
                 throw new WfaModuleControllerNotLoadedException(String.Format(Resources.WfaModuleControllerNotFoundException, newModel.GetType().Name));
             }
 
-            // This entry is removed before the count check below. Base data is unlocked only when
-            // this was the last exported module. Example: with two exported modules, cancelling
-            // one leaves Count at 1 and the base data stays locked.
+            // This entry is removed before the check below. Base data is unlocked only when this
+            // was the project's last exported module. Example: with two exported modules,
+            // cancelling one leaves the other and the base data stays locked.
             this.ExportedWfaModules.Remove(activeViewModel.Model.ExportId);
 
             IWfaBaseModuleModel baseViewModelModel = possibleBaseViewModel.Model as IWfaBaseModuleModel;
@@ -1734,7 +1734,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             newModel.InitializeBaseData(baseViewModelModel.Data);
 
             // Den neuen View erstellen und aktivieren.
-            if (this.ExportedWfaModules.Count == 0)
+            if (!siblingModels.Any(item => this.ExportedWfaModules.ContainsKey(item.ExportId)))
             {
                 baseViewModelModel.UnlockBaseData();
             }
@@ -1984,7 +1984,7 @@ namespace Lanvarex.Wfa.WfaModuleService
             newModel.InitializeBaseData(baseViewModelModel.Data);
 
             // Den neuen View erstellen und aktivieren.
-            if (this.ExportedWfaModules.Count == 0)
+            if (!siblingModels.Any(item => this.ExportedWfaModules.ContainsKey(item.ExportId)))
             {
                 baseViewModelModel.UnlockBaseData();
             }
