@@ -102,6 +102,21 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void AMassnahmeKeepsItsZielThroughSaveAndLoadWhenAZielBeforeItIsSwitchedOff()
+        {
+            Beantworte();
+            var ziel = Assert.Single(model.Wfa.Ziele.ZielListe);
+            model.Wfa.Ziele.Children.Insert(model.Wfa.Ziele.Children.IndexOf(ziel), new Ziel(model.Wfa.Ziele.ID, 1) { IsEnabled = false });
+            ziel.Number = 2;
+
+            var loaded = TestSupport.SpeichernUndLaden<BasisModel>(transformer, model, true);
+
+            var geladen = Assert.Single(loaded.Wfa.Ziele.ZielListe);
+            Assert.Equal("Schnellere Verfahren", geladen.Bezeichnung);
+            Assert.Same(geladen, Assert.Single(Assert.Single(loaded.Wfa.Massnahmen.MassnahmenListe).ListeDerZiele));
+        }
+
+        [Fact]
         public void AnAngabeWhoseUntergliederungTheListsLackLoadsTheRestAndIsReportedIncomplete()
         {
             Beantworte();
