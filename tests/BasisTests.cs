@@ -172,6 +172,21 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void WithNonEuModulesHiddenTheVorblattTakesNoFinanzenModuleOfAnotherProject()
+        {
+            var anderes = TestSupport.NeuesModell<BasisModel>(controller);
+            geladen.Add(anderes);
+            var finanzen = new FinanzenModel { BaseModule = anderes };
+            finanzen.InitializeModel(2024);
+            geladen.Add(finanzen);
+            var vorblatt = model.Wfa.Vorblatt;
+            vorblatt.NonEUModulesVisible = false;
+
+            Assert.Empty(vorblatt.VorblattListe);
+            Assert.Null(vorblatt.VorblattFinanzen.FinanzenModel);
+        }
+
+        [Fact]
         public void TheVorblattSummarisesTheFinanzenModuleTheAbschaetzungCreated()
         {
             var angefordert = new List<INewWfaModuleRequestedEventPayload>();
