@@ -231,9 +231,10 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
         {
             if (viewModel.HasModel)
             {
-                // A finance export or import only updates the finance model in place. Any other
-                // module forces the list to be rebuilt, so its exported state is read again.
-                if (viewModel is FinanzenViewModel)
+                // A finance export or import of this BasisModel only updates the finance model in
+                // place. Any other module forces the list to be rebuilt, so its exported state is
+                // read again.
+                if (viewModel is FinanzenViewModel && viewModel.Model.BaseModule != null && viewModel.Model.BaseModule.Guid == BasisModel.Guid)
                 {
                     VorblattFinanzen.FinanzenModel = viewModel.Model;
                 }
