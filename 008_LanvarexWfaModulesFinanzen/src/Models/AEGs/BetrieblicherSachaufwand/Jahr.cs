@@ -79,6 +79,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.BetrieblicherSachaufwand
 
             ((TextQuestion)cloned.Children[0]).Answer = ((TextQuestion)this.Children[0]).Answer;
             ((TextQuestion)cloned.Children[1]).Answer = ((TextQuestion)this.Children[1]).Answer;
+            foreach (Aufwand initial in cloned.Children.Where(item => (item.GetType() == typeof(Aufwand))).ToList())
+            {
+                cloned.Children.Remove(initial);
+            }
 
             //the old number has to be transfered to set the correct valorization factor
             foreach (Aufwand ae in Children.Where(item => (item.GetType() == typeof(Aufwand))))

@@ -499,6 +499,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.EoVT
             copy.RepraesentativesJahr = RepraesentativesJahr;
             (copy.Children[0] as TextQuestion).Answer = (Children[0] as TextQuestion).Answer;
             (copy.Children[1] as TextQuestion).Answer = (Children[1] as TextQuestion).Answer;
+            foreach (Ertrag initial in copy.Children.Where(item => item.GetType() == typeof(Ertrag)).ToList())
+            {
+                copy.Children.Remove(initial);
+            }
 
             Ertrag subItemCopy;
             foreach (Ertrag item in this.Children.Where(item => item.GetType() == typeof(Ertrag)))

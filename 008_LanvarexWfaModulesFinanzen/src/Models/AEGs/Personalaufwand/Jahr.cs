@@ -70,6 +70,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Personalaufwand
 
 			((TextQuestion) newAegJahrBase.Children[0]).Answer = ((TextQuestion) Children[0]).Answer;
 			((TextQuestion) newAegJahrBase.Children[1]).Answer = ((TextQuestion) Children[1]).Answer;
+			foreach (AegItemBase initial in newAegJahrBase.AegItems.ToList())
+			{
+				newAegJahrBase.Children.Remove(initial);
+			}
 
 			foreach (Aufwendung child in Children.Where(item => item.GetType() == typeof (Aufwendung)))
 			{

@@ -149,6 +149,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.PersonalaufwandNeu
 
             ((TextQuestion)jahr.Children[0]).Answer = ((TextQuestion)Children[0]).Answer;
             ((TextQuestion)jahr.Children[1]).Answer = ((TextQuestion)Children[1]).Answer;
+            foreach (AegItemBase initial in jahr.AegItems.ToList())
+            {
+                jahr.Children.Remove(initial);
+            }
 
             foreach (PersonalaufwandFallzahl personalaufwandFallzahl in Children
                 .Where(item => item.GetType() == typeof(PersonalaufwandFallzahl)))
