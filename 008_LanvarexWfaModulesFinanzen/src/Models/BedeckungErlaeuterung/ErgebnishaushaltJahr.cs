@@ -60,6 +60,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.betrieblicherSachaufwand = value;
                     this.RaisePropertyChanged(() => this.BetrieblicherSachaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -78,6 +80,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.ertraege = value;
                     this.RaisePropertyChanged(() => this.Ertraege);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -116,6 +119,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.personalaufwand = value;
                     this.RaisePropertyChanged(() => this.Personalaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -132,6 +137,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.sonstigeAufwendungen = value;
                     this.RaisePropertyChanged(() => this.SonstigeAufwendungen);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -148,6 +155,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.transferaufwand = value;
                     this.RaisePropertyChanged(() => this.Transferaufwand);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }
@@ -164,6 +173,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     this.werkleistungen = value;
                     this.RaisePropertyChanged(() => this.Werkleistungen);
+                    this.RaisePropertyChanged(() => this.AufwendungenGesamt);
+                    this.RaisePropertyChanged(() => this.Nettoergebnis);
                 }
             }
         }

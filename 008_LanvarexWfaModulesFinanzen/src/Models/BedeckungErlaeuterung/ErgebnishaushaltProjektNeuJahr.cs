@@ -40,6 +40,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     betrieblicherSachaufwand = value;
                     RaisePropertyChanged(() => BetrieblicherSachaufwand);
+                    RaisePropertyChanged(() => AufwendungenGesamt);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
@@ -55,6 +57,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     ertraege = value;
                     RaisePropertyChanged(() => Ertraege);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
@@ -86,6 +89,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     personalaufwand = value;
                     RaisePropertyChanged(() => Personalaufwand);
+                    RaisePropertyChanged(() => AufwendungenGesamt);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
@@ -99,6 +104,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     sonstigeAufwendungen = value;
                     RaisePropertyChanged(() => SonstigeAufwendungen);
+                    RaisePropertyChanged(() => AufwendungenGesamt);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
@@ -112,6 +119,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     transferaufwand = value;
                     RaisePropertyChanged(() => Transferaufwand);
+                    RaisePropertyChanged(() => AufwendungenGesamt);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
@@ -125,6 +134,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                 {
                     werkleistungen = value;
                     RaisePropertyChanged(() => Werkleistungen);
+                    RaisePropertyChanged(() => AufwendungenGesamt);
+                    RaisePropertyChanged(() => Nettoergebnis);
                 }
             }
         }
