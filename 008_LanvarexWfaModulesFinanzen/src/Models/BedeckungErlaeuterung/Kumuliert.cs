@@ -233,13 +233,16 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.BedeckungErlaeuterung
                             aufwendungenJahr += jahr.Investitionen.GetSummeAufwendungen(this.Koerperschaft);
 
                             // Depreciation for this year is collected from the investments of
-                            // every earlier year in the period. Looking up those earlier years
-                            // assumes each of them exists; a missing one would give null.
+                            // every earlier year in the period; an earlier year that is missing
+                            // is skipped.
                             for (int i = 0; i < currentIndex; i++)
                             {
                                 Jahr investitionsJahr = this.FinanzenModel.AegsKumuliert.Jahre.FirstOrDefault(item => item.Number == LaufendesFinanzjahr + i);
 
-                                aufwendungenJahr += investitionsJahr.Investitionen.GetAfa(this.LaufendesFinanzjahr + currentIndex, this.Koerperschaft);
+                                if (investitionsJahr != null)
+                                {
+                                    aufwendungenJahr += investitionsJahr.Investitionen.GetAfa(this.LaufendesFinanzjahr + currentIndex, this.Koerperschaft);
+                                }
                             }
 
                             // Staff costs are added into aufwendungenJahr here, so the result
