@@ -3202,8 +3202,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
             if (this.FinanzenModel.AegsKumuliert.RepraesentativesJahr == YesNoUndefined.Yes)
             {
                 // The representative year is the entry whose Number equals the current financial
-                // year. If there is none, or it is disabled, years within Dauer keep their
-                // previous values.
+                // year. If there is none, or it is disabled, years within Dauer are zeroed
+                // too.
                 AEGs.Kumuliert.Jahr kumuliertesJahr = this.FinanzenModel.AegsKumuliert.Jahre.FirstOrDefault(item => item.Number == LaufendesFinanzjahr);
                 if (kumuliertesJahr != null && kumuliertesJahr.IsEnabled)
                 {
@@ -3229,9 +3229,9 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                         table.Rows[3][i + 1] = vbaes;
                     }
                 }
-                // Years from Dauer onward are zeroed in every case, even when no representative
-                // year was found.
-                for (int i = this.FinanzenModel.AegsKumuliert.Dauer; i < 5; i++)
+                // Years from Dauer onward are zeroed in every case, and all years when no
+                // representative year was found.
+                for (int i = kumuliertesJahr != null && kumuliertesJahr.IsEnabled ? this.FinanzenModel.AegsKumuliert.Dauer : 0; i < 5; i++)
                 {
                     table.Rows[0][i + 1] = 0;
                     table.Rows[1][i + 1] = 0;
