@@ -134,6 +134,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             InvestitionenDataTable.ColumnChanged += Investitionen_ColumnChanged;
             InvestitionenDataTable.RowDeleted += Investitionen_RowDeleted;
             InvestitionenDataTable.TableNewRow += InvestitionenDataTable_TableNewRow;
+            InvestitionenDataTable.RowChanged += InvestitionenDataTable_RowChanged;
             Children.Add(new TableQuestion(InvestitionenDataTable) { ID = "Investitionen", Query = "Investitionen" });
         }
 
@@ -247,6 +248,14 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             // the Deleted state.
             InvestitionenDataTable.AcceptChanges();
             SetSummen();
+        }
+
+        private void InvestitionenDataTable_RowChanged(object sender, DataRowChangeEventArgs e)
+        {
+            if (e.Action == DataRowAction.Add)
+            {
+                SetSummen();
+            }
         }
 
         private void InvestitionenDataTable_TableNewRow(object sender, DataTableNewRowEventArgs e)

@@ -36,6 +36,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             PersonalaufwandDataTable.ColumnChanged += Personalaufwand_ColumnChanged;
             PersonalaufwandDataTable.RowDeleted += Personalaufwand_RowDeleted;
             PersonalaufwandDataTable.TableNewRow += PersonalaufwandDataTable_TableNewRow;
+            PersonalaufwandDataTable.RowChanged += PersonalaufwandDataTable_RowChanged;
 			
 			Children.Add(new TableQuestion(PersonalaufwandDataTable) { ID = "Personalaufwand", Query = "Personalaufwand"});
 		}
@@ -220,6 +221,15 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert
             PersonalaufwandDataTable.AcceptChanges();
             SetSummePersonalaufwand();
             SetSummePbbsa();
+        }
+
+        private void PersonalaufwandDataTable_RowChanged(object sender, DataRowChangeEventArgs e)
+        {
+            if (e.Action == DataRowAction.Add)
+            {
+                SetSummePersonalaufwand();
+                SetSummePbbsa();
+            }
         }
 
         private void PersonalaufwandDataTable_TableNewRow(object sender, DataTableNewRowEventArgs e)
