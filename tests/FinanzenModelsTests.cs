@@ -10,6 +10,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Properties;
 using Lanvarex.Wfa.Modules.Finanzen.Util;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
+using Kumuliert = Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Kumuliert;
 
 namespace Lanvarex.Wfa.Tests
 {
@@ -152,6 +153,80 @@ namespace Lanvarex.Wfa.Tests
             Frage<DecimalQuestion>(bund.Bedeckungen[0], "Betrag1").Answer = 200m;
             Assert.Equal(-3m, bund.BedeckungsKontrollsummen[0].Summe);
             Assert.Contains("stimmen nicht mit den Kontrollsummen überein", bund.CheckConsistency());
+        }
+
+        [Fact]
+        public void SwitchingTheProjectFromEuToNonEuAndBackRemovesAndRestoresTheEuYearsOfTheFederalCoverage()
+        {
+            var vorhabensart = Frage<TextQuestion>(model.ProfilDesVorhabens, "Vorhabensart");
+            var bund = model.BedeckungErlaeuterungen.BedeckungBund;
+            vorhabensart.Answer = "EU-Richtlinie";
+            vorhabensart.Answer = "Vorhaben gemäß § 58 Abs. 2 BHG 2013";
+
+            Assert.DoesNotContain(bund.Bedeckungen[0].Children, item => item.ID == "Betrag6" || item.ID == "Betrag7");
+            vorhabensart.Answer = "EU-Richtlinie";
+            Frage<DecimalQuestion>(bund.Bedeckungen[0], "Betrag7").Answer = 5m;
+            model.BedeckungErlaeuterungen.UpdateCalculations();
+            Assert.Equal(5m, bund.BedeckungsKontrollsummen[6].Summe);
+        }
+
+        [Fact]
+        public void AnAegActivatedForALaterYearTicksOnlyThatYearInTheMatrix()
+        {
+            Waehle(3, false);
+            projekt.AegMatrix.ActivateAegYear("Per", 2021);
+
+            Assert.Equal(true, projekt.AegMatrix.AegYearMatrix.Rows[1]["Aeg1"]);
+            Assert.NotEqual(true, projekt.AegMatrix.AegYearMatrix.Rows[0]["Aeg1"]);
+            Assert.NotEqual(true, projekt.AegMatrix.AegMatrixJahresunabhaengig.Rows[0]["Aeg1"]);
+        }
+
+        [Fact]
+        public void CumulativeInvestmentBoughtInJanuaryIsWrittenOffWithinItsUsefulLifeAndALeapDayMovesIntoTheFiscalYear()
+        {
+            var investitionen = new Kumuliert.Investitionen(2021);
+            var zeile = investitionen.InvestitionenDataTable.NewRow();
+            zeile[3] = 3;
+            zeile[4] = new DateTime(2021, 1, 15);
+            zeile[5] = 1200m;
+            investitionen.InvestitionenDataTable.Rows.Add(zeile);
+
+            Assert.Equal(new[] { 400m, 400m, 400m, 0m }, new[] { 2021, 2022, 2023, 2024 }.Select(jahr => investitionen.GetAfa(jahr)));
+            zeile[4] = new DateTime(2020, 2, 29);
+            Assert.Equal(new DateTime(2021, 2, 28), zeile[4]);
+        }
+
+        [Fact]
+        public void CumulativeOtherExpensesAndRevenuesCountANewRowAndDropAClearedAmount()
+        {
+            var aufwendungen = new Kumuliert.WeitereAufwendungen(2020);
+            var ertraege = new Kumuliert.WeitereErtraege(2020);
+            foreach (var tabelle in new[] { aufwendungen.WeitereAufwendungenDataTable, ertraege.WeitereErtraegeDataTable })
+            {
+                var zeile = tabelle.NewRow();
+                zeile[2] = 300m;
+                tabelle.Rows.Add(zeile);
+            }
+
+            Assert.Equal(300m, aufwendungen.SummeWeitereAufwendungen);
+            Assert.Equal(300m, ertraege.SummeWeitereErtraege);
+            aufwendungen.WeitereAufwendungenDataTable.Rows[0][2] = DBNull.Value;
+            ertraege.WeitereErtraegeDataTable.Rows[0][2] = DBNull.Value;
+            Assert.Equal(0m, aufwendungen.SummeWeitereAufwendungen);
+            Assert.Equal(0m, ertraege.SummeWeitereErtraege);
+        }
+
+        [Fact]
+        public void CumulativePersonnelRowWithAGradeOutsideTheValueListIsLeftOutOfTheSums()
+        {
+            var personalaufwand = new Kumuliert.Personalaufwand(2020);
+            var zeile = personalaufwand.PersonalaufwandDataTable.NewRow();
+            zeile[0] = "Sondervertrag";
+            personalaufwand.PersonalaufwandDataTable.Rows.Add(zeile);
+            zeile[4] = 2m;
+            personalaufwand.UpdateLaufendesFinanzjahr(2021);
+
+            Assert.Equal(0m, personalaufwand.SummePersonalaufwand);
         }
 
         private void Waehle(int dauer, bool repraesentativesJahr, params string[] aegs)
