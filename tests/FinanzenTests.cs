@@ -11,6 +11,7 @@ using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
 using Lanvarex.Wfa.Modules.Finanzen.Models.Questionnaire;
+using Lanvarex.Wfa.Modules.Finanzen.Models.Xml;
 using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Xunit;
@@ -110,6 +111,18 @@ namespace Lanvarex.Wfa.Tests
             Assert.Contains("Auszahlungen/ zu bedeckender Betrag|10|60|||", zeilen);
             Assert.Contains("Laptops|Bund|4|2.500,00||||||||", zeilen);
             Assert.Contains("Gutachten|Bund|||2|30.000,00||||||", zeilen);
+        }
+
+        [Fact]
+        public void ReallocationsSavedForFewerYearsThanTheModelHoldsAreReadForThoseYears()
+        {
+            var transformer = new FinanzenDataTransformer(controller);
+            var xmlModel = (FinanzenXmlModel)transformer.GetXmlModelFromIWfaModuleModel(model);
+            xmlModel.BedeckungErlaeuterung.BedeckungProjektLaender.Add(5m);
+
+            var geladen = (FinanzenModel)transformer.GetIWfaModuleModelFromXmlModel(xmlModel);
+
+            Assert.Equal(5m, geladen.BedeckungErlaeuterungen.BedeckungLGSProjekt[0].Jahre[0].Umschichtungen);
         }
 
         [Fact]
