@@ -126,6 +126,22 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void TheDetailedInvestmentsShowTheBookValueOfASaleAndAreLeftOutForARepresentativeYear()
+        {
+            Investiere();
+            var investition = model.Projekt.Investitionen.GetaetigteInvestitionen.Single();
+            Frage<DateQuestion>(investition, "Verkaufdatum").Answer = new DateTime(2022, 6, 30);
+            Frage<DecimalQuestion>(investition, "Verkauf_Betrag_Pro_Einheit").Answer = 40000m;
+
+            var zeilen = Docx();
+            Assert.Contains("Abschreibung|12|24|10||", zeilen);
+            Assert.Contains("Buchwert|||74||", zeilen);
+
+            model.Projekt.RepraesentativesJahrFrage.Answer = true;
+            Assert.DoesNotContain("Projekt – Investitionen", Docx());
+        }
+
+        [Fact]
         public void ThePartOfAnotherModuleIsRefused()
         {
             var transformer = new FinanzenDataTransformer(controller);
