@@ -206,6 +206,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
                     dlg.Left = ownerWindowLocation.X + ((ownerWindowSize.Width / 2) - (dlg.Width / 2));
                     dlg.Top = ownerWindowLocation.Y + 200;
 
+                    var comboBox = (ComboBox)sender;
+                    var previous = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
                     if (dlg.ShowDialog() == true)
                     {
                         string bezeichnung = dlg.Bezeichnung;
@@ -216,6 +218,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
                         // hours are non-zero; otherwise nothing is stored.
                         if (!((bezeichnung != null) && (bezeichnung != "") && (gehalt != decimal.Zero) && (leistungsstunden != 0)))
                         {
+                            this.Dispatcher.BeginInvoke(new Action(() => comboBox.SelectedItem = previous));
                             return;
                         }
 
@@ -225,6 +228,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
                         // moves its selection off the special entry that opened the dialog.
                         var downArgs = new KeyEventArgs((KeyboardDevice)Keyboard.PrimaryDevice, Keyboard.PrimaryDevice.ActiveSource, 0, Key.Up) { RoutedEvent = Keyboard.KeyDownEvent };
                         InputManager.Current.ProcessInput(downArgs);
+                    }
+                    else
+                    {
+                        this.Dispatcher.BeginInvoke(new Action(() => comboBox.SelectedItem = previous));
                     }
                 }
             }
