@@ -240,6 +240,8 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
                     dialog.Left = topLeftOwner.X + (ownerWidth.Width / 2) - (dialog.Width / 2);
                     dialog.Top = topLeftOwner.Y + 200;
 
+                    var frage = (e.Source as ComboBox).Tag as VerwendungsgruppeQuestion;
+                    var previous = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
                     if (dialog.ShowDialog() == true)
                     {
                         string bezeichnung = dialog.Bezeichnung;
@@ -251,6 +253,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
                         // dialog was confirmed.
                         if (bezeichnung == null || bezeichnung == "" || gehalt == 0 || leistungsstunden ==0)
                         {
+                            frage.Options.MoveCurrentTo(previous);
                             return;
                         }
 
@@ -266,6 +269,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs
                         // After the insert the new group is second to last. Example: 6 answers, so
                         // position 4 is selected.
                         item.Options.MoveCurrentToPosition(item.PossibleAnswers.Count - 2);
+                    }
+                    else
+                    {
+                        frage.Options.MoveCurrentTo(previous);
                     }
                 }
             }
