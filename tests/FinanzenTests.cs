@@ -74,10 +74,10 @@ namespace Lanvarex.Wfa.Tests
         }
 
         // As the output document command prepares the model, takes its parts and unwraps their tables.
-        private string[] Docx()
+        private string[] Docx(RenderDocxCategory category = RenderDocxCategory.FinalDocument)
         {
             model.PrepareForRender();
-            var body = new Body(((IWfaModuleRenderDocx)model).GetDocumentParts(RenderDocxCategory.FinalDocument).SelectMany(part => part));
+            var body = new Body(((IWfaModuleRenderDocx)model).GetDocumentParts(category).SelectMany(part => part));
             new RenderService().TabellenzellenMinusJustieren(body);
             return TestSupport.Docx(body.ChildElements.Select(element => element.CloneNode(true))).SelectMany(zeilen => zeilen).ToArray();
         }
@@ -139,6 +139,16 @@ namespace Lanvarex.Wfa.Tests
 
             model.Projekt.RepraesentativesJahrFrage.Answer = true;
             Assert.DoesNotContain("Projekt – Investitionen", Docx());
+        }
+
+        [Fact]
+        public void TheShortFormNamesTheLevelOfThePayoutsOnlyWhenThereIsOneLevel()
+        {
+            Assert.Contains("Auszahlungen, nur Bund|10|60|0|0|0", Docx(RenderDocxCategory.Kurzfassung));
+
+            Frage<TextSingularSelectionQuestion>(model.Projekt.Werkleistungen.Jahre[1].AegItems[0], "Oe_Id").Answer = "Länder";
+
+            Assert.Contains("Auszahlungen|10|60|0|0|0", Docx(RenderDocxCategory.Kurzfassung));
         }
 
         [Fact]
