@@ -89,7 +89,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
 		/// </summary>
 		private void DataGrid_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
 		{
-			if (isManualEditCommit)
+			if (isManualEditCommit || e.EditAction != DataGridEditAction.Commit)
 				return;
 
 			IEditableCollectionView itemsSource = TheDataGrid.Items;
