@@ -260,7 +260,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
         {
             // CommitEdit on the row raises CellEditEnding again. The flag stops that nested call
             // from committing a second time.
-            if (!this.isManualEditCommit)
+            if (!this.isManualEditCommit && e.EditAction == DataGridEditAction.Commit)
             {
                 this.isManualEditCommit = true;
                 DataGrid grid = (DataGrid)sender;
