@@ -86,7 +86,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Kumuliert
 
         private void DataGrid_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            if (!isManualEditCommit)
+            if (!isManualEditCommit && e.EditAction == DataGridEditAction.Commit)
             {
                 isManualEditCommit = true;
                 var dataGrid = (DataGrid)sender;
