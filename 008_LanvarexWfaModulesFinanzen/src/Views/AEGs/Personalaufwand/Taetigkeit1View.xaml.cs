@@ -255,7 +255,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.AEGs.Personalaufwand
         private void DataGrid_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
             // Endlos-Schleife vermeiden
-            if (isManualEditCommit) return;
+            if (isManualEditCommit || e.EditAction != DataGridEditAction.Commit) return;
 
             isManualEditCommit = true;
             var grid = (DataGrid)sender;
