@@ -284,7 +284,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
         /// </summary>
         private void DataGrid_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
-            if (!isManualEditCommit)
+            if (!isManualEditCommit && e.EditAction == DataGridEditAction.Commit)
             {
                 isManualEditCommit = true;
                 DataGrid dataGrid = (DataGrid)sender;
