@@ -98,7 +98,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Views.QuickScan
             // CommitEdit of the whole row raises CellEditEnding again, so the flag blocks that
             // nested call and keeps the row committed only once. The flag is reset only after
             // CommitEdit returns.
-            if (!this.isManualEditCommit)
+            if (!this.isManualEditCommit && e.EditAction == DataGridEditAction.Commit)
             {
                 this.isManualEditCommit = true;
                 DataGrid dataGrid = (DataGrid)sender;
