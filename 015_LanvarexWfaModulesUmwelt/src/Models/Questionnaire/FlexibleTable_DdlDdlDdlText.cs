@@ -61,6 +61,16 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
             Answer.Details.Add(element);
             return element;
         }
+
+        /// <summary>
+        /// Eine Zeile ist leer oder enthält nur die vorbelegten Werte von Spalte1 und Spalte2.
+        /// </summary>
+        protected override bool IsUntouched(TextTextTextTextDetailAnswer row)
+        {
+            return base.IsUntouched(row) ||
+                   (string.IsNullOrEmpty(row.Spalte3) && string.IsNullOrEmpty(row.Spalte4) &&
+                    row.Spalte1 == Spalte1ValueDefault && row.Spalte2 == Spalte2ValueDefault);
+        }
     }
 
 

@@ -49,5 +49,13 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
             Answer.Details.Add(row);
             return row;
         }
+
+        /// <summary>
+        /// Eine Zeile ist leer oder enthält nur den vorbelegten Wert von Spalte1.
+        /// </summary>
+        protected override bool IsUntouched(TextIntTextDetailAnswer row)
+        {
+            return row.IsEmpty || (row.Spalte2 == 0 && string.IsNullOrEmpty(row.Spalte3) && row.Spalte1 == Spalte1ValueDefault);
+        }
     }
 }

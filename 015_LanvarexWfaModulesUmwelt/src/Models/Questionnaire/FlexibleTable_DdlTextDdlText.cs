@@ -333,7 +333,7 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
         /// <summary>
         /// Eine Zeile ist leer oder enthält nur den vorbelegten Wert von Spalte1.
         /// </summary>
-        private bool IsUntouched(TextTextTextTextDetailAnswer row)
+        protected virtual bool IsUntouched(TextTextTextTextDetailAnswer row)
         {
             return row.IsEmpty ||
                    (string.IsNullOrEmpty(row.Spalte2) && string.IsNullOrEmpty(row.Spalte3) && string.IsNullOrEmpty(row.Spalte4) &&

@@ -202,7 +202,7 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
                 bool atLeastOneElement = false;
                 foreach (var detail in Answer.Details)
                 {
-                    if (!detail.IsEmpty && !detail.IsFilled)
+                    if (!IsUntouched(detail) && !detail.IsFilled)
                     {
                         ErrorText = Resources.FlexibleTableColumnMissing;
                         base.IsConsistent = false;
@@ -242,6 +242,14 @@ namespace Lanvarex.Wfa.Modules.Umwelt.Models.Questionnaire
             var element = new TextIntTextDetailAnswer();
             Answer.Details.Add(element);
             return element;
+        }
+
+        /// <summary>
+        /// Eine Zeile, die der Benutzer nicht ausgefüllt hat.
+        /// </summary>
+        protected virtual bool IsUntouched(TextIntTextDetailAnswer row)
+        {
+            return row.IsEmpty;
         }
 
         /// <summary>
