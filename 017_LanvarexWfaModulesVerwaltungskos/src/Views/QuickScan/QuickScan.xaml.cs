@@ -56,9 +56,10 @@ namespace Lanvarex.Wfa.Modules.VerwaltungskostenUnternehmen.Views.QuickScan
 			// figures through Calculation.
 			this.DataContext = this;
 			
-			// Calculation is set after the data context and raises no change notice, so bindings
-			// read it only when they evaluate after the constructor returns.
+			// Calculation is set after the data context and its setter raises no change notice,
+			// so the notice is raised here for the bindings that already read it.
 			this.Calculation = calculation;
+			this.RaisePropertyChanged("Calculation");
 			
 		}
 
