@@ -202,6 +202,58 @@ namespace Lanvarex.Wfa.Tests
             Assert.Null(SpeichernUndLaden(model).Arbeit.ArbeitVerteilungErlaeuterung.Answer);
         }
 
+        [Fact]
+        public void ASourceHeadingWithAnAmpersandIsPrintedAboveTheTargetGroups()
+        {
+            var model = NeuesModul();
+            Wesentlich(model, "WES_DirekteLeistungen");
+            ((YesNoUnknownQuestion)model.NatuerlichePersonen.GetQuestion("NP_Entscheidung")).Answer = true;
+            var zielgruppen = model.NatuerlichePersonen.Zielgruppen;
+            zielgruppen.Quelle = "Quelle & Erläuterung";
+            zielgruppen.Details[0].Bereich = "Pflegegeldbezieher/innen";
+            zielgruppen.Details[0].FrauenAnzahl = 300;
+
+            Assert.Contains("Zielgruppe|Gesamt|Frauen|Männer|Quelle & Erläuterung", Docx(model));
+        }
+
+        [Fact]
+        public void TheEmploymentSumsAreAnnouncedWithTheNewTotalAlsoForTheFirstRow()
+        {
+            var tabelle = NeuesModul().Erwerbstaetigkeit.Unselbstaendige;
+            var angekuendigt = new List<long>();
+            tabelle.PropertyChanged += (s, e) => { if (e.PropertyName == "SummeGesamtAnzahl") angekuendigt.Add(tabelle.SummeGesamtAnzahl); };
+
+            tabelle.Answer[0].FrauenAnzahl = 30;
+            tabelle.Answer[0].MaennerAnzahl = 20;
+
+            Assert.Equal(50, angekuendigt.LastOrDefault());
+        }
+
+        [Fact]
+        public void AnAnswerSetDirectlyChecksOnlyItsOption()
+        {
+            var entscheidung = (YesYesOtherNoUnknownQuestion)NeuesModul().Erwerbstaetigkeit.GetQuestion("ER_Entscheidung");
+            entscheidung.YesIsChecked = true;
+
+            entscheidung.Answer = entscheidung.NoButtonText;
+
+            Assert.Equal(new bool?[] { false, false, true }, new[] { entscheidung.YesIsChecked, entscheidung.YesOtherIsChecked, entscheidung.NoIsChecked });
+        }
+
+        [Fact]
+        public void WithoutAnAnswerToTheTaxDecisionTheExceptionsAreDisabledLikeTheRest()
+        {
+            var steuer = NeuesModul().Steuer;
+            steuer.SteuerEntscheidung.Answer = true;
+            steuer.AusnahmebestimmungenVorhanden.Answer = true;
+            steuer.AusnahmebestimmungenVorhanden.Answer = false;
+            Assert.True(steuer.Ausnahmen.IsEnabled);
+
+            steuer.SteuerEntscheidung.Answer = null;
+
+            Assert.All(steuer.Children.Skip(1), c => Assert.False(c.IsEnabled));
+        }
+
         // Under Mono the controller can't list its assembly's types (they include the WPF views),
         // so it hands out the module's model directly.
         private class Steuerung : GleichstellungController, IWfaModuleController
