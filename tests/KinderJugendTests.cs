@@ -138,6 +138,16 @@ namespace Lanvarex.Wfa.Tests
                 "Das Vorhaben hat keine wesentlichen Auswirkungen auf die Betreuung und Bildung von Kindern.", "" }, RenderDocx());
         }
 
+        [Fact]
+        public void SignificantEffectsOnTheFutureArePrintedUnderTheirOwnHeading()
+        {
+            Setze(3, "Zukunftssicherung_Wes", Resources.Zukunftssicherung_Wes_Option_2_Text);
+            ((TextQuestionTextTopWithXamlRemark)Seite(model, 3).SubPages[0].GetQuestion("Zukunftssicherung_Txt")).Answer = "Weniger Schulden für künftige Generationen";
+
+            Assert.Equal(new[] { "Auswirkungen auf Kinder und Jugend", "", "Auswirkungen auf die Zukunftssicherung junger Menschen und künftiger Generationen",
+                "Weniger Schulden für künftige Generationen", "" }, RenderDocx());
+        }
+
         // The controller finds its model type by scanning the module's exported types, which loads
         // its WPF views; under Mono only the model is created directly.
         private class Steuerung : KinderJugendController, IWfaModuleController
