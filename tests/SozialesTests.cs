@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Interfaces.Controller;
@@ -114,6 +116,18 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(9, tabelle.Length);
             Assert.Equal(new[] { "1.200", "700", "500", "0", "0", "0", "0", "0", "0" }, tabelle[3].Split('|').Skip(1));
             Assert.Equal(new[] { "0", "0", "0", "0", "0", "0", "0", "0", "42" }, tabelle[8].Split('|').Skip(1));
+        }
+
+        [Fact]
+        public void TheEuropa2020TableHoldsOnlyElementsThatWordKnowsAtTheirPlace()
+        {
+            var model = BeantworteterSoziales();
+            projekt.Geladen.Add(model);
+            projekt.Geladen.Add(projekt.BeantworteterMakro());
+
+            var tabelle = model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0].OfType<Table>().Single(t => t.InnerText.Contains("Zahl der Personen mit einer"));
+
+            Assert.Empty(tabelle.Descendants<OpenXmlUnknownElement>());
         }
 
         [Fact]
