@@ -147,6 +147,25 @@ namespace Lanvarex.Wfa.Tests
             Assert.True(tabelle.HasDefaultValue);
         }
 
+        [Fact]
+        public void ARowAddedAndLeftWithItsPresetDropDownsKeepsAFilledTableConsistent()
+        {
+            var gewaesser = (FlexibleTable_DdlTextDdlText)Seite(model, 2).SubPages[0].GetQuestion("Sab_Gewaesser");
+            gewaesser.Details[0].Spalte2 = "Kläranlage Nord";
+            gewaesser.Details[0].Spalte3 = gewaesser.Spalte3PossibleValues[0];
+            gewaesser.AddElement();
+            var luft = (FlexibleTable_DdlDdlDdlText)Seite(model, 1).SubPages[0].GetQuestion("Sab_Luft");
+            luft.Details[0].Spalte3 = luft.Spalte3PossibleValues[0];
+            luft.AddElement();
+            var energie = (FlexibleTable_DdlIntText)Seite(model, 4).SubPages[0].GetQuestion("Sab_Energie");
+            energie.Details[0].Spalte2 = 1200;
+            energie.AddElement();
+
+            Assert.True(gewaesser.IsConsistent);
+            Assert.True(luft.IsConsistent);
+            Assert.True(energie.IsConsistent);
+        }
+
         // The controller finds its model type by scanning the module's exported types, which loads
         // its WPF views; under Mono only the model is created directly.
         private class Steuerung : UmweltController, IWfaModuleController
