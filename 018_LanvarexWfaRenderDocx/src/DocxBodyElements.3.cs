@@ -281,13 +281,14 @@ namespace Lanvarex.Wfa.RenderDocx
 					else 
 					{
 						double gesamtwert = 0d;
-						// Sums each year rounded to whole units; in vbae mode each value is scaled
-						// by 10, rounded and divided back, keeping one decimal, for example 1.24 +
-						// 2.36 becomes (12 + 24) / 10 = 3.6.
+						// Sums each year rounded as its cell shows it, to whole units with tausend and
+						// to cents otherwise; in vbae mode each value is scaled by 10, rounded and
+						// divided back, keeping one decimal, for example 1.24 + 2.36 becomes
+						// (12 + 24) / 10 = 3.6.
 						for (int i = 2; i < tmpTab.Columns.Count-1; i++)
 						{
 							if (!vbae)
-								gesamtwert = gesamtwert + Math.Round(double.Parse(row[i].ToString()),MidpointRounding.AwayFromZero);
+								gesamtwert = gesamtwert + (tausend ? Math.Round(double.Parse(row[i].ToString()),MidpointRounding.AwayFromZero) : Math.Round(double.Parse(row[i].ToString()), 2, MidpointRounding.AwayFromZero));
 							else
 								gesamtwert = gesamtwert + Math.Round(double.Parse(row[i].ToString()) * 10d, MidpointRounding.AwayFromZero);
 						}
