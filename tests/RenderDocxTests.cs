@@ -80,6 +80,24 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void EinModulOhneVorblattseiteWiederholtDenVorblatttextDesVorigenNicht()
+        {
+            TestSupport.Dienste();
+            var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(new WfaModuleBaseTests.RoundTripController());
+            var seite = new WfaModuleBase.Models.Pages.Vorblatt(model);
+            ((Page)model.Data).SubPages.Insert(0, seite);
+            var text = (TextQuestion)seite.GetQuestion("Vorblatt_Txt");
+            text.IsEnabled = true;
+            text.Answer = "Das Vorhaben hat wesentliche Auswirkungen.";
+            var ohneVorblatt = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(new WfaModuleBaseTests.RoundTripController());
+            ohneVorblatt.Seite.Name = "Seite";
+
+            var absaetze = TestSupport.Vorblatt(model, ohneVorblatt);
+
+            Assert.Single(absaetze, a => a == "Das Vorhaben hat wesentliche Auswirkungen.");
+        }
+
+        [Fact]
         public void MinusInTabellenzelleWirdGeschuetzterBindestrich()
         {
             var body = new Body(BetragTabelle("-150"), BetragTabelle("150"));
