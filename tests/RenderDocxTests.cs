@@ -98,6 +98,16 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void DerSeitenumbruchAbsatzTraegtSeineFormatvorlageSelbst()
+        {
+            var eigenschaften = DocxBodyElements.WFAParagraphPageBreak().ParagraphProperties;
+
+            Assert.NotNull(eigenschaften.PageBreakBefore);
+            Assert.Equal("09Abstand", eigenschaften.ParagraphStyleId?.Val.Value);
+            Assert.Empty(eigenschaften.Elements<ParagraphProperties>());
+        }
+
+        [Fact]
         public void MinusInTabellenzelleWirdGeschuetzterBindestrich()
         {
             var body = new Body(BetragTabelle("-150"), BetragTabelle("150"));
