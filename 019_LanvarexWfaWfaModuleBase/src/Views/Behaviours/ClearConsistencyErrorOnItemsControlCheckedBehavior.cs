@@ -13,7 +13,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
     public static class ClearConsistencyErrorOnItemsControlCheckedBehavior
     {
         public static readonly DependencyProperty ClearConsistencyErrorOnItemsControlCheckedProperty =
-            DependencyProperty.RegisterAttached("ClearConsistencyErrorOnItemsControlCheckedChecked", typeof(bool), typeof(ClearConsistencyErrorOnItemsControlCheckedBehavior),
+            DependencyProperty.RegisterAttached("ClearConsistencyErrorOnItemsControlChecked", typeof(bool), typeof(ClearConsistencyErrorOnItemsControlCheckedBehavior),
                 new UIPropertyMetadata(false, ClearConsistencyErrorOnItemsControlCheckedPropertyChanged));
 
         public static bool GetConsistencyErrorOnItemsControlChecked(DependencyObject obj)
