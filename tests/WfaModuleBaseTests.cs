@@ -1,13 +1,17 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Resources;
+using Lanvarex.Wfa.DataStructures.Models;
+using Lanvarex.Wfa.Infrastructure.Events;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Controller;
 using Lanvarex.Wfa.WfaModuleBase.Data;
 using Lanvarex.Wfa.WfaModuleBase.Models;
+using Lanvarex.Wfa.WfaModuleBase.Models.Pages;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
 using Lanvarex.Wfa.WfaModuleBase.Properties;
+using Microsoft.Practices.Prism.Events;
 using Xunit;
 
 namespace Lanvarex.Wfa.Tests
@@ -78,6 +82,71 @@ namespace Lanvarex.Wfa.Tests
 
             Assert.Equal(-1, kriterium.AnswerIndex);
             Assert.Equal("Seite > Kriterium > " + Resources.MandatoryField + Environment.NewLine, page.CheckConsistency());
+        }
+
+        [Fact]
+        public void QuestionsTakeEveryNewAnswerAndShowItInTheirOptions()
+        {
+            var zahl = new Question<long>();
+            zahl.Answer = -1;
+            Assert.Equal(-1, zahl.Answer);
+
+            var janein = new YesNoUnknownQuestion();
+            janein.Answer = true;
+            janein.Answer = false;
+            Assert.Equal(false, janein.YesIsChecked);
+            Assert.Equal(true, janein.NoIsChecked);
+            janein.Answer = true;
+            Assert.Equal(true, janein.YesIsChecked);
+            Assert.Equal(false, janein.NoIsChecked);
+
+            var vier = new FourRadioButtonSelectionQuestion(() => new ObservableCollection<string> { "Wie oft?", "nie", "selten", "oft", "immer" });
+            Assert.Equal(new[] { "nie", "selten", "oft", "immer" }, vier.Option);
+            vier.Answer = "immer";
+            Assert.Equal("immer", vier.Answer);
+        }
+
+        [Fact]
+        public void ClearedChildrenLeaveTheSectionAndNumberedSectionsWithoutOwnNameAreRenumbered()
+        {
+            var page = new Page { ID = "Seite" };
+            var titel = new TextQuestion { ID = "Titel", Query = "Titel", IsMandatory = true };
+            page.Children.Add(titel);
+            page.Children.Add(new ParentElement { ID = "Abschnitt" });
+            var meldungen = 0;
+            page.ModelPropertyChangedEvent += (sender, e) => meldungen++;
+            page.Children.Clear();
+
+            Assert.Empty(page.Questions);
+            Assert.Empty(page.ChildIParentElements);
+            Assert.Equal("", page.CheckConsistency());
+            titel.ReadyToRaiseModelPropertyChangedEvent = true;
+            titel.Answer = "Vorhaben";
+            Assert.Equal(0, meldungen);
+
+            var abschnitt = new NumberedParentElement(3) { Name = "Abschnitt" };
+            abschnitt.UpdateUserFriendlyName(2);
+            Assert.Equal("Abschnitt 2", abschnitt.UserFriendlyName);
+            abschnitt.UpdateUserFriendlyName(1);
+            Assert.Equal("Abschnitt 1", abschnitt.UserFriendlyName);
+        }
+
+        [Fact]
+        public void BaseDataWithAnEmptyYearStillChangesTheOtherGeneralData()
+        {
+            var events = new EventAggregator();
+            TestSupport.Dienste(events);
+            var basis = TestSupport.Attrappe.Von<IWfaBaseModuleModel>((methode, args) => methode == "get_Guid" ? (object)new Guid("8d2e4f61-3a5b-4c7d-9e0f-1a2b3c4d5e6f") : null);
+            var daten = new AllgemeineDaten(new RoundTripModel { BaseModule = basis });
+            daten.LaufendesFinanzjahr = 2020;
+            var payload = new BaseDataChangedEventPayload { WfaBaseModuleModel = basis };
+            payload.BaseDataAnswers.Add("Laufendes_Finanzjahr", new BaseDataAnswer { Text = "" });
+            payload.BaseDataAnswers.Add("Vorhabensbezeichnung", new BaseDataAnswer { Text = "Neues Vorhaben" });
+
+            events.GetEvent<BaseDataChangedEvent>().Publish(payload);
+
+            Assert.Equal("Neues Vorhaben", daten.Vorhabensbezeichnung);
+            Assert.Equal(2020, daten.LaufendesFinanzjahr);
         }
 
         [Fact]
