@@ -64,23 +64,7 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
-        public void DerVorblattTextEinesModulsKommtInsVorblatt()
-        {
-            TestSupport.Dienste();
-            var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(new WfaModuleBaseTests.RoundTripController());
-            var seite = new WfaModuleBase.Models.Pages.Vorblatt(model);
-            ((Page)model.Data).SubPages.Insert(0, seite);
-            var text = (TextQuestion)seite.GetQuestion("Vorblatt_Txt");
-            text.IsEnabled = true;
-            text.Answer = "Das Vorhaben hat wesentliche Auswirkungen.";
-
-            Vorblatt.GenerateVorblatt(new List<IWfaModuleModel> { model }, false);
-
-            Assert.Contains("Das Vorhaben hat wesentliche Auswirkungen.", TestSupport.Absaetze(Vorblatt.VorblattData));
-        }
-
-        [Fact]
-        public void EinModulOhneVorblattseiteWiederholtDenVorblatttextDesVorigenNicht()
+        public void DerVorblattTextEinesModulsKommtEinmalInsVorblatt()
         {
             TestSupport.Dienste();
             var model = TestSupport.NeuesModell<WfaModuleBaseTests.RoundTripModel>(new WfaModuleBaseTests.RoundTripController());
