@@ -16,7 +16,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
             DependencyProperty.RegisterAttached("ClearConsistencyErrorOnCheckBoxChecked", typeof(bool), typeof(ClearConsistencyErrorOnCheckBoxCheckedBehavior),
                 new UIPropertyMetadata(false, ClearConsistencyErrorOnCheckBoxCheckedPropertyChanged));
 
-        public static bool GetClearConsistencyErrorOnCheckBoxCheckedBehavior(DependencyObject obj)
+        public static bool GetClearConsistencyErrorOnCheckBoxChecked(DependencyObject obj)
         {
             return (bool)obj.GetValue(ClearConsistencyErrorOnCheckBoxCheckedProperty);
         }

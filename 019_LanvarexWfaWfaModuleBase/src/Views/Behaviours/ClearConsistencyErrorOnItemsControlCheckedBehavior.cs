@@ -16,7 +16,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
             DependencyProperty.RegisterAttached("ClearConsistencyErrorOnItemsControlChecked", typeof(bool), typeof(ClearConsistencyErrorOnItemsControlCheckedBehavior),
                 new UIPropertyMetadata(false, ClearConsistencyErrorOnItemsControlCheckedPropertyChanged));
 
-        public static bool GetConsistencyErrorOnItemsControlChecked(DependencyObject obj)
+        public static bool GetClearConsistencyErrorOnItemsControlChecked(DependencyObject obj)
         {
             return (bool)obj.GetValue(ClearConsistencyErrorOnItemsControlCheckedProperty);
         }

@@ -16,7 +16,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
             DependencyProperty.RegisterAttached("ClearConsistencyErrorOnListBoxSelectionChanged", typeof(bool), typeof(ClearConsistencyErrorOnListBoxSelectionChangedBehavior),
                 new UIPropertyMetadata(false, ClearConsistencyErrorOnListBoxSelectionChangedPropertyChanged));
 
-        public static bool GetClearClearConsistencyErrorOnListBoxSelectionChanged(DependencyObject obj)
+        public static bool GetClearConsistencyErrorOnListBoxSelectionChanged(DependencyObject obj)
         {
             return (bool)obj.GetValue(ClearConsistencyErrorOnListBoxSelectionChangedProperty);
         }

@@ -24,7 +24,7 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
         /// </summary>
         private static String text_onGotFocus;
 
-        public static bool GetConsistencyErrorOnTbFocusLostBehavior(DependencyObject obj)
+        public static bool GetClearConsistencyErrorOnTbFocusLost(DependencyObject obj)
         {
             return (bool)obj.GetValue(ClearConsistencyErrorOnTbFocusLostProperty);
         }
