@@ -136,7 +136,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 {
                     // A DBNull field gives empty text here, because DBNull.ToString returns an
                     // empty string.
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -171,7 +171,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 1)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 1][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 1][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 2)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 2][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 2][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -235,7 +235,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 3)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 3][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 3][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -267,7 +267,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 4)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 4][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 4][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -297,7 +297,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 5)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 5][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 5][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -327,7 +327,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 6)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 6][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 6][0].ToString()) + "</w:t>";
                 }
                 else
                 {
@@ -357,7 +357,7 @@ namespace Lanvarex.Wfa.RenderDocx
                 openXmlString += "                        <w:r w:rsidRPr=\"00C87774\">";
                 if (tab.Rows.Count > i * 8 + 7)
                 {
-                    openXmlString += "              <w:t>" + System.Security.SecurityElement.Escape(tab.Rows[i * 8 + 7][0].ToString()) + "</w:t>";
+                    openXmlString += "              <w:t>" + XMLConv(tab.Rows[i * 8 + 7][0].ToString()) + "</w:t>";
                 }
                 else
                 {
