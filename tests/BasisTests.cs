@@ -146,6 +146,26 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal("2025", Assert.Single(gesendet).BaseDataAnswers["Laufendes_Finanzjahr"].Text);
         }
 
+        private static IWfaModuleModel Modul(string typeId, bool exportiert)
+        {
+            var exportId = exportiert ? Guid.NewGuid() : Guid.Empty;
+            return Attrappe.Von<IWfaModuleModel>((methode, args) => methode == "get_TypeId" ? (object)typeId : exportId);
+        }
+
+        [Fact]
+        public void CancellingOneExportKeepsAQuestionSharedWithAnotherExportedModuleLocked()
+        {
+            var gleichstellung = Modul("4000", true);
+            var soziales = Modul("7000", true);
+            model.LockWfaModuleChoiceBlock(gleichstellung);
+            model.LockWfaModuleChoiceBlock(soziales);
+
+            model.UnlockWfaModuleChoiceBlock(soziales, new List<IWfaModuleModel> { gleichstellung });
+
+            Assert.False(model.Abschaetzung.GetQuestion("Abschaetzung_Arbeitnehmer").IsEnabled);
+            Assert.True(model.Abschaetzung.GetQuestion("Abschaetzung_Arme").IsEnabled);
+        }
+
         private string[] RenderDocx()
         {
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);

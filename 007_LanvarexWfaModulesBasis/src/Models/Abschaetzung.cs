@@ -120,10 +120,11 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
                 if (typeIds.Count > 1)
                     foreach (var typeId in typeIds)
                     {
-                        // A question tied to several modules is enabled as soon as one of its type
-                        // IDs has no entry in otherModels, or has one whose ExportId is still
-                        // Guid.Empty. Types whose model already has an ExportId are skipped and
-                        // leave IsEnabled unchanged.
+                        // A question tied to several modules is enabled as soon as one of its other
+                        // type IDs has no entry in otherModels, or has one whose ExportId is still
+                        // Guid.Empty. The unlocked model's own type, and types whose model already
+                        // has an ExportId, are skipped and leave IsEnabled unchanged.
+                        if (typeId == model.TypeId) continue;
                         var other = otherModels.FirstOrDefault(item => item.TypeId == typeId);
                         if (other != null)
                         {
