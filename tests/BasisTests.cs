@@ -166,6 +166,14 @@ namespace Lanvarex.Wfa.Tests
             Assert.True(model.Abschaetzung.GetQuestion("Abschaetzung_Arme").IsEnabled);
         }
 
+        [Fact]
+        public void TheVorblattLabelsTheNormerzeugungsverfahrenQuestionAsTheWfaLightDoes()
+        {
+            var frage = (TextQuestionTextTopWithRemark)model.Wfa.Vorblatt.GetQuestion("Vorblatt_Normerzeugungsverfahren");
+
+            Assert.Equal(((TextQuestionTextTop)model.WfaLight.GetQuestion("Normerzeugungsverfahren")).Query, frage.Remark);
+        }
+
         private string[] RenderDocx()
         {
             return TestSupport.Absaetze(model.GetDocumentParts(RenderDocxCategory.FinalDocument)[0]);

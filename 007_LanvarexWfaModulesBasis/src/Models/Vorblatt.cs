@@ -187,7 +187,7 @@ namespace Lanvarex.Wfa.Modules.Basis.Models
                 ID = "Vorblatt_Normerzeugungsverfahren",
                 MaxLength = 5000,
                 Query = "",
-                Remark = Resources.Vorblatt_EU,
+                Remark = Resources.Normerzeugungsverfahren_Query,
                 HelpText = Resources.Vorblatt_Normerzeugungsverfahren_HelpText,
                 Rows = 8
             });
