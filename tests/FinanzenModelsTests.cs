@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
@@ -179,6 +180,17 @@ namespace Lanvarex.Wfa.Tests
             Assert.Equal(true, projekt.AegMatrix.AegYearMatrix.Rows[1]["Aeg1"]);
             Assert.NotEqual(true, projekt.AegMatrix.AegYearMatrix.Rows[0]["Aeg1"]);
             Assert.NotEqual(true, projekt.AegMatrix.AegMatrixJahresunabhaengig.Rows[0]["Aeg1"]);
+        }
+
+        [Fact]
+        public void ChoosingAnAegTellsTheViewsOfTheSelectionListThatItsBoxIsChecked()
+        {
+            var geaendert = new List<string>();
+            projekt.AegAuswahlListe.PropertyChanged += (sender, e) => geaendert.Add(e.PropertyName);
+            Waehle(3, false, "Personalaufwand", "Werkleistungen");
+
+            Assert.True(projekt.AegAuswahlListe.WerkleistungenIsChecked);
+            Assert.Equal(new[] { "PersonalaufwandIsChecked", "WerkleistungenIsChecked" }, geaendert.Where(name => name.EndsWith("IsChecked")));
         }
 
         [Fact]

@@ -61,11 +61,10 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
 
             set
             {
-                // The setter raises no change notification, so bindings to this property are not
-                // informed when the value changes.
                 if (betrieblicherSachaufwandIsChecked != value)
                 {
                     betrieblicherSachaufwandIsChecked = value;
+                    RaisePropertyChanged(() => BetrieblicherSachaufwandIsChecked);
                 }
             }
         }
@@ -85,6 +84,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (eoVTIsChecked != value)
                 {
                     eoVTIsChecked = value;
+                    RaisePropertyChanged(() => EoVTIsChecked);
                 }
             }
         }
@@ -104,6 +104,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (investitionenIsChecked != value)
                 {
                     investitionenIsChecked = value;
+                    RaisePropertyChanged(() => InvestitionenIsChecked);
                 }
             }
         }
@@ -123,6 +124,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (personalaufwandIsChecked != value)
                 {
                     personalaufwandIsChecked = value;
+                    RaisePropertyChanged(() => PersonalaufwandIsChecked);
                 }
             }
         }
@@ -142,6 +144,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (sonstigeIsChecked != value)
                 {
                     sonstigeIsChecked = value;
+                    RaisePropertyChanged(() => SonstigeIsChecked);
                 }
             }
         }
@@ -161,6 +164,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (transferaufwandIsChecked != value)
                 {
                     transferaufwandIsChecked = value;
+                    RaisePropertyChanged(() => TransferaufwandIsChecked);
                 }
             }
         }
@@ -180,6 +184,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
                 if (werkleistungenIsChecked != value)
                 {
                     werkleistungenIsChecked = value;
+                    RaisePropertyChanged(() => WerkleistungenIsChecked);
                 }
             }
         }
@@ -216,6 +221,22 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models
         #endregion
 
         #region methods
+        /// <summary>
+        /// Changes to the checked flags only notify bound views; they mirror the children's answers,
+        /// whose own changes already reach the model change event.
+        /// </summary>
+        public override bool DoRaiseModelPropertyChangedEvent(string propertyName)
+        {
+            return (propertyName != GetPropertyName(() => this.BetrieblicherSachaufwandIsChecked))
+                   && (propertyName != GetPropertyName(() => this.EoVTIsChecked))
+                   && (propertyName != GetPropertyName(() => this.InvestitionenIsChecked))
+                   && (propertyName != GetPropertyName(() => this.PersonalaufwandIsChecked))
+                   && (propertyName != GetPropertyName(() => this.SonstigeIsChecked))
+                   && (propertyName != GetPropertyName(() => this.TransferaufwandIsChecked))
+                   && (propertyName != GetPropertyName(() => this.WerkleistungenIsChecked))
+                   && base.DoRaiseModelPropertyChangedEvent(propertyName);
+        }
+
         /// <summary>
         /// Handles the ModelPropertyChangedEvent for all AEG checkboxes.
         /// </summary>
