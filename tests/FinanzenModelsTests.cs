@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Lanvarex.Wfa.DataStructures.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs;
 using Lanvarex.Wfa.Modules.Finanzen.Models.AEGs.Investitionen;
@@ -191,6 +192,21 @@ namespace Lanvarex.Wfa.Tests
 
             Assert.True(projekt.AegAuswahlListe.WerkleistungenIsChecked);
             Assert.Equal(new[] { "PersonalaufwandIsChecked", "WerkleistungenIsChecked" }, geaendert.Where(name => name.EndsWith("IsChecked")));
+        }
+
+        [Fact]
+        public void ANewBudgetYearKeepsTheNationalShareOfTheEuFrameworkIncrease()
+        {
+            Frage<TextQuestion>(model.ProfilDesVorhabens, "Vorhabensart").Answer = "EU-Richtlinie";
+            var eu = model.EUBudget.EUHaushalt.Jahre[0];
+            eu.BedeckungErhoehung = 1000m;
+            eu.BedeckungFinanzrahmen = 400m;
+            var payload = new BaseDataChangedEventPayload();
+            payload.BaseDataAnswers.Add("Laufendes_Finanzjahr", new BaseDataAnswer { Text = "2021" });
+            model.HandleBaseDataChanged(payload);
+
+            Assert.Equal(2021, model.EUBudget.HaushaltOesterreich.Jahre[0].Jahr);
+            Assert.Equal(30m, model.EUBudget.HaushaltOesterreich.Jahre[0].BeitragFinanzrahmenerhoehung);
         }
 
         [Fact]

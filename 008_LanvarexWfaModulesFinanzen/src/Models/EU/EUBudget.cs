@@ -68,7 +68,7 @@ namespace Lanvarex.Wfa.Modules.Finanzen.Models.EU
             // recomputation then reads those values by position, because shifting and adding
             // national rows does not refresh the input-based sums on its own.
             HaushaltOesterreich.UpdateLaufendesFinanzjahr(neuesLaufendesFinanzjahr);            
-            HaushaltOesterreich.CalculateAllSums(this.EUHaushalt.Jahre.Select(item => item.Gesamtmittel).ToList(), this.EUHaushalt.Jahre.Select(item => item.BedeckungFinanzrahmen).ToList());
+            HaushaltOesterreich.CalculateAllSums(this.EUHaushalt.Jahre.Select(item => item.Gesamtmittel).ToList(), this.EUHaushalt.Jahre.Select(item => item.BedeckungErhoehung).ToList());
         }
     }
 }
