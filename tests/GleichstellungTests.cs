@@ -230,6 +230,26 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void AnEditInTheFirstRowOfANewTableMarksTheModuleUnsaved()
+        {
+            var model = NeuesModul();
+            var aenderungen = new Action[]
+            {
+                () => model.Prozesse.Beteiligung.Answer[0].InstitutionGremiumPosition = "Aufsichtsrat",
+                () => model.JuristischePersonen.DurchschnittsEinkommen.Answer[0].DisplayName = "Pflegedienste",
+                () => model.Einkommen.EinkommenVerteilung.Answer[0].EinkommenFrauenDerzeit = 2400,
+                () => model.Steuer.Ausnahmen.Answer[0].FrauenAnzahl = 300,
+            };
+
+            Assert.All(aenderungen, aenderung =>
+            {
+                model.SaveState = SaveState.Saved;
+                aenderung();
+                Assert.Equal(SaveState.Unsaved, model.SaveState);
+            });
+        }
+
+        [Fact]
         public void AnAnswerSetDirectlyChecksOnlyItsOption()
         {
             var entscheidung = (YesYesOtherNoUnknownQuestion)NeuesModul().Erwerbstaetigkeit.GetQuestion("ER_Entscheidung");

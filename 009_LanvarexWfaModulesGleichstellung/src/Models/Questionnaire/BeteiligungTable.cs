@@ -54,10 +54,10 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
 		public BeteiligungTable()
 		{
 			answer = new ObservableCollection<BeteiligungAnswer>();
-			// The first row is added before the handler is attached, so this row gets no
-			// PropertyChanged subscription and its edits do not raise Answer.
-			answer.Add(new BeteiligungAnswer());
+			// The handler is attached before the first row is added, so that row is subscribed too
+			// and its edits raise Answer.
 			answer.CollectionChanged += new NotifyCollectionChangedEventHandler(Answer_CollectionChanged);
+			answer.Add(new BeteiligungAnswer());
 		}
 
 		public object AddElement()

@@ -137,12 +137,12 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
 
         public DurchschnittsEinkommenTable()
         {
-            // Starts with one blank row. The row handler is attached only after that first row is
-            // added, so changes inside the first row are not forwarded as Answer changes.
+            // Starts with one blank row. The row handler is attached before that first row is
+            // added, so changes inside the first row are forwarded as Answer changes too.
             this.answer = new ObservableCollection<DurchschnittsEinkommenAnswer>();
+            this.answer.CollectionChanged += Answer_CollectionChanged;
             this.answer.Add(new DurchschnittsEinkommenAnswer());
             this.AuswahlWerteBereich = Wertebereichslisten.DurchschnittseinkommenCaption;
-            this.answer.CollectionChanged += Answer_CollectionChanged;
         }
 
         public object AddElement()

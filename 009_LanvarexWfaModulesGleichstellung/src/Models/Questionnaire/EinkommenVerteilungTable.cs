@@ -46,13 +46,13 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
 
         public EinkommenVerteilungTable()
         {
-            // The backing field is set directly, so the handler is attached after the first row is
-            // added and that row gets no PropertyChanged subscription from it.
+            // The backing field is set directly, and the handler is attached before the first row
+            // is added, so that row gets its PropertyChanged subscription from it too.
             answer = new ObservableCollection<EinkommenVerteilungAnswer>();
-            answer.Add(new EinkommenVerteilungAnswer());
             // Rows added or removed from here on are hooked or unhooked by
             // Answer_CollectionChanged.
             answer.CollectionChanged += Answer_CollectionChanged;
+            answer.Add(new EinkommenVerteilungAnswer());
         }
 
         #endregion

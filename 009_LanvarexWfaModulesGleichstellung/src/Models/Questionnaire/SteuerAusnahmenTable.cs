@@ -128,11 +128,11 @@ namespace Lanvarex.Wfa.Modules.Gleichstellung.Models.Questionnaire
         {
             tab1Caption = Tab1Caption;
             tab2Caption = Tab2Caption;
-            // The single blank row is added before the CollectionChanged handler is attached, so
-            // its property changes are not forwarded to Answer.
+            // The single blank row is added after the CollectionChanged handler is attached, so
+            // its property changes are forwarded to Answer.
             answer = new ObservableCollection<SteuerAusnahmenAnswer>();
-            answer.Add(new SteuerAusnahmenAnswer());
             answer.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(Answer_CollectionChanged);
+            answer.Add(new SteuerAusnahmenAnswer());
         }
 
 
