@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.Interfaces.Models;
@@ -102,6 +104,26 @@ namespace Lanvarex.Wfa.Tests
             Assert.IsType<NoBreakHyphen>(negativ.ChildElements.First(e => !(e is RunProperties)));
             Assert.Equal("150", negativ.GetFirstChild<Text>().Text);
             Assert.Empty(body.Elements<Table>().Last().Descendants<NoBreakHyphen>());
+        }
+
+        [Fact]
+        public void EinZeilenumbruchTeiltDenAbsatzAnDenZeilenUndNichtAnDenRuns()
+        {
+            var body = new Body(
+                new Paragraph(
+                    new ParagraphProperties(new ParagraphStyleId { Val = "83ErlText" }),
+                    new Run(new RunProperties(new RunStyle { Val = "993Fett" }), new Text("Betrag:")),
+                    new Run(new Text(" ") { Space = SpaceProcessingModeValues.Preserve }),
+                    new Run(new Text("100 Euro"), new Break(), new Text("ab 2025"))),
+                DocxBodyElements.ErlText("Erste Zeile\n\nZweite Zeile"));
+
+            typeof(RenderService).GetMethod("ParseBodyForBRElements", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new RenderService(), new object[] { body });
+
+            var absaetze = body.Elements<Paragraph>().ToList();
+            Assert.Equal(new[] { "Betrag: 100 Euro", "ab 2025", "Erste Zeile", "", "Zweite Zeile" }, absaetze.Select(p => p.InnerText));
+            Assert.Equal("993Fett", absaetze[0].Elements<Run>().First().RunProperties.RunStyle.Val.Value);
+            Assert.Equal("83ErlText", absaetze[1].ParagraphProperties.ParagraphStyleId.Val.Value);
+            Assert.Equal("09Abstand", absaetze[3].ParagraphProperties.ParagraphStyleId.Val.Value);
         }
     }
 }

@@ -1475,25 +1475,16 @@ namespace Lanvarex.Wfa.RenderDocx
                                             // run properties. So every split piece keeps the
                                             // formatting that came before it in the source run.
                                             Run clone = (Run)newRun.Clone();
-                                            // A whitespace-only text is recorded as null, so the
-                                            // list keeps one entry per text element. Later that
-                                            // entry becomes an empty spacing paragraph instead of
-                                            // a text paragraph.
-                                            if (txt.Text.Trim() == "")
-                                            {
-                                                //leerer Eintrag, um Z..hlung anzupassen
-                                                newRunList.Add(null);
-                                            }
-                                            else
-                                            {
-                                                clone.Append((Text)txt.Clone());
-                                                newRunList.Add(clone);
-                                            }
+                                            clone.Append((Text)txt.Clone());
+                                            newRunList.Add(clone);
                                         }
 
+                                        // A break is recorded as null: it ends the line that the
+                                        // runs before it, back to the previous null, make up.
                                         if (rele.GetType() == typeof(Break)) //if it is a break, flag for processing later
                                         {
                                             hasBreak = true;
+                                            newRunList.Add(null);
                                         }
                                     }
                                 }
@@ -1509,31 +1500,38 @@ namespace Lanvarex.Wfa.RenderDocx
                             pr.parrem = (Paragraph)ele;
                             pr.paradd = new List<Paragraph>();
 
-                            // Each text piece becomes a separate paragraph with copies of the
-                            // original paragraph and border properties. Example: "a<br/>b" in one
-                            // run becomes two paragraphs, "a" and "b", and the Break elements
-                            // themselves are dropped.
+                            // Each line becomes a separate paragraph with copies of the
+                            // original paragraph and border properties, holding the text pieces
+                            // of that line in their order. Example: "a<br/>b" in one run becomes
+                            // two paragraphs, "a" and "b", and the Break elements themselves are
+                            // dropped. A line of only whitespace becomes an empty spacing
+                            // paragraph; a line without any text piece is left out.
+                            Paragraph np = null;
+                            newRunList.Add(null);
                             foreach (Run r in newRunList)
                             {
                                 if (r != null)
                                 {
-                                    Paragraph np = new Paragraph();
-                                    if (parProps != null)
+                                    if (np == null)
                                     {
-                                        np.Append((ParagraphProperties)parProps.Clone());
-                                    }
+                                        np = new Paragraph();
+                                        if (parProps != null)
+                                        {
+                                            np.Append((ParagraphProperties)parProps.Clone());
+                                        }
 
-                                    if (parBorders != null)
-                                    {
-                                        np.Append((ParagraphBorders)parBorders.Clone());
+                                        if (parBorders != null)
+                                        {
+                                            np.Append((ParagraphBorders)parBorders.Clone());
+                                        }
                                     }
 
                                     np.Append(r);
-                                    pr.paradd.Add(np);
                                 }
-                                else
+                                else if (np != null)
                                 {
-                                    pr.paradd.Add(DocxBodyElements.WFAParagraphClearance("09Abstand"));
+                                    pr.paradd.Add(np.InnerText.Trim() != "" ? np : DocxBodyElements.WFAParagraphClearance("09Abstand"));
+                                    np = null;
                                 }
                             }
 
