@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Xml;
 using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Validation;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.Interfaces.Controller;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Data;
 using Lanvarex.Wfa.Modules.Makrooekonomie.Models;
+using Lanvarex.Wfa.Modules.Makrooekonomie.Rendering;
 using Lanvarex.Wfa.RenderDocx;
 using Lanvarex.Wfa.WfaModuleBase.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
@@ -87,6 +90,18 @@ namespace Lanvarex.Wfa.Tests
             // The share of the GDP takes the 2013 GDP, the latest year before 2015 with a value:
             // 16,4 Mio. Euro of 322.878,2 Mio. Euro.
             Assert.Equal(0.00508m, Math.Round(effekte.WertschoepfungProzBIPWert1, 5));
+        }
+
+        [Fact]
+        public void TheDemandTableWithPublicInvestmentsIsValidWordprocessingMl()
+        {
+            var tab = new DataTable();
+            tab.Columns.Add("bereich");
+            for (int i = 1; i < 7; i++)
+                tab.Columns.Add(i.ToString());
+            tab.Rows.Add("Investitionen öffentlich", "Bau", "10", "20", "0", "0", "0");
+
+            Assert.Empty(new OpenXmlValidator().Validate(RenderMakrooekonomieModel.RenderTableVeraenderungDerNachfrage(tab, 2015)));
         }
 
         [Fact]

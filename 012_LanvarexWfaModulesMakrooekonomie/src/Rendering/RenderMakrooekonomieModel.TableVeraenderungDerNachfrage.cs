@@ -573,8 +573,8 @@ namespace Lanvarex.Wfa.Modules.Makrooekonomie.Rendering
                 // only change after the row is closed.
                 sb.Append(GetBorderTopLine(isFirestRow));
                 sb.Append("                            <w:left w:val=\"nil\" />");
-                sb.Append("                            <w:right w:val=\"nil\" />");
                 sb.Append("                            <w:bottom w:val=\"nil\" />");
+                sb.Append("                            <w:right w:val=\"nil\" />");
                 sb.Append("                        </w:tcBorders>");
                 sb.Append("                        <w:noWrap />");
                 sb.Append("                        <w:vAlign w:val=\"center\" />");
