@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Validation;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.Interfaces.Models;
 using Lanvarex.Wfa.RenderDocx;
@@ -63,6 +64,15 @@ namespace Lanvarex.Wfa.Tests
                 Assert.Contains("61aTabTextRechtsb", verwendet);
                 Assert.All(verwendet, id => Assert.Contains(id, styleIds));
             }
+        }
+
+        [Fact]
+        public void DieTabelleneigenschaftenStehenInDerReihenfolgeDesSchemas()
+        {
+            var tabellen = new List<OpenXmlElement> { BetragTabelle("1.500") };
+            DocxBodyElements.LangfristigeTabelle(tabellen, new DataTable(), true, true, false, false);
+
+            Assert.All(tabellen, t => Assert.Empty(new OpenXmlValidator().Validate(t)));
         }
 
         [Fact]

@@ -40,10 +40,6 @@ namespace Lanvarex.Wfa.RenderDocx
             // the Table element created at the end supplies the outer tag.
             sb.Append("\t\t\t<w:tblPr>");
             sb.Append("              <w:tblW w:w=\"" + breite.ToString() + "\" w:type=\"dxa\" />");
-            // With fixed layout the column widths come from tblGrid and the tcW values, not from
-            // the cell text. The grid, the total width and the cell widths must therefore stay in
-            // step whenever a width is changed.
-            sb.Append("              <w:tblLayout w:type=\"fixed\" />");
             // The table itself has no borders. The only lines are the ones set per cell in the two
             // header rows.
             sb.Append("\t\t\t\t<w:tblBorders>");
@@ -54,6 +50,10 @@ namespace Lanvarex.Wfa.RenderDocx
             sb.Append("\t\t\t\t\t<w:insideH w:val=\"none\" w:sz=\"0\" w:space=\"0\" w:color=\"auto\"/>");
             sb.Append("\t\t\t\t\t<w:insideV w:val=\"none\" w:sz=\"0\" w:space=\"0\" w:color=\"auto\"/>");
             sb.Append("\t\t\t\t</w:tblBorders>");
+            // With fixed layout the column widths come from tblGrid and the tcW values, not from
+            // the cell text. The grid, the total width and the cell widths must therefore stay in
+            // step whenever a width is changed.
+            sb.Append("              <w:tblLayout w:type=\"fixed\" />");
             // These flags mark the first row and first column for the table style's conditional
             // formatting, and turn off vertical banding.
             sb.Append("\t\t\t\t<w:tblLook w:val=\"04A0\" w:firstRow=\"1\" w:lastRow=\"0\" w:firstColumn=\"1\" w:lastColumn=\"0\" w:noHBand=\"0\" w:noVBand=\"1\"/>");

@@ -468,8 +468,8 @@ namespace Lanvarex.Wfa.RenderDocx
             }
             sb.Append("            <w:tblPr>");
             sb.Append("                <w:tblW w:w=\"" + tw.ToString() + "\" w:type=\"dxa\" />");
-            sb.Append("                <w:tblLook w:val=\"01E0\" w:firstRow=\"1\" w:lastRow=\"1\" w:firstColumn=\"1\" w:lastColumn=\"1\" w:noHBand=\"0\" w:noVBand=\"0\" />");
             sb.Append("                <w:tblLayout w:type=\"fixed\" />");
+            sb.Append("                <w:tblLook w:val=\"01E0\" w:firstRow=\"1\" w:lastRow=\"1\" w:firstColumn=\"1\" w:lastColumn=\"1\" w:noHBand=\"0\" w:noVBand=\"0\" />");
             sb.Append("            </w:tblPr>");
             sb.Append("            <w:tblGrid>");
 
