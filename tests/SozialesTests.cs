@@ -1,13 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Lanvarex.Wfa.DataStructures;
 using Lanvarex.Wfa.DataStructures.Models;
+using Lanvarex.Wfa.Infrastructure.Events;
 using Lanvarex.Wfa.Interfaces.Controller;
+using Lanvarex.Wfa.Interfaces.Services;
 using Lanvarex.Wfa.Modules.Soziales.Data;
 using Lanvarex.Wfa.Modules.Soziales.Models;
 using Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire;
+using Microsoft.Practices.Prism.Events;
 using Xunit;
 using Projekt = Lanvarex.Wfa.Tests.MakrooekonomieTests.Projekt;
 using Attrappe = Lanvarex.Wfa.Tests.TestSupport.Attrappe;
@@ -164,6 +169,24 @@ namespace Lanvarex.Wfa.Tests
             payload.BaseDataAnswers.Add("Abschaetzung_EU2020Sozialzielgruppe", new BaseDataAnswer { Text = "False" });
             model.HandleBaseDataChanged(payload);
             Assert.Equal("False", model.AllgemeineDaten.GetQuestion("Abschaetzung_EU2020Sozialzielgruppe").Value);
+        }
+
+        [Fact]
+        public void AnImportedFileWithAFigureThatIsNoWholeNumberChangesNoFigureAndIsReported()
+        {
+            var model = BeantworteterSoziales();
+            var simulation = Mikrosimulation(model);
+            var datei = new XmlDocument();
+            datei.LoadXml("<export><data><o><v>ArmutsgefaehrdetAenderungGesamt</v><w>1500</w></o><o><v>B011w</v><w>12,5</w></o></data></export>");
+            var events = new EventAggregator();
+            var meldungen = new List<Notification>();
+            TestSupport.Dienste(events).Add(typeof(IDialogService), Attrappe.Von<IDialogService>((methode, args) => datei));
+            events.GetEvent<NotificationEvent>().Subscribe(meldungen.Add);
+
+            new Modules.Soziales.ViewModels.Mikrosimulation(simulation).ImportCommand.Execute();
+
+            Assert.Equal("1200", simulation.GetQuestion("ArmutsgefaehrdetAenderungGesamt").Value);
+            Assert.Equal(model.ResourceManager.GetString("Notification_UnknownXmlFile"), Assert.Single(meldungen).Message);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Lanvarex.Wfa.DataStructures.CustomAttributes;
 using Lanvarex.Wfa.DataStructures.Interfaces.Models;
@@ -120,6 +121,9 @@ namespace Lanvarex.Wfa.Modules.Soziales.ViewModels {
                     });
                 }
                 else {
+                    // All matched values are read before any answer is set, so a file with one
+                    // value that is not integer text changes no question.
+                    var werte = new Dictionary<IntegerQuestion, long>();
                     // Only plain integer questions are filled; PositiveIntegerQuestion is excluded
                     // by exact type, so its subclasses are still included.
                     foreach (var q in mikrosimulation.Questions.OfType<IntegerQuestion>().Where(q => q.GetType() != typeof(PositiveIntegerQuestion))) {
@@ -131,18 +135,31 @@ namespace Lanvarex.Wfa.Modules.Soziales.ViewModels {
                         if (node != null) {
                             // The value is read from the last child of the match, so that child
                             // must hold integer text; for example "1500" becomes 1500, while empty
-                            // or decimal text throws FormatException. Questions without a matching
-                            // node keep their previous answer.
-                            q.Answer = long.Parse(node.LastChild.InnerXml);
+                            // or decimal text stops the import. Questions without a matching node
+                            // keep their previous answer.
+                            long wert;
+                            if (!long.TryParse(node.LastChild.InnerXml, out wert)) {
+                                werte = null;
+                                break;
+                            }
+                            werte[q] = wert;
                         }
                     }
 
-                    // The completion notice is published even when no question matched any node.
+                    if (werte == null)
+                        LogService.LogErrorMessage(ClassTypeName, System.Reflection.MethodBase.GetCurrentMethod().Name,
+                            "Die Daten des zu importierenden XML-Dokuments weichen von der erwarteten Struktur ab.", null);
+                    else
+                        foreach (var wert in werte)
+                            wert.Key.Answer = wert.Value;
+
+                    // The completion notice is published even when no question matched any node;
+                    // a stopped import is announced as an unknown file instead.
                     NotificationEvent evt = EventAggregator.GetEvent<NotificationEvent>();
                     evt.Publish(new Notification {
                         Category = NotificationCategory.GeneralWfaModule,
                         Type = NotificationType.Warning,
-                        Message = string.Format(Resources.Notification_XmlFileImported, xmlDocument.BaseURI)
+                        Message = werte == null ? Resources.Notification_UnknownXmlFile : string.Format(Resources.Notification_XmlFileImported, xmlDocument.BaseURI)
                     });
                 }
             }
