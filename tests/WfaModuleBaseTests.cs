@@ -34,6 +34,19 @@ namespace Lanvarex.Wfa.Tests
         }
 
         [Fact]
+        public void YearValidationChecksTheTwoDigitYearAsExpandedToFourDigits()
+        {
+            var century = DateTime.Now.Year / 100 * 100;
+            var year = new YearQuestion { SqlValidationStatement = "x >= " + century, ValidInputDescription = "Jahr" };
+            year.Answer = 24;
+            Assert.Equal((short)(century + 24), year.Answer);
+
+            year.SqlValidationStatement = "x < 100";
+            Assert.Throws<ArgumentException>(() => year.Answer = 25);
+            Assert.Equal((short)(century + 24), year.Answer);
+        }
+
+        [Fact]
         public void ExtendableCollectionAddsAndRemovesRowsAndNumberedPagesFollowTheirNumber()
         {
             var table = new FlexibleThreeColumnTable();

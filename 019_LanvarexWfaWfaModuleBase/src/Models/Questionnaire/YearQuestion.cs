@@ -22,15 +22,6 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
                 // Setting the same value returns early, so no validation runs and no change event
                 // is raised.
                 if (answer == value) { return; }
-                if (!string.IsNullOrEmpty(this.SqlValidationStatement))
-                {
-                    if (!QuestionValidator.GetShortIntegerIsValid(value, this.SqlValidationStatement))
-                    {               
-                        this.IsConsistent = false;
-                        this.ErrorText = this.ValidInputDescription;
-                        throw new ArgumentException(this.ValidInputDescription);
-                    }
-                }
                 // A two-digit year is prefixed with the current century: entering 24 in year 2025
                 // gives 2024. Zero is let through as "no year"; any other length fails.
                 if (value.ToString().Length != 4 && value != 0)
@@ -49,6 +40,15 @@ namespace Lanvarex.Wfa.WfaModuleBase.Models.Questionnaire
                     this.IsConsistent = false;
                     this.ErrorText = Resources.NumberIsNegative;
                     throw new ArgumentException(Lanvarex.Wfa.WfaModuleBase.Properties.Resources.NumberIsNegative);
+                }
+                if (!string.IsNullOrEmpty(this.SqlValidationStatement))
+                {
+                    if (!QuestionValidator.GetShortIntegerIsValid(value, this.SqlValidationStatement))
+                    {               
+                        this.IsConsistent = false;
+                        this.ErrorText = this.ValidInputDescription;
+                        throw new ArgumentException(this.ValidInputDescription);
+                    }
                 }
                 answer = value;
                 IsConsistent = true;
