@@ -159,24 +159,24 @@ namespace Lanvarex.Wfa.WfaModuleBase.Views.Behaviours
                     direction = FocusNavigationDirection.Next;
                 }
 
+                wasTabPressedToLeavePopup = true;
+
                 // close popup
                 popup.IsOpen = false;
 
                 // mark event as handled
                 e.Handled = true;
-
-                wasTabPressedToLeavePopup = true;
             }
 
             if( e.Key == Key.Escape )
             {
+                wasEscPressedToLeavePopup = true;
+
                 // close popup
                 popup.IsOpen = false;
 
                 // mark event as handled
                 e.Handled = true;
-
-                wasEscPressedToLeavePopup = true;
             }
         }
     }
